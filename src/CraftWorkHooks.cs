@@ -1,0 +1,25 @@
+/*
+ * Entry points for crafting, upgrading and salvaging events, with Me as shorthand for the local
+ * player.
+ */
+using UnityEngine;
+
+namespace PassiveTree
+{
+    public static class CraftWorkHooks
+    {
+        public static Player Me { get { return Player.m_localPlayer; } }
+
+        public static void BeforeCraft(ItemDrop.ItemData upgrade)
+        {
+        }
+
+        public static void Salvaged(Recipe r, ItemDrop.ItemData it)
+        {
+        }
+
+        public static void Crafted(Recipe r, int amount, bool upgrade)
+        {
+        }
+    }
+}
