@@ -1,6 +1,6 @@
 /*
- * Lists 15 branches in declaration order, so Core is 0 and Toil is 14, and inserting a member
- * shifts every later number.
+ * Lists 22 branches in declaration order, so Core is 0, Toil is 14 and NullHub is 21, and
+ * inserting a member shifts every later number.
  */
 using BepInEx;
 using BepInEx.Configuration;
@@ -15,6 +15,7 @@ namespace PassiveTree
     public enum Branch
     {
         Core, Melee, Defense, Survival, Building, Gathering, Exploration,
-        Ranged, Magic, War, Steel, Flesh, Wind, Eitr, Toil
+        Ranged, Magic, War, Steel, Flesh, Wind, Eitr, Toil,
+        Neutral, Hunter, Woodcutter, Miner, Fisher, Tamer, NullHub
     }
 }

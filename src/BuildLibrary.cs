@@ -16,6 +16,7 @@ using Jotunn.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Logger = Jotunn.Logger;
+using PassiveTreePlugin = PassiveTree.Plugin;
 
 namespace PassiveTree;
 
@@ -172,6 +173,11 @@ public static partial class BuildLibrary
 
 	public static bool Full => store.Count >= Capacity;
 
+	/// <summary>
+	/// The entry at that position, or null outside the list.
+	/// </summary>
+	private static Entry Get(int index) => index >= 0 && index < store.Count ? store[index] : null;
+
 	private static string Path => System.IO.Path.Combine(BepInEx.Paths.ConfigPath, "WelbeTix", "library.yml");
 
 	private static string Dir => System.IO.Path.GetDirectoryName(Path);
@@ -249,7 +255,7 @@ public static partial class BuildLibrary
 	{
 		try
 		{
-			TreeIndex index = PassiveTree.Load();
+			TreeIndex index = TreeIndex.Load();
 			if (index == null)
 			{
 				return null;
@@ -287,7 +293,7 @@ public static partial class BuildLibrary
 					.Replace("\n", " ")
 					.Replace("\r", " ") + " ("));
 				string close = (string.IsNullOrWhiteSpace(name) ? "" : ")");
-				return lead + held.Version + " is already in your builds" + close;
+				return lead + held.Version + close + " is already in your builds";
 			}
 		}
 		if (store.Count >= Capacity)
@@ -304,7 +310,7 @@ public static partial class BuildLibrary
 				.Replace("\n", " ")
 				.Replace("\r", " ")),
 			Code = stripped,
-			Version = CharacterShare.VersionOf(code),
+			Version = VersionOf(code),
 			Source = (string.IsNullOrWhiteSpace(source) ? null : source),
 			From = (string.IsNullOrWhiteSpace(from) ? null : from),
 			Author = use,
@@ -328,7 +334,7 @@ public static partial class BuildLibrary
 	/// </summary>
 	public static string AddDraft()
 	{
-		TreeIndex index = PassiveTree.Load();
+		TreeIndex index = TreeIndex.Load();
 		if (index == null)
 		{
 			return "the tree is not loaded yet";
@@ -389,7 +395,7 @@ public static partial class BuildLibrary
 		string author = (e.ShowAuthor ? CharacterShare.Author(e.Code) : null);
 		string clean = CharacterShare.Strip(text);
 		string clean2 = CharacterShare.WithHeader(clean, author, shareAuthor: true, null, null);
-		string ver = CharacterShare.VersionOf(clean);
+		string ver = VersionOf(clean);
 		// An invalid code leaves the entry untouched. A valid one replaces the code and version
 		// and clears From.
 		if (string.IsNullOrWhiteSpace(ver))

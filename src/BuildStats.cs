@@ -42,6 +42,20 @@ public static class BuildStats
 	public static void Tick()
 	{
 	}
+
+	/// <summary>
+	/// The name and id of the given player, or of the local player when it is null; null and 0
+	/// when there is neither.
+	/// </summary>
+	public static string ClientName(Player p)
+	{
+		return (p ?? Player.m_localPlayer)?.GetPlayerName();
+	}
+
+	public static long ClientPlayerId(Player p)
+	{
+		return (p ?? Player.m_localPlayer)?.GetPlayerID() ?? 0L;
+	}
 }
 
 public static class Built
@@ -799,7 +813,7 @@ public static class CombatCategories
 
 	public static Subject DamageSubject(Skills.SkillType skill, bool ranged)
 	{
-		return Subject.AttackDamage;
+		return Subject.Attack;
 	}
 
 	public static float DamageBonus(Skills.SkillType skill, bool ranged, StatSet stats)
@@ -1045,7 +1059,7 @@ public static class Conditions
 	/// </summary>
 	public static bool After(Condition c, out Trigger trigger, out float window)
 	{
-		trigger = null;
+		trigger = Trigger.None;
 		window = 0f;
 		return false;
 	}
@@ -1070,19 +1084,19 @@ public static class Conditions
 			Condition.Crafting => NowCrafting, 
 			Condition.Building => NowBuilding, 
 			Condition.Wet => Player.m_localPlayer?.IsSoaked() ?? false, 
-			Condition.EnemyWithinRange => Near(d: over switch
+			Condition.Near => Near(d: over switch
 			{
-				Subject.AoeRange => Gear.Contributed(Subject.AoeRange) * 2f, 
-				Subject.ThrowRange => Gear.Contributed(Subject.ThrowRange) * 2f, 
-				_ => Gear.Contributed(Subject.MeleeReach) * 2f, 
+				Subject.Area => Gear.Contributed(Subject.Area) * 2f, 
+				Subject.Throwing => Gear.Contributed(Subject.Throwing) * 2f, 
+				_ => Gear.Contributed(Subject.Melee) * 2f, 
 			}), 
 			Condition.OffHandFree => OffHandFree(Player.m_localPlayer), 
 			Condition.WieldedReloaded => Player.m_localPlayer?.GetRightItem() != null, 
-			Condition.HealthBelow => Levels.IsLow(Player.m_localPlayer?.GetHealth() ?? 0f, Player.m_localPlayer?.GetMaxHealth() ?? 0f), 
-			Condition.HealthAbove => Levels.IsFull(Player.m_localPlayer?.GetHealth() ?? 0f, Player.m_localPlayer?.GetMaxHealth() ?? 0f), 
+			Condition.LowHealth => Levels.IsLow(Player.m_localPlayer?.GetHealth() ?? 0f, Player.m_localPlayer?.GetMaxHealth() ?? 0f), 
+			Condition.FullHealth => Levels.IsFull(Player.m_localPlayer?.GetHealth() ?? 0f, Player.m_localPlayer?.GetMaxHealth() ?? 0f), 
 			Condition.Encumbered => (Player.m_localPlayer?.GetInventory()?.GetTotalWeight() ?? 0f) > (Player.m_localPlayer?.GetMaxCarryWeight() ?? 0f), 
 			Condition.Comfort => Player.m_localPlayer?.GetComfortLevel() >= StatusEffect.comfortLevel_Warm, 
-			Condition.SheltertInWeight => false, 
+			Condition.Sheltered => false, 
 			_ => false, 
 		};
 		static bool Near(float d)
@@ -1093,13 +1107,24 @@ public static class Conditions
 		static bool Worn()
 		{
 			ItemDrop.ItemData item = Player.m_localPlayer?.GetLeftItem();
-			return item != null && item.m_shared.m_type == ItemDrop.ItemData.ItemType.Shield && Mathf.Max(15f, Gear.Contributed(Subject.BlockPower)) > 0f;
+			return item != null && item.m_shared.m_itemType == ItemDrop.ItemData.ItemType.Shield && Mathf.Max(15f, Gear.Contributed(Subject.Block)) > 0f;
 		}
 	}
 
 	public static bool NearPlace(Subject place)
 	{
 		return false;
+	}
+
+	/// <summary>
+	/// What the worn gear adds to a subject. It adds nothing here, so every subject gives 0.
+	/// </summary>
+	private static class Gear
+	{
+		public static float Contributed(Subject s)
+		{
+			return 0f;
+		}
 	}
 
 	public static bool OffHandFree(Player p)
@@ -1114,29 +1139,29 @@ public static class Conditions
 	public static ulong Mask()
 	{
 		ulong bits = 0uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
+		bits |= 1uL << 1;
+		bits |= 1uL << 2;
+		bits |= 1uL << 3;
 		if ((!Player.m_localPlayer?.IsSoaked()) ?? true)
 		{
-			bits |= 1uL;
+			bits |= 1uL << 5;
 		}
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
+		bits |= 1uL << 6;
+		bits |= 1uL << 7;
+		bits |= 1uL << 8;
+		bits |= 1uL << 9;
+		bits |= 1uL << 10;
+		bits |= 1uL << 11;
+		bits |= 1uL << 12;
+		bits |= 1uL << 13;
 		if ((Player.m_localPlayer?.GetComfortLevel() ?? 0) >= StatusEffect.comfortLevel_Warm)
 		{
-			bits |= 1uL;
+			bits |= 1uL << (int)Condition.Comfort;
 		}
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
-		bits |= 1uL;
+		bits |= 1uL << 14;
+		bits |= 1uL << 15;
+		bits |= 1uL << 16;
+		bits |= 1uL << 17;
 		return bits;
 	}
 }

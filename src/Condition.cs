@@ -1,6 +1,6 @@
 /*
- * Lists 57 conditions with no explicit values, so None is 0 and the default, Airborne is 1 and
- * NearFullAdrenaline is 56.
+ * Lists 62 conditions with no explicit values, so None is 0 and the default, Airborne is 1,
+ * NearFullAdrenaline is 56 and ExitDark is 61.
  */
 namespace PassiveTree
 {
@@ -67,5 +67,10 @@ namespace PassiveTree
         Encumbered,
         MeadEffectActive,
         NearFullAdrenaline,
+        WieldedReloaded,
+        EntryClear,
+        EntryDisturbed,
+        ExitLit,
+        ExitDark,
     }
 }

@@ -29,7 +29,7 @@ namespace PassiveTree
         public static bool IsProjectile(HitData hit) { return false; }
         public static int ActionOf(HitData hit) { return 0; }
         public static bool IsAlternative(HitData hit) { return false; }
-        public static ChargedAttacks.Activation ChargeOf(HitData hit) { return ChargedAttacks.Activation.None; }
+        public static ChargedAttacks.Activation ChargeOf(HitData hit) { return null; }
         public static Vector3 OriginOf(HitData hit) { return Vector3.zero; }
 
         public static float Chance(float ordinary, float gathering, float execute, bool lowHealth)

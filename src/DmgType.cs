@@ -1,7 +1,7 @@
 /*
- * Lists eight damage types, Blunt 0 through Spirit 7.
+ * Lists ten damage types, Blunt 0 through Spirit 7, then Chop 8 and Pickaxe 9.
  */
 namespace PassiveTree
 {
-    public enum DmgType { Blunt, Slash, Pierce, Fire, Frost, Lightning, Poison, Spirit }
+    public enum DmgType { Blunt, Slash, Pierce, Fire, Frost, Lightning, Poison, Spirit, Chop, Pickaxe }
 }

@@ -132,8 +132,8 @@ public static class Tree
 			Links = new List<string> { RootId },
 			Options = new List<NodeOption>
 			{
-				new() { Name = "tree_arrow_identity_awake", Mods = new List<Mod> { Mod.If(Conditions.EntryClear, Mod.Pct(Stat.MoveSpeed, 20f)) } },
-				new() { Name = "tree_arrow_identity_sleeping", Mods = new List<Mod> { Mod.If(Conditions.EntryDisturbed, Mod.Pct(Stat.MoveSpeed, 10f)) } }
+				new() { Name = "tree_arrow_identity_awake", Mods = new List<Mod> { Mod.If(Condition.EntryClear, Mod.Pct(Stat.MoveSpeed, 20f)) } },
+				new() { Name = "tree_arrow_identity_sleeping", Mods = new List<Mod> { Mod.If(Condition.EntryDisturbed, Mod.Pct(Stat.MoveSpeed, 10f)) } }
 			}
 		};
 		// The exit gate pairs a ten-minute exit reserve while lit with -10% move speed while dark.
@@ -150,12 +150,12 @@ public static class Tree
 				new()
 				{
 					Name = "tree_arrow_identity_awake",
-					Mods = new List<Mod> { Mod.If(Conditions.ExitLit, Mod.Tag(Reserve.ExitMagicFor10m, 10f)) }
+					Mods = new List<Mod> { Mod.If(Condition.ExitLit, Mod.Tag(Reserve.ExitMagicFor10m, 10f)) }
 				},
 				new()
 				{
 					Name = "tree_arrow_identity_sleeping",
-					Mods = new List<Mod> { Mod.If(Conditions.ExitDark, Mod.Pct(Stat.MoveSpeed, -10f)) }
+					Mods = new List<Mod> { Mod.If(Condition.ExitDark, Mod.Pct(Stat.MoveSpeed, -10f)) }
 				}
 			}
 		};
