@@ -22,7 +22,7 @@ namespace PassiveTree
 
         public bool Matches(CraftWork work, int bossStage)
         {
-            if (work == null || !string.Equals(work.Action, Action, StringComparison.OrdinalIgnoreCase) || !string.Equals(work.Subject, Subject, StringComparison.OrdinalIgnoreCase) || work.Count <= 0) return false;
+            if (work == null || !string.Equals(work.Action, Action, StringComparison.OrdinalIgnoreCase) || !string.Equals(work.Subject, Subject, StringComparison.OrdinalIgnoreCase) || work.Amount <= 0) return false;
             if (!CraftWorkRuntime.Accessible(this, Player.m_localPlayer)) return false;
             // Only the text before the first '+' in the first Facts entry is checked.
             string required = Facts != null && Facts.Length > 0 ? Facts[0].Split('+')[0] : "";

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace PassiveTree
 {
-    public sealed class CraftWork
+    public sealed partial class CraftWork
     {
         public string Profession;
         public string Action;

@@ -72,7 +72,7 @@ namespace PassiveTree
             // Returns null without a game profile; both Give methods and CraftWorkOutbox.Give
             // ignore null work.
             if (p == null || Game.instance == null || Game.instance.m_playerProfile == null) return null;
-            CraftWork e = new CraftWork { Profession = profession, Action = action, Subject = subject, Count = Mathf.Max(0, count), BossStage = CraftWorkRuntime.BossStage };
+            CraftWork e = new CraftWork { Profession = profession, Action = action, Subject = subject, Amount = Mathf.Max(0, count), BossStage = CraftWorkRuntime.BossStage };
             // Facts are taken at the object's position when an object is given, and at the
             // player's position otherwise.
             ActorFacts(e, p, obj != null ? obj.transform.position : p.transform.position);

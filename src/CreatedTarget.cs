@@ -62,13 +62,13 @@ namespace PassiveTree
         public static int Limit(CreatedKind k, Player creator)
         {
             // Spores allow 2 and every other kind allows 4, whoever the creator is.
-            return k == CreatedKind.Spores ? 2 : 4;
+            return k == CreatedKind.Spore ? 2 : 4;
         }
 
         public static float Life(CreatedKind k, Player creator)
         {
             // Crystal targets get 30 and every other kind gets 8.
-            return k == CreatedKind.Crystal ? 30 : 8;
+            return k == CreatedKind.IceCrystal ? 30 : 8;
         }
 
         public static float RadiusOf(CreatedKind k, Player creator)

@@ -62,7 +62,7 @@ namespace PassiveTree
 
         public static int NextBossLevel()
         {
-            return CraftWorkBosses.Current(CraftStages.Get(), CreatureStars.ForeignLevels ? CraftProgress.Boss.PlanetIndex : 0).MinLevel;
+            return CraftWorkBosses.Current(CraftStages.Get(), CreatureStars.ForeignLevels ? CraftProgress.Current.Boss.PlanetIndex : 0).MinLevel;
         }
 
         public static object AddArea(Vector3 at, float radius, Func<int> level)

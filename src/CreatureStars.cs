@@ -23,7 +23,7 @@ namespace PassiveTree
         /// Bands: up to 1 star is Common, 2 to 3 Uncommon, 4 to 5 Rare, 6 to 7 Epic, and 8 or more
         /// Legendary. Zero and negative counts are Common.
         /// </summary>
-        public static ItemRarity Tier(int stars) { return stars <= 1 ? ItemRarity.Common : stars <= 3 ? ItemRarity.Uncommon : stars <= 5 ? ItemRarity.Rare : stars <= 7 ? ItemRarity.Epic : ItemRarity.Legendary; }
+        public static ItemRarity Tier(int stars) { return stars <= 1 ? ItemRarity.Common : stars <= 3 ? ItemRarity.Magic : stars <= 5 ? ItemRarity.Rare : stars <= 7 ? ItemRarity.Unique : ItemRarity.Legendary; }
         /// <summary>
         /// A creature is a boss either natively or when UntamedEpic accepts its prefixed name,
         /// falling back to the object name.

@@ -75,7 +75,7 @@ namespace PassiveTree
                 // Sorting by stat number and then by rounded value text makes the key independent
                 // of list order, so two options with the same lines in a different order get the
                 // same key; null lines sort first and are then skipped.
-                foreach (StatLine line in option.Stats
+                foreach (Mod line in option.Stats
                     .OrderBy(x => x == null ? -1 : (int)x.Stat)
                     .ThenBy(x => x == null ? string.Empty : Value(x.Value), StringComparer.Ordinal))
                 {
@@ -96,13 +96,13 @@ namespace PassiveTree
         public static string Capture(Node node, int choice)
         {
             if (node == null) return "none";
-            NodeOption option = choice >= 0 && node.kind == NodeKind.Choice &&
-                                node.options != null && choice < node.options.Count
-                ? node.options[choice]
+            NodeOption option = choice >= 0 && node.Kind == NodeKind.Choice &&
+                                node.Options != null && choice < node.Options.Count
+                ? node.Options[choice]
                 : null;
             return option != null
                 ? OptionKey(option)
-                : "r1;" + (int)node.kind + ';' + Esc(node.category);
+                : "r1;" + (int)node.Kind + ';' + Esc(node.Category);
         }
 
         /// <summary>
@@ -147,22 +147,22 @@ namespace PassiveTree
             else if (fields.Length >= 3 && fields[0] == "r1") category = fields[2];
             else return false;
             string canon = CanonCategory(category);
-            if (node != null && node.kind == NodeKind.Choice && node.options != null)
+            if (node != null && node.Kind == NodeKind.Choice && node.Options != null)
             {
                 if (canon == "Weapons" &&
-                    !node.options.Any(o => o != null && CanonCategory(o.Category) == "Weapons"))
+                    !node.Options.Any(o => o != null && CanonCategory(o.Category) == "Weapons"))
                     canon = "Defences";
                 choice = oldChoice < 0
                     ? -1
-                    : node.options.FindIndex(o => o != null &&
+                    : node.Options.FindIndex(o => o != null &&
                         CanonCategory(o.Category) == canon);
                 return true;
             }
             if (node == null) return false;
-            string nodeCategory = CanonCategory(node.category);
+            string nodeCategory = CanonCategory(node.Category);
             // fields[1] holds the kind as Capture and OptionKey write it, an integer, which
             // Enum.Parse accepts as well as a name.
-            return node.kind == (NodeKind)Enum.Parse(typeof(NodeKind), fields[1]) &&
+            return node.Kind == (NodeKind)Enum.Parse(typeof(NodeKind), fields[1]) &&
                    (nodeCategory == canon ||
                     (canon == "Weapons" && nodeCategory == "Defences"));
         }
@@ -208,16 +208,16 @@ namespace PassiveTree
             if (!Enum.TryParse(fields[1], out kind)) return false;
 
             bool neutral = CanonCategory(fields[2]) == "Neutral";
-            if (node != null && node.kind == NodeKind.Choice && node.options != null)
+            if (node != null && node.Kind == NodeKind.Choice && node.Options != null)
             {
                 choice = neutral
                     ? oldChoice
-                    : node.options.FindIndex(o => OptionKey(o) == saved);
+                    : node.Options.FindIndex(o => OptionKey(o) == saved);
                 return true;
             }
 
-            if (node == null || node.kind != kind) return false;
-            if (CanonCategory(node.category) != CanonCategory(fields[2]))
+            if (node == null || node.Kind != kind) return false;
+            if (CanonCategory(node.Category) != CanonCategory(fields[2]))
                 return false;
             if (oldChoice >= 0) return false; // solid nodes have no remembered choice
 
@@ -231,13 +231,13 @@ namespace PassiveTree
             string oldFamily = FamilyOf(stat);
             // Amounts are compared as Value text, so differences under half a thousandth do not
             // count: 0.0501 and 0.05 both give "50".
-            bool changed = node.stat != stat ||
-                           Value(node.amount) != fields[4];
+            bool changed = node.Stat != stat ||
+                           Value(node.Amount) != fields[4];
             // Companions are the node's lines outside the main stat's family, so for a Health node
             // a HealthPercent line is not a companion.
-            StatLine[] oldCompanions = node.stats == null
-                ? Array.Empty<StatLine>()
-                : node.stats.Where(line => line != null &&
+            Mod[] oldCompanions = node.Stats == null
+                ? Array.Empty<Mod>()
+                : node.Stats.Where(line => line != null &&
                     FamilyOf(line.Stat) != oldFamily).ToArray();
             HashSet<string> savedCompanions = new HashSet<string>(StringComparer.Ordinal);
             // Each saved field from index seven is a stat:value pair. A malformed pair rejects the
@@ -256,7 +256,7 @@ namespace PassiveTree
                     return false;
                 savedCompanions.Add(companionStat.ToString() + '\u0001' +
                     fields[i].Substring(separator + 1));
-                StatLine matching = oldCompanions.FirstOrDefault(line => line.Stat == companionStat);
+                Mod matching = oldCompanions.FirstOrDefault(line => line.Stat == companionStat);
                 if (matching == null ||
                     Value(matching.Value) != fields[i].Substring(separator + 1))
                     changed = true;
@@ -378,7 +378,7 @@ namespace PassiveTree
                     // becomes the first option whose text mentions a dungeon entrance, or
                     // RemovedChoice when no option does.
                     int marked = newChoice >= 0 ? newChoice :
-                        PassiveTree.TreeData.ById[target].options.FindIndex(o => o != null &&
+                        PassiveTree.TreeData.ById[target].Options.FindIndex(o => o != null &&
                             (o.Text ?? string.Empty).Contains("Discover a dungeon entrance"));
                     choices[target] = marked >= 0 ? marked : RemovedChoice;
                 }

@@ -34,6 +34,7 @@ namespace PassiveTree
         /// </summary>
         public const string GUID = "prirazo.pathofselnotix"; public const string NAME = "Path of Selnotix"; public const string VERSION = "5.0.9";
         public static ManualLogSource Log;
+        public static Plugin Instance;
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.
         /// </summary>

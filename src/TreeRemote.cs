@@ -284,7 +284,7 @@ public static partial class TreeRemote
 		HuntExtension.EnsureSearch(Nodes);
 
 		Heartbeat.Fresh();
-		Core.Log.LogInfo(PassiveTree.AssemblyAttribution.Multipart(
+		Plugin.Log.LogInfo(PassiveTree.AssemblyAttribution.Multipart(
 			$"[Treesync] adopted {Nodes.Count} nodes, {Categories.Count} categories at revision {Revision}"));
 
 		PassiveTree.Runtime.RefreshScene();
@@ -299,7 +299,7 @@ public static partial class TreeRemote
 		SelfHostedWorld();
 		// A failed rebirth restore is logged as a warning and does not stop Build.
 		try { LegacyRebirth.Restore(); } catch (Exception e)
-		{ Core.Log.LogWarning(PassiveTree.AssemblyAttribution.Multipart($"[Rebirth] restore failed: {e.Message}")); }
+		{ Plugin.Log.LogWarning(PassiveTree.AssemblyAttribution.Multipart($"[Rebirth] restore failed: {e.Message}")); }
 	}
 
 	private sealed class Result

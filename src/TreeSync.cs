@@ -45,7 +45,7 @@ public static class TreeSync
 		string help = string.Format(
 			Locale.Localize("tree_help_server") ?? "On a dedicated Valheim server this mod uses the included nodes by default. Point {0} at the .json file you distribute to try a different authored snapshot; the place fetched last time survives the server launching before its network is up. It is fetched twice a second until it succeeds, bounded and in the background. A warning appears only when the remote tree is unavailable or revoked; all optional remotes are allowed a day to converge on the true value.",
 			"TreeUrl");
-		Core.Instance.Config.Bind("Remote", "TreeUrl", "", new ConfigDescription(help, null, act));
+		Plugin.Instance.Config.Bind("Remote", "TreeUrl", "", new ConfigDescription(help, null, act));
 	}
 
 	enum Kind { Tree, Same, Builtin }

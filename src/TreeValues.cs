@@ -61,8 +61,8 @@ public static partial class TreeValues
 			// Leading byte-order marks are stripped; after the value and trailing whitespace, any
 			// leftover character goes to Err.
 			s = s.TrimStart('\uFEFF');
-			var v = Value(ref i);
-			Ws(ref i);
+			var v = Value(s, ref i);
+			Ws(s, ref i);
 			return i == s.Length ? v : Err();
 		}
 	}

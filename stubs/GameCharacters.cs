@@ -22,6 +22,10 @@ public class Character : MonoBehaviour
 	}
 
 	public bool IsBoss() => m_boss;
+	public int m_level = 1;
+	public int GetLevel() => m_level;
+	// Tamed state lives in the ZDO, as the game keeps it.
+	public virtual bool IsTamed() => m_nview.GetZDO().GetBool("tamed");
 	public ZDOID GetZDOID() => m_nview.GetZDO().m_uid;
 	public SEMan GetSEMan() => m_seman;
 	public float GetMaxHealth() => m_nview.GetZDO().GetFloat("max_health", m_health);

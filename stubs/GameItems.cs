@@ -149,6 +149,7 @@ public class Recipe : ScriptableObject
 {
 	public ItemDrop m_item;
 	public int m_amount = 1;
+	public CraftingStation m_craftingStation;
 	public Piece.Requirement[] m_resources = new Piece.Requirement[0];
 }
 
@@ -167,7 +168,7 @@ public class Piece : MonoBehaviour
 	}
 }
 
-public class CraftingStation : MonoBehaviour { }
+public class CraftingStation : MonoBehaviour { public string m_name = ""; }
 
 public class CookingStation : MonoBehaviour { }
 

@@ -125,6 +125,8 @@ public class ZNetView : MonoBehaviour
 	readonly ZDO zdo = new ZDO();
 	public ZDO GetZDO() => zdo;
 	public bool IsValid() => zdo != null;
+	// A single process owns every object here.
+	public bool IsOwner() => zdo != null;
 }
 
 /// <summary>Prefabs known to the scene, by name; item prefabs come from ObjectDB.</summary>
