@@ -3,5 +3,5 @@
  */
 namespace PassiveTree
 {
-    public enum CreatedKind { None, Spore, IceCrystal, ArmourShard }
+    public enum CreatedKind { None, Spore, IceCrystal, ArmourShard, Burrow }
 }

@@ -232,6 +232,11 @@ namespace PassiveTree
         {
             public string Source;
             public Mod Mod;
+            /// <summary>Stat and Value read and write the row's Mod, creating it on first write.</summary>
+            public Stat Stat { get => Mod?.Stat ?? Stat.None; set => (Mod ??= new Mod()).Stat = value; }
+            public float Value { get => Mod?.Value ?? 0f; set => (Mod ??= new Mod()).Value = value; }
+            /// <summary>The resource the row acts on; Subject.None for none.</summary>
+            public Subject Resource;
         }
 
         public static string Encode(IList<Row> rows)

@@ -234,7 +234,7 @@ namespace PassiveTree
             OilCoverage.Resources resources =
                 bottle.AddComponent<OilCoverage.Resources>();
             Color hue = Hue(element);
-            AssetBundle bundle = GuiCache.Bundle;
+            AssetBundle bundle = Bundles.Loaded;
             // Assets are matched by Prefix at index 0 and a ".mesh" suffix, so a key of Prefix
             // followed by "liquid.mesh" yields a child named "liquid".
             foreach (string key in bundle.GetAllAssetNames())

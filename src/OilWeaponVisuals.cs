@@ -101,9 +101,9 @@ namespace PassiveTree
             // Daggers are rotated in world space so that the template axis, seen through the
             // mount, points along mount.forward; that rotation is then re-expressed as a local
             // rotation under the mount.
-            if (weaponKind == WeaponKind.Daggers)
+            if (weaponKind == WeaponKind.Knives)
             {
-                Vector3 alignedAxis = weaponKind == WeaponKind.Daggers
+                Vector3 alignedAxis = weaponKind == WeaponKind.Knives
                     ? mount.forward
                     : mount.up;
                 clone.transform.rotation = Quaternion.FromToRotation(
@@ -117,7 +117,7 @@ namespace PassiveTree
 
             // The template's length when it is positive, otherwise the 0.25 m fallback.
             float sourceLength = asset.Length > 0f ? asset.Length : SourceLength;
-            float baseScale = weaponKind == WeaponKind.Daggers
+            float baseScale = weaponKind == WeaponKind.Knives
                 ? FitScale(SourceLength, MaximumDaggerLength())
                 : SwordSizeAuthoring.WeaponScale;
             // Position is scaled here by baseScale and below by targetScale / baseScale, so it
@@ -147,7 +147,7 @@ namespace PassiveTree
                         bladeStart = marked.gameObject.AddComponent
                             <SwordSizeAuthoring.MeshMarker>();
 
-            float targetScale = weaponKind == WeaponKind.Daggers
+            float targetScale = weaponKind == WeaponKind.Knives
                 ? FitScale(SourceLength, MaximumDaggerLength())
                 : AssassinKnifeSwordSizes.FittedScale(weaponKind,
                     SwordSizeAuthoring.CurrentLength, sourceLength);

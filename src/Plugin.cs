@@ -2,10 +2,11 @@
  * Declares the BepInEx plugin: its id, name and version, a hard dependency on Jötunn, two optional
  * dependencies and a network version check. The class mostly holds configuration as static
  * ConfigEntry fields that the rest of the mod shares and reads through each entry's Value.
- * XpForLevel computes a level's experience from LevelTable and, past the table, from MaxLevel. The
- * point and flag helpers here return fixed values of 0 or false, and RefreshNumbers and
- * RebuildTree do nothing.
+ * XpForLevel computes a level's experience from LevelTable and, past the table, from MaxLevel.
+ * Awake binds the settings, runs the other files' set-up calls, applies the patches and builds
+ * the tree.
  */
+using System.Linq;
 using BepInEx;
 using BepInEx.Configuration;
 using BepInEx.Logging;
@@ -35,6 +36,32 @@ namespace PassiveTree
         public const string GUID = "prirazo.pathofselnotix"; public const string NAME = "Path of Selnotix"; public const string VERSION = "5.0.9";
         public static ManualLogSource Log;
         public static Plugin Instance;
+
+        void Awake()
+        {
+            Log = Logger;
+            Instance = this;
+            BindSettings(Config);
+            BuildStats.Bind(Config);
+            Conveniences.PortalOre.Bind(Config);
+            CriticalHits.Bind(Config);
+            CreatureRarity.Bind(Config);
+            HealthReport.Bind(Config);
+            TreePause.Bind(Config, "Tree");
+            TreeValues.Bind(Config);
+            Log.LogInfo($"Settings written to {Config.ConfigFilePath} with {Config.Count} entries");
+            RefreshNumbers();
+            TreeSync.Register();
+            CraftWorkCredit.Register();
+            Cartography.Register();
+            var harmony = new Harmony(GUID);
+            harmony.PatchAll(typeof(Plugin).Assembly);
+            Log.LogInfo($"Patched {harmony.GetPatchedMethods().Count()} methods");
+            RebuildTree();
+            BuildLibrary.Watch();
+            HealthReport.Begin();
+            TreeValues.Begin();
+        }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.
         /// </summary>
@@ -147,29 +174,39 @@ namespace PassiveTree
         public static ConfigEntry<bool> ShowGateStatus, ShowPersistentStatuses;
         public const float MinPointsPerLevel = 0.01f;
         /// <summary>Level past the table is worth the last point for every table level.</summary>
-        public static int PointsForLevels(int levels, ConfigEntry<float> perLevel) => 0;
+        public static int PointsForLevels(int levels, ConfigEntry<float> perLevel)
+            => Mathf.FloorToInt(levels * Mathf.Max(perLevel.Value, MinPointsPerLevel) + 0.0001f);
         /// <summary>
         /// The two debug character buttons, or never. A table that can ignore the
         /// release flags closes a mod that otherwise has none.
         /// </summary>
-        public static bool DebugAllowed => false;
+        public static bool DebugAllowed => DebugButtons != null && DebugButtons.Value;
         /// <summary>Tree total plus anything a trainer has added since.</summary>
-        public static int DebugPointsNow => 0;
-        public static int DebugCraftPointsNow => 0;
+        public static int DebugPointsNow => DebugAllowed ? DebugPoints.Value : 0;
+        public static int DebugCraftPointsNow => DebugAllowed ? DebugCraftPoints.Value : 0;
+        public static int TreePointsForLevels(int levels) => PointsForLevels(levels, PointsPerLevel);
+        public static int CraftPointsForLevels(int levels) => PointsForLevels(levels, CraftPointsPerLevel);
+        public static void RefreshNumbers()
+        {
+            var table = new float[Mathf.Max(1, MaxLevel.Value)];
+            for (int n = 1; n <= table.Length; n++)
+                table[n - 1] = LevelBaseXp.Value * Mathf.Pow(n, LevelExponent.Value);
+            LevelTable = table;
+        }
         /// <summary>
-        /// Both return 0 for any level count, so point totals built on them are 0.
+        /// A settings file from an earlier version of the plug-in carries a ConfigVersion above 0.
         /// </summary>
-        public static int TreePointsForLevels(int levels) => 0;
-        public static int CraftPointsForLevels(int levels) => 0;
-        public static void RefreshNumbers() { }
+        public static bool Veteran => ConfigVersion != null && ConfigVersion.Value > 0;
         /// <summary>
-        /// Veteran is always false.
+        /// Builds the live tree over the nodes already laid; with migrate, picks of nodes the
+        /// tree no longer has are dropped.
         /// </summary>
-        public static bool Veteran => false;
-        /// <summary>
-        /// Ignores migrate and does nothing.
-        /// </summary>
-        public static void RebuildTree(bool migrate = true) { }
+        public static void RebuildTree(bool migrate = true)
+        {
+            Tree.Build();
+            if (migrate) Progress.Current.Nodes.RemoveWhere(id => !Tree.Nodes.ContainsKey(id));
+            Log?.LogInfo($"Tree built with {Tree.Nodes.Count} nodes");
+        }
         /// <summary>
         /// A level costs this much: the game's player curve on the physical tab,
         /// and the crossed entries of SELNOTIX.md section 1.4 above it. The

@@ -32,6 +32,8 @@ public sealed class Progress
 	/// Names the targets that mod descriptions are worded for; null for any.
 	public string For;
 	public string ActivePortal;
+	/// A path preview's progress rather than a character's.
+	public bool IsPath;
 
 	/// Allocates a node, claiming the option it picks.
 	public void Allocate(string id, string option = null)

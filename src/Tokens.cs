@@ -50,7 +50,7 @@ public static partial class Tokens
 	public static void Broke(Character target) => Grant(TreeWords.Key("Broken"), 3f, Max, "sfx_crit_hit");
 
 	public static void Begin(Character victim)
-		=> Events.Mark(Trigger.HitTaken, new(victim, "victim", victim?.m_name));
+		=> Events.Mark(Trigger.WasHit, new(victim, "victim", victim?.m_name));
 
 	public static void End() { }
 

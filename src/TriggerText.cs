@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace PassiveTree;
 
-public static class TriggerText
+public static partial class TriggerText
 {
 	public static string Name(Trigger t) => (t?.Name ?? Trigger.Default.Name).Localize();
 	public static bool Suffered(Trigger t) => t?.Basis == TriggerBasis.Suffered;

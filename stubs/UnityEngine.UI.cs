@@ -32,6 +32,8 @@ namespace UnityEngine.UI
 		// Replaces what is held with the given vertices and indices.
 		public void AddUIVertexStream(List<UIVertex> vertices, List<int> idx) { Clear(); verts.AddRange(vertices); indices.AddRange(idx); }
 		public void AddUIVertexTriangleStream(List<UIVertex> vertices) { int s = verts.Count; verts.AddRange(vertices); for (int i = 0; i < vertices.Count; i++) indices.Add(s + i); }
+		// Adds vertices only; triangles over them come from AddTriangle.
+		public void AddUIVertexRange(IEnumerable<UIVertex> vertices) => verts.AddRange(vertices);
 		public void PopulateUIVertex(ref UIVertex v, int i) => v = verts[i];
 		public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); foreach (var i in indices) stream.Add(verts[i]); }
 		public void Dispose() => Clear();

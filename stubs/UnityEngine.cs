@@ -342,6 +342,7 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
+		public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
@@ -832,6 +833,9 @@ namespace UnityEngine
 	public class Camera : Behaviour { public static Camera main; public float fieldOfView = 60f; }
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; public int sortingOrder; public bool overrideSorting; }
+	public class AudioClip : Object { }
+	// Plays nothing; keeps the last clip asked for.
+	public class AudioSource : Behaviour { public AudioClip lastPlayed; public void PlayOneShot(AudioClip clip) => lastPlayed = clip; }
 	public class CanvasGroup : Behaviour { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
 	public class CanvasRenderer : Component { }
 
