@@ -244,9 +244,38 @@ namespace PassiveTree
             throw null;
         }
 
+        /// <summary>
+        /// Reads rows stored as ';'-separated records of '|'-separated fields,
+        /// Source|Stat|Value[|Form[|Key[|Resource]]]: enums by name or number, Value in invariant
+        /// digits, an empty Key for a stat mod. Null or empty text gives no rows, a record whose
+        /// stat or value does not parse is skipped, and a missing or unreadable Form or Resource
+        /// reads as the enum's default.
+        /// </summary>
         public static List<Row> Decode(string raw)
         {
-            throw null;
+            var rows = new List<Row>();
+            if (string.IsNullOrEmpty(raw)) return rows;
+            foreach (string record in raw.Split(';'))
+            {
+                string[] f = record.Split('|');
+                if (f.Length < 3 || !Enum.TryParse(f[1], out Stat stat)
+                    || !float.TryParse(f[2], System.Globalization.NumberStyles.Float,
+                        System.Globalization.CultureInfo.InvariantCulture, out float value))
+                    continue;
+                rows.Add(new Row
+                {
+                    Source = f[0],
+                    Mod = new Mod
+                    {
+                        Stat = stat,
+                        Value = value,
+                        Form = f.Length > 3 && Enum.TryParse(f[3], out Form form) ? form : default,
+                        Key = f.Length > 4 && f[4] != "" ? f[4] : null,
+                    },
+                    Resource = f.Length > 5 && Enum.TryParse(f[5], out Subject resource) ? resource : Subject.None,
+                });
+            }
+            return rows;
         }
 
         public static bool RollImprove(List<Row> rows, string source, Mod mod, float chance, float roll)
@@ -297,9 +326,14 @@ namespace PassiveTree
             throw null;
         }
 
+        /// <summary>
+        /// The mods of the affix rows stored on the item under Key, in stored order; an item with
+        /// nothing stored has none.
+        /// </summary>
         public static IEnumerable<Mod> Mods(ItemDrop.ItemData item)
         {
-            throw null;
+            item.m_customData.TryGetValue(Key, out string raw);
+            return ItemAffixCodec.Decode(raw).ConvertAll(row => row.Mod);
         }
 
         public static bool Has(ItemDrop.ItemData item, Stat stat)

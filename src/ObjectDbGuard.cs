@@ -1,5 +1,6 @@
 /*
- * Declares an empty internal class marked as a Harmony patch on ObjectDB's UpdateRegisters.
+ * Harmony patch on ObjectDB's UpdateRegisters: before the items are indexed, entries whose prefab
+ * is gone (null or destroyed) are dropped from m_items, so the index never reads a dead prefab.
  */
 using HarmonyLib;
 using Jotunn.Entities;
@@ -11,5 +12,9 @@ namespace PassiveTree
   [HarmonyPatch(typeof(ObjectDB), "UpdateRegisters")]
   internal static class ObjectDbGuard
   {
+    private static void Prefix(ObjectDB __instance)
+    {
+      __instance.m_items.RemoveAll(go => go == null);
+    }
   }
 }

@@ -127,7 +127,7 @@ public static class Tree
 			Tags = new List<string> { "status-effect", WellKnown.EntryArrow },
 			TopicTerms = new List<string> { "tree_arrow_identity_description" },
 			Branch = Branch.Neutral,
-			Size = NodeSize.Medium,
+			Size = NodeSize.Notable,
 			Pos = default,
 			Links = new List<string> { RootId },
 			Options = new List<NodeOption>
@@ -142,7 +142,7 @@ public static class Tree
 			Id = Gate.Exit,
 			Tags = new List<string> { WellKnown.ExitArrow },
 			TopicTerms = new List<string> { "tree_arrow_identity_description" },
-			Branch = Branch.Neutral, Size = NodeSize.Medium, Pos = default,
+			Branch = Branch.Neutral, Size = NodeSize.Notable, Pos = default,
 			Links = new List<string> { RootId },
 			MasteryUnlocks = new List<string>(),
 			Options = new List<NodeOption>

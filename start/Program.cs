@@ -38,7 +38,7 @@ public static class Start
 	public static void Frame()
 	{
 		foreach (var b in driven)
-			b.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(b, null);
+			b.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)?.Invoke(b, null);
 	}
 
 	/// <summary>A line typed into the game's console.</summary>

@@ -23,6 +23,8 @@ public class ItemDrop : MonoBehaviour
 			public float m_maxDurability = 100f;
 			public float m_food, m_foodStamina;
 			public HitData.DamageTypes m_damages;
+			public string m_setName = "";
+			public int m_setSize;
 		}
 
 		public SharedData m_shared = new SharedData();
@@ -32,6 +34,7 @@ public class ItemDrop : MonoBehaviour
 		public bool m_equipped;
 		public Vector2i m_gridPos;
 		public GameObject m_dropPrefab;
+		public Dictionary<string, string> m_customData = new Dictionary<string, string>();
 
 		public ItemData Clone() => (ItemData)MemberwiseClone();
 		public float Weight() => m_shared.m_weight * m_stack;
@@ -74,6 +77,7 @@ public class Inventory
 	}
 
 	/// <summary>Adds a fresh item made from the named prefab; null when there's no such prefab or no room.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
 	public ItemDrop.ItemData AddItem(string name, int stack, int quality, int variant, long crafterID, string crafterName)
 	{
 		var drop = ObjectDB.instance ? ObjectDB.instance.GetItemPrefab(name)?.GetComponent<ItemDrop>() : null;

@@ -50,13 +50,13 @@ internal static partial class State
         foreach (var item in Belt.Items(player)) Carry.Note(item);
     }
     public static bool Unlocked(ItemDrop.ItemData item) => item != null && Records.TryUnlock(Prefab(item));
-    public static bool CanHide(Slot slot) => slot is Slot.Helmet or Slot.Chest or Slot.Legs or Slot.Shoulder;
+    public static bool CanHide(Slot slot) => slot is Slot.Helmet or Slot.Chest or Slot.Legs or Slot.Cape;
     public static bool IsBelt(ItemDrop.ItemData item) => item?.m_shared?.m_itemType == ItemDrop.ItemData.ItemType.Customization;
     /// <summary>
     /// Only customization items map to a slot, and only when BeltRings is On; a null result makes
     /// Assign and AssignFrom refuse.
     /// </summary>
-    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && PT_Config.BeltRings.Value == PT_Config.UtilityMode.On ? Slot.Ring : null;
+    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && PT_Config.BeltRings.Value == PT_Config.UtilityMode.On ? Slot.Utility : null;
 
     /// <summary>
     /// n picks a tool role: 0 takes damaging items that are neither bows nor consumables, 1 takes
