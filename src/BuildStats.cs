@@ -10,6 +10,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using BepInEx;
@@ -1237,9 +1238,20 @@ public static class Conveniences
 		return "";
 	}
 
+	/// <summary>
+	/// Adds the chests within reach of the centre to into, nearest first, and returns it.
+	/// </summary>
 	public static List<Container> Around(Vector3 centre, float reach, List<Container> into)
 	{
-		return new List<Container>();
+		foreach (Container c in UnityEngine.Object.FindObjectsOfType<Container>())
+		{
+			if (Vector3.Distance(c.transform.position, centre) <= reach)
+			{
+				into.Add(c);
+			}
+		}
+		into.Sort((a, b) => Vector3.Distance(a.transform.position, centre).CompareTo(Vector3.Distance(b.transform.position, centre)));
+		return into;
 	}
 
 	public static int StockOf(Player p, string name)
@@ -1336,6 +1348,51 @@ public static class Conveniences
 			public CraftingStation Station;
 
 			public readonly Dictionary<string, int> Before = new Dictionary<string, int>();
+		}
+
+		/// <summary>
+		/// Before the game takes the resources, what the player lacks is fetched from the chests in
+		/// reach: ChestReachStation around the crafting station in use, else ChestReachHand around
+		/// the player. Before keeps what the player held of each resource.
+		/// </summary>
+		private static void Prefix(Player __instance, Piece.Requirement[] requirements, int qualityLevel, int itemQuality, int multiplier, out Bill __state)
+		{
+			CraftingStation station = __instance.GetCurrentCraftingStation();
+			__state = new Bill { On = true, Requirements = requirements, Quality = qualityLevel, ItemQuality = itemQuality, Multiplier = multiplier, Station = station };
+			Inventory inv = __instance.GetInventory();
+			List<Container> chests = Around(station ? station.transform.position : __instance.transform.position,
+				station ? Plugin.ChestReachStation.Value : Plugin.ChestReachHand.Value, new List<Container>());
+			foreach (Piece.Requirement r in requirements)
+			{
+				if (r.m_resItem == null)
+				{
+					continue;
+				}
+				string name = r.m_resItem.m_itemData.m_shared.m_name;
+				int held = __state.Before[name] = inv.CountItems(name, itemQuality);
+				int need = r.GetAmount(qualityLevel) * multiplier - held;
+				foreach (Container c in chests)
+				{
+					foreach (ItemDrop.ItemData item in c.GetInventory().GetAllItems().ToArray())
+					{
+						if (need <= 0 || item.m_shared.m_name != name || (itemQuality >= 0 && item.m_quality != itemQuality))
+						{
+							continue;
+						}
+						ItemDrop.ItemData taken = item.Clone();
+						taken.m_stack = Mathf.Min(need, item.m_stack);
+						if (!inv.AddItem(taken))
+						{
+							break;
+						}
+						need -= taken.m_stack;
+						if ((item.m_stack -= taken.m_stack) <= 0)
+						{
+							c.GetInventory().RemoveItem(item);
+						}
+					}
+				}
+			}
 		}
 	}
 }

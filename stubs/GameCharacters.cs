@@ -99,6 +99,8 @@ public class Player : Humanoid
 	static readonly List<Player> s_players = new List<Player>();
 	public Skills m_skills = new Skills();
 	public long m_playerID = 1;
+	public CraftingStation m_currentStation;
+	public CraftingStation GetCurrentCraftingStation() => m_currentStation;
 	public string m_playerName = "Player";
 	public float m_maxCarryWeight = 300f;
 	public int m_comfortLevel;

@@ -176,7 +176,11 @@ public class CraftingStation : MonoBehaviour { public string m_name = ""; }
 
 public class CookingStation : MonoBehaviour { }
 
-public class Container : MonoBehaviour { }
+public class Container : MonoBehaviour
+{
+	public Inventory m_inventory = new Inventory("Chest", null, 5, 4);
+	public Inventory GetInventory() => m_inventory;
+}
 
 public class DropTable { }
 

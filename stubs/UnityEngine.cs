@@ -31,6 +31,9 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object o) { if (o) o.Kill(); }
 		internal virtual void Kill() => dead = true;
 		public static void DontDestroyOnLoad(Object target) { }
+		// Every component ever added; FindObjectsOfType skips destroyed and inactive ones.
+		internal static readonly List<Component> live = new List<Component>();
+		public static T[] FindObjectsOfType<T>() where T : Component => live.OfType<T>().Where(c => c && c.gameObject.activeInHierarchy).ToArray();
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, true);
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => (T)Copy(original, parent, worldPositionStays);
@@ -114,7 +117,7 @@ namespace UnityEngine
 		public bool activeInHierarchy => active && !dead && (transform.parentT == null || transform.parentT.go.activeInHierarchy);
 		public bool CompareTag(string t) => tag == t;
 
-		void Attach(Component c) { c.go = this; comps.Add(c); }
+		void Attach(Component c) { c.go = this; comps.Add(c); live.Add(c); }
 
 		// Required components come first; a behaviour on an active object wakes at once, otherwise
 		// when its object comes on.
