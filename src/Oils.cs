@@ -1,9 +1,10 @@
 /*
  * Describes the four weapon oils and their timing. All lists one Kind each for fire, frost,
  * lightning and poison, each with a display name, icon, damage type, tint and an Add of 200, and
- * Shown and Told give the names used in text. The query and action members return fixed values: no
- * item has an oil, Left, Amount and Power are 0, Takes refuses, and Tick, AddTo, Relabel and the
- * Glow methods do nothing.
+ * Shown and Told give the names used in text. An oiled item keeps its oil's id and the time it was
+ * applied in its custom data under Key; the oil adds its damage type to the weapon's hits until its
+ * Seconds have run out, when Tick wipes it. Relabel and the Glow methods only concern the look and
+ * do nothing here.
  */
 using System;
 using UnityEngine;
@@ -79,31 +80,67 @@ namespace PassiveTree
         public static double Now => ZNet.instance != null
             ? ZNet.instance.GetTimeSeconds() : Time.realtimeSinceStartup;
 
-        /// <summary>
-        /// Reports no oil and a time of 0 for every item.
-        /// </summary>
-        public static (Kind, double) On(ItemDrop.ItemData item) => (null, 0d);
+        /// <summary>Custom data key of an item's oil: "id|time applied".</summary>
+        public const string Key = "pt.oil";
 
-        public static float Left(ItemDrop.ItemData item) => 0f;
+        /// <summary>
+        /// The item's oil and the time it was applied; no oil gives null and 0.
+        /// </summary>
+        public static (Kind, double) On(ItemDrop.ItemData item)
+        {
+            if (item?.m_customData == null || !item.m_customData.TryGetValue(Key, out var text)) return (null, 0d);
+            var parts = text.Split('|');
+            var kind = Array.Find(All, k => k.Id == parts[0]);
+            return kind != null && parts.Length > 1 && double.TryParse(parts[1], System.Globalization.NumberStyles.Float,
+                System.Globalization.CultureInfo.InvariantCulture, out var at) ? (kind, at) : (null, 0d);
+        }
+
+        /// <summary>Seconds the oil has left, 0 without one.</summary>
+        public static float Left(ItemDrop.ItemData item)
+        {
+            var (kind, at) = On(item);
+            return kind == null ? 0f : Mathf.Max(0f, (float)(Seconds - (Now - at)));
+        }
 
         public static bool Rubbing => false;
 
         /// <summary>
-        /// Always refuses and leaves why null, so callers have no reason to show.
+        /// A sword or dagger takes an oil; anything else refuses and says why.
         /// </summary>
         public static bool Takes(ItemDrop.ItemData weapon, out string why)
         {
-            why = null;
-            return false;
+            var skill = weapon?.m_shared.m_skillType;
+            why = skill == Skills.SkillType.Swords || skill == Skills.SkillType.Knives ? null : "only a sword or dagger takes an oil";
+            return why == null;
         }
 
-        public static void Tick(Player p) { }
+        /// <summary>Wipes the oils that have run out from the player's items.</summary>
+        public static void Tick(Player p)
+        {
+            if (p == null) return;
+            foreach (var item in p.GetInventory().GetAllItems())
+                if (On(item).Item1 != null && Left(item) <= 0f) item.m_customData.Remove(Key);
+        }
 
-        public static float Amount(ItemDrop.ItemData weapon) => 0f;
+        /// <summary>The share of the oil still on the weapon, 1 when fresh and 0 when gone.</summary>
+        public static float Amount(ItemDrop.ItemData weapon) => Left(weapon) / Seconds;
 
-        public static float Power(ItemDrop.ItemData weapon) => 0f;
+        /// <summary>The damage the oil adds to each hit while any of it is left.</summary>
+        public static float Power(ItemDrop.ItemData weapon) => Left(weapon) > 0f ? On(weapon).Item1.Add : 0f;
 
-        public static void AddTo(HitData hit, ItemDrop.ItemData weapon) { }
+        /// <summary>Adds the oil's damage, of its own type, to the weapon's hit.</summary>
+        public static void AddTo(HitData hit, ItemDrop.ItemData weapon)
+        {
+            float power = Power(weapon);
+            if (hit == null || power <= 0f) return;
+            switch (On(weapon).Item1.Type)
+            {
+                case HitData.DamageType.Fire: hit.m_damage.m_fire += power; break;
+                case HitData.DamageType.Frost: hit.m_damage.m_frost += power; break;
+                case HitData.DamageType.Lightning: hit.m_damage.m_lightning += power; break;
+                case HitData.DamageType.Poison: hit.m_damage.m_poison += power; break;
+            }
+        }
 
         /// <summary>
         /// Returns 0 for every damage type.

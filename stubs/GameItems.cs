@@ -23,6 +23,7 @@ public class ItemDrop : MonoBehaviour
 			public float m_maxDurability = 100f;
 			public float m_food, m_foodStamina;
 			public HitData.DamageTypes m_damages;
+			public Skills.SkillType m_skillType = Skills.SkillType.None;
 			public string m_setName = "";
 			public int m_setSize;
 		}

@@ -1,0 +1,56 @@
+using System.Globalization;
+using PassiveTree;
+using UnityEngine;
+using Xunit;
+
+[Collection("plug-in")]
+public class OilsTests
+{
+	static ItemDrop.ItemData Weapon(Skills.SkillType skill) => new() { m_shared = new() { m_name = "blade", m_skillType = skill } };
+
+	static void Oil(ItemDrop.ItemData item, string id, double secondsAgo)
+		=> item.m_customData[Oils.Key] = id + "|" + (Oils.Now - secondsAgo).ToString(CultureInfo.InvariantCulture);
+
+	[Fact]
+	public void AFireOilAddsFireToASwordsHitsUntilItWearsOff()
+	{
+		_ = Loaded.Plugin;
+		var sword = Weapon(Skills.SkillType.Swords);
+		Assert.True(Oils.Takes(sword, out _));
+		Oil(sword, "fire", 0);
+		var hit = new HitData();
+		Oils.AddTo(hit, sword);
+		Assert.Equal(200f, hit.m_damage.m_fire);
+		Assert.Equal(Oils.Seconds, Oils.Left(sword), 0);
+
+		var p = new GameObject("oiler").AddComponent<Player>();
+		p.GetInventory().AddItem(sword);
+		Oil(sword, "fire", Oils.Seconds);
+		Assert.Equal(0f, Oils.Left(sword));
+		Oils.Tick(p);
+		Assert.Null(Oils.On(sword).Item1);
+		var later = new HitData();
+		Oils.AddTo(later, sword);
+		Assert.Equal(0f, later.m_damage.GetTotalDamage());
+		Object.Destroy(p.gameObject);
+	}
+
+	[Fact]
+	public void OnlySwordsAndDaggersTakeAnOil()
+	{
+		Assert.True(Oils.Takes(Weapon(Skills.SkillType.Knives), out var none));
+		Assert.Null(none);
+		Assert.False(Oils.Takes(Weapon(Skills.SkillType.Clubs), out var why));
+		Assert.NotNull(why);
+	}
+
+	[Fact]
+	public void AHalfWornOilKeepsItsPowerAndHalfItsAmount()
+	{
+		_ = Loaded.Plugin;
+		var knife = Weapon(Skills.SkillType.Knives);
+		Oil(knife, "frost", Oils.Seconds / 2);
+		Assert.Equal(0.5f, Oils.Amount(knife), 2);
+		Assert.Equal(200f, Oils.Power(knife));
+	}
+}
