@@ -176,8 +176,7 @@ namespace PassiveTree
             EnemyStatusScale = B(c, enemies, "StatusScale", 1f, "Size of enemies' statuses.");
             EnemyBarScale = B(c, enemies, "BarScale", 1f, "Size of enemies' bars.");
             EnemyNumberScale = B(c, enemies, "NumberScale", 1f, "Size of enemies' numbers.");
-            foreach (var entry in c)
-                if (entry.Key.Section == xp) c.SettingChanged += (s, e) => { if (e.ChangedSetting == entry.Value) RefreshNumbers(); };
+            c.SettingChanged += (s, e) => { if (e.ChangedSetting.Definition.Section == xp) RefreshNumbers(); };
         }
 
         /// <summary>

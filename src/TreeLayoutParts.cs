@@ -29,18 +29,19 @@ public static class RingPaths
 	{
 		Ring.Clear();
 		if (!nodes.ContainsKey(rootId)) return;
+		// Links count both ways, whichever end wrote them.
+		var next = nodes.Keys.ToDictionary(id => id, id => new List<string>());
+		foreach (var (id, n) in nodes)
+			foreach (var l in n.Links ?? Enumerable.Empty<string>())
+				if (next.ContainsKey(l)) { next[id].Add(l); next[l].Add(id); }
 		var queue = new Queue<string>();
 		Ring[rootId] = 0;
 		queue.Enqueue(rootId);
 		while (queue.Count > 0)
 		{
 			string id = queue.Dequeue();
-			foreach (var n in nodes.Values)
-				if (!Ring.ContainsKey(n.Id) && (n.Links?.Contains(id) == true || nodes[id].Links?.Contains(n.Id) == true))
-				{
-					Ring[n.Id] = Ring[id] + 1;
-					queue.Enqueue(n.Id);
-				}
+			foreach (var l in next[id])
+				if (Ring.TryAdd(l, Ring[id] + 1)) queue.Enqueue(l);
 		}
 	}
 }

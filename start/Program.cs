@@ -12,7 +12,9 @@ using UnityEngine;
 
 public static class Start
 {
-	static readonly List<MonoBehaviour> driven = new List<MonoBehaviour>();
+	static readonly List<(MonoBehaviour, MethodInfo)> driven = new List<(MonoBehaviour, MethodInfo)>();
+
+	static void Drive(MonoBehaviour b) => driven.Add((b, b.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)));
 
 	/// <summary>Makes the stand-in world and loads the plug-in; returns it once Awake has run.</summary>
 	public static Plugin Boot()
@@ -27,18 +29,17 @@ public static class Start
 		}
 		db.UpdateRegisters();
 		new GameObject("Console").AddComponent<Terminal>();
-		driven.Add(new GameObject("ZNet").AddComponent<ZNet>());
-		driven.Add(Player.m_localPlayer = new GameObject("Player").AddComponent<Player>());
+		Drive(new GameObject("ZNet").AddComponent<ZNet>());
+		Drive(Player.m_localPlayer = new GameObject("Player").AddComponent<Player>());
 		var plugin = new GameObject("BepInEx_Manager").AddComponent<Plugin>();
-		driven.Add(plugin);
+		Drive(plugin);
 		return plugin;
 	}
 
 	/// <summary>One frame: Update on each driven behaviour.</summary>
 	public static void Frame()
 	{
-		foreach (var b in driven)
-			b.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)?.Invoke(b, null);
+		foreach (var (b, update) in driven) update?.Invoke(b, null);
 	}
 
 	/// <summary>A line typed into the game's console.</summary>

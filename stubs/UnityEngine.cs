@@ -31,9 +31,13 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object o) { if (o) o.Kill(); }
 		internal virtual void Kill() => dead = true;
 		public static void DontDestroyOnLoad(Object target) { }
-		// Every component ever added; FindObjectsOfType skips destroyed and inactive ones.
+		// Components added; FindObjectsOfType drops the destroyed ones and skips inactive ones.
 		internal static readonly List<Component> live = new List<Component>();
-		public static T[] FindObjectsOfType<T>() where T : Component => live.OfType<T>().Where(c => c && c.gameObject.activeInHierarchy).ToArray();
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			live.RemoveAll(c => !c);
+			return live.OfType<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+		}
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, true);
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => (T)Copy(original, parent, worldPositionStays);

@@ -75,7 +75,12 @@ internal static partial class State
         static readonly HashSet<string> unlocked = new();
         static readonly HashSet<(long, int, string)> off = new();
 
-        public static bool TryUnlock(string prefab) => prefab != null && (unlocked.Add(prefab) || true);
+        public static bool TryUnlock(string prefab)
+        {
+            if (prefab == null) return false;
+            unlocked.Add(prefab);
+            return true;
+        }
         public static bool Known(string prefab) => prefab != null && unlocked.Contains(prefab);
         public static bool Enabled(long player, int slot, string what) => !off.Contains((player, slot, what));
         /// <summary>The skins of an item: its carried copy, once its look is known.</summary>
