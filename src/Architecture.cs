@@ -42,7 +42,7 @@ namespace PassiveTree
 
         public static float Length(float max)
         {
-            throw null;
+            return max / 25f * PixelsPer25;
         }
     }
 

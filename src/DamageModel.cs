@@ -21,8 +21,25 @@ namespace PassiveTree
             DmgType.Pickaxe, DmgType.Fire, DmgType.Frost, DmgType.Lightning };
         public static bool IsPhysical(DmgType t) { return t == DmgType.Blunt || t == DmgType.Slash || t == DmgType.Pierce || t == DmgType.Chop || t == DmgType.Pickaxe; }
         public static bool IsElemental(DmgType t) { return t == DmgType.Fire || t == DmgType.Frost || t == DmgType.Lightning; }
-        public static float Get(ref HitData.DamageTypes d, DmgType t) { return 0; }
-        public static void Set(ref HitData.DamageTypes d, DmgType t, float v) { }
+        /// <summary>Reads and writes the hit's field for the type.</summary>
+        public static float Get(ref HitData.DamageTypes d, DmgType t) { return Field(ref d, t); }
+        public static void Set(ref HitData.DamageTypes d, DmgType t, float v) { Field(ref d, t) = v; }
+        static ref float Field(ref HitData.DamageTypes d, DmgType t)
+        {
+            switch (t)
+            {
+                case DmgType.Blunt: return ref d.m_blunt;
+                case DmgType.Slash: return ref d.m_slash;
+                case DmgType.Pierce: return ref d.m_pierce;
+                case DmgType.Chop: return ref d.m_chop;
+                case DmgType.Pickaxe: return ref d.m_pickaxe;
+                case DmgType.Fire: return ref d.m_fire;
+                case DmgType.Frost: return ref d.m_frost;
+                case DmgType.Lightning: return ref d.m_lightning;
+                case DmgType.Poison: return ref d.m_poison;
+                default: return ref d.m_spirit;
+            }
+        }
         public static Subject SubjectOf(DmgType t) { return Sub.Blunt; }
         public static float Slot(StatSet s, Subject over) { return 0; }
         public static float SlotFlat(StatSet s, Subject over) { return 0; }

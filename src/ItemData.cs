@@ -239,9 +239,14 @@ namespace PassiveTree
             public Subject Resource;
         }
 
+        /// <summary>Writes the rows in the format Decode reads, enums by name.</summary>
         public static string Encode(IList<Row> rows)
         {
-            throw null;
+            var records = new List<string>();
+            foreach (var row in rows)
+                records.Add(string.Join("|", row.Source, row.Stat, row.Value.ToString("R", System.Globalization.CultureInfo.InvariantCulture),
+                    row.Mod?.Form ?? default, row.Mod?.Key ?? "", row.Resource));
+            return string.Join(";", records);
         }
 
         /// <summary>
@@ -336,9 +341,11 @@ namespace PassiveTree
             return ItemAffixCodec.Decode(raw).ConvertAll(row => row.Mod);
         }
 
+        /// <summary>True when one of the item's stored mods is of the stat.</summary>
         public static bool Has(ItemDrop.ItemData item, Stat stat)
         {
-            throw null;
+            foreach (var mod in Mods(item)) if (mod.Stat == stat) return true;
+            return false;
         }
 
         /// <summary>
