@@ -1074,8 +1074,8 @@ public static class Conditions
 	{
 		// A missing local player never meets a player-based case: Wet falls back to false,
 		// Encumbered becomes 0 > 0, and Comfort compares a null level, which is false.
-		// EnemyWithinRange passes twice the gear contribution of AoeRange or ThrowRange when over
-		// names one of them, and of MeleeReach otherwise, so a melee reach of 2.5 hands Near the
+		// Near passes twice the gear contribution of Area or Throwing when over names one of
+		// them, and of Melee otherwise, so a melee reach of 2.5 hands Near the
 		// value 5. WieldedReloaded counts any item in the right hand. Encumbered needs the weight
 		// to be strictly above the carry limit.
 		return c switch

@@ -20,7 +20,7 @@ namespace PassiveTree
         public static bool ForeignLevels { get { return OpenRun(); } }
         public static int Of(Character c) { return c == null ? 0 : IsTame(c) && StarsWhenTamed ? Mathf.Max(RecordedStars(c), Native(c)) : RecordedStars(c); }
         /// <summary>
-        /// Bands: up to 1 star is Common, 2 to 3 Uncommon, 4 to 5 Rare, 6 to 7 Epic, and 8 or more
+        /// Bands: up to 1 star is Common, 2 to 3 Magic, 4 to 5 Rare, 6 to 7 Unique, and 8 or more
         /// Legendary. Zero and negative counts are Common.
         /// </summary>
         public static ItemRarity Tier(int stars) { return stars <= 1 ? ItemRarity.Common : stars <= 3 ? ItemRarity.Magic : stars <= 5 ? ItemRarity.Rare : stars <= 7 ? ItemRarity.Unique : ItemRarity.Legendary; }

@@ -62,6 +62,7 @@ namespace PassiveTree
             BuildLibrary.Watch();
             HealthReport.Begin();
             TreeValues.Begin();
+            Gear.Words.Teach();
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

@@ -1,7 +1,7 @@
 /*
  * What the plugin offers the build library: the Journeys skill, the allocated points, a folder
- * watcher, a queue of work run on the main thread by Update, and OnDispose, raised when the
- * plugin is destroyed.
+ * watcher, a queue of work run on the main thread by Update, which also ticks the local player's
+ * gear, and OnDispose, raised when the plugin is destroyed.
  */
 using System;
 using System.Collections.Concurrent;
@@ -27,7 +27,12 @@ namespace PassiveTree
         /// Runs the action on the main thread at the next Update.
         /// </summary>
         public static void OnMain(Action action) => onMain.Enqueue(action);
-        void Update() { while (onMain.TryDequeue(out var action)) action(); }
+        void Update()
+        {
+            while (onMain.TryDequeue(out var action)) action();
+            Gear.UtilitySlots.Tick(Player.m_localPlayer);
+            Gear.ToolBar.Tick(Player.m_localPlayer);
+        }
         void OnDestroy() => OnDispose?.Invoke();
 
         /// <summary>

@@ -13,7 +13,7 @@ public sealed class Progress
 {
 	public static Progress Current = new Progress();
 	/// Trinket slots the tree opens, and the extra ones the key drawers add.
-	public static int TreeSlots = 3, KeyDrawers = 1;
+	public static int TreeSlots = 7, KeyDrawers = 1;
 
 	/// Allocated node ids.
 	public readonly HashSet<string> Nodes = new(StringComparer.Ordinal);

@@ -110,15 +110,22 @@ public class InventoryGui : MonoBehaviour
 {
 	public static InventoryGui instance;
 	public Recipe m_craftRecipe;
+	/// <summary>The item being upgraded, or null to craft a new one.</summary>
+	public ItemDrop.ItemData m_craftUpgradeItem;
 	void Awake() => instance = this;
 
-	/// <summary>Crafts the selected recipe: takes its resources and gives the item.</summary>
+	/// <summary>Crafts the selected recipe: takes its resources and gives the item. An upgrade takes
+	/// the old item off and out, and gives one a quality higher in its cell.</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void DoCrafting(Player player)
 	{
 		if (m_craftRecipe == null || m_craftRecipe.m_item == null) return;
-		player.ConsumeResources(m_craftRecipe.m_resources, 1);
-		player.GetInventory().AddItem(m_craftRecipe.m_item.name, m_craftRecipe.m_amount, 1, 0, player.GetPlayerID(), player.GetPlayerName());
+		var old = m_craftUpgradeItem;
+		int quality = (old?.m_quality ?? 0) + 1;
+		player.ConsumeResources(m_craftRecipe.m_resources, quality);
+		if (old != null) { player.UnequipItem(old); player.GetInventory().RemoveItem(old); }
+		var made = player.GetInventory().AddItem(m_craftRecipe.m_item.name, m_craftRecipe.m_amount, quality, 0, player.GetPlayerID(), player.GetPlayerName());
+		if (made != null && old != null) made.m_gridPos = old.m_gridPos;
 	}
 }
 

@@ -129,6 +129,8 @@ internal static partial class State
             _ => ItemDrop.ItemData.ItemType.None
         };
         public static bool Accepts(ItemDrop.ItemData.ItemType type, ItemDrop.ItemData item) => type != ItemDrop.ItemData.ItemType.None && item.m_shared.m_itemType == type;
+        /// <summary>The item the player wears in an apparel slot; null for other slots.</summary>
+        public static ItemDrop.ItemData Worn(Player p, Slot slot) => p?.GetInventory().GetAllItems().FirstOrDefault(i => i.m_equipped && Accepts(ApparelSlot((int)slot), i));
     }
 
     /// <summary>Items hidden on their wearer, and whether a look is still on the player.</summary>

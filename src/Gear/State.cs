@@ -2,7 +2,7 @@
  * Gives the gear features one static entry point. Equipment reads and belt actions are handed to
  * Belt, unlock and skin records come from Records, carried items are noted into Carry, and applied
  * looks are cached in Looks. Items are keyed by drop prefab name, falling back to the shared name.
- * Utility binding goes through only when the config routes customization items to the ring slot.
+ * Utility binding goes through only when the config routes customization items to the utility slot.
  * Skin refusals are checked in a fixed order that ends with a count of runes in the player's
  * inventory.
  */
@@ -127,7 +127,7 @@ internal static partial class State
 
     // Why a slot cannot take this skin right now, or null when it can.
     public static string Refusal(Player p, Slot slot, ItemDrop.ItemData skin) =>
-        RefusalFor(p, Item(p, slot), skin, CanHide(slot));
+        RefusalFor(p, Equipment.Worn(p, slot) ?? Item(p, slot), skin, CanHide(slot));
 
     /// <summary>
     /// Two different items with equal rendered display names count as the same look.

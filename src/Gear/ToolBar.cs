@@ -1,5 +1,5 @@
 /*
- * Drives a quick-use tool bar on the HUD. Each tick either hides it or builds it lazily and
+ * Drives a quick-use tool bar on the HUD. Each tick either hides it or shows it, built lazily, and
  * refills every element from the player. Visibility depends on a live player plus the bar, config
  * and Stubborn gates, which ForceShow overrides.
  */
@@ -25,6 +25,7 @@ internal static partial class ToolBar
         // Build may fail to create the root, so this second check stops Fill from running without
         // one.
         if (root == null) return;
+        root.SetActive(true);
         foreach (var e in elements) Fill(e.Key, e.Value);
     }
 
