@@ -284,10 +284,10 @@ public static partial class BuildLibrary
 		string stripped = CharacterShare.Strip(code);
 		foreach (Entry held in store)
 		{
-			// Compares the header-free input with each stored code by exact string equality.
+			// Compares the header-free input with each stored code, its header stripped too.
 			// Example: name " Tank " against a held entry labelled v3 gives "Tank (v3) is already
 			// in your builds".
-			if (held.Code == stripped)
+			if (CharacterShare.Strip(held.Code) == stripped)
 			{
 				string lead = (string.IsNullOrWhiteSpace(name) ? "" : (name.Trim().Replace("|", "").Replace("\"", "")
 					.Replace("\n", " ")

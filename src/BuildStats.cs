@@ -61,6 +61,9 @@ public static class BuildStats
 
 public static class Built
 {
+	/// The built-in tree's nodes, kept each time it is rebuilt under the remote nodes.
+	public static readonly Dictionary<string, Node> Nodes = new();
+
 	public static void Listen(ZNetView view)
 	{
 	}

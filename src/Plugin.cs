@@ -62,6 +62,8 @@ namespace PassiveTree
             BuildLibrary.Watch();
             HealthReport.Begin();
             TreeValues.Begin();
+            TreeRemote.Applied += TreeValues.Begin;
+            TreeSync.Begin();
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

@@ -105,8 +105,8 @@ public class Node
 	public string Title => Name ?? "tree_notable".Localize();
 
 	public string Told => Name == null ? TreeWords.Say("Choice")
-		: Extra == null ? Locale.Localize(Name)
-		: Locale.Localize(Name) + " — " + Locale.Localize(Extra);
+		: Extra == null ? TreeWords.Say(Name)
+		: TreeWords.Say(Name) + " — " + TreeWords.Say(Extra);
 
 	public string Description
 	{

@@ -82,7 +82,7 @@ public static partial class TreeRemote
 	public static Diff PendingDiff(string id)
 	{
 		if (!Nodes.TryGetValue(id, out var n)) return Diff.None; // foreign
-		if (!Tree.Nodes.ContainsKey(id)) return Diff.None;       // unknown upstream
+		if (!Built.Nodes.ContainsKey(id)) return Diff.None;       // unknown upstream
 		// A node that is both live and built reads as Changed unless it is listed for removal.
 		return Removed.Contains(id) ? Diff.Removed : Diff.Changed;
 	}
@@ -280,7 +280,7 @@ public static partial class TreeRemote
 
 		// Root falls back to the built tree's root when the live nodes lack one, and is null when
 		// neither has it.
-		Root = Nodes.TryGetValue(RootId, out var r) ? r : Tree.Nodes.GetValueOrDefault(RootId);
+		Root = Nodes.TryGetValue(RootId, out var r) ? r : Built.Nodes.GetValueOrDefault(RootId);
 		HuntExtension.EnsureSearch(Nodes);
 
 		Heartbeat.Fresh();

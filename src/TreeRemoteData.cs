@@ -83,6 +83,7 @@ public static partial class TreeRemote
 			Runtime.Network("Treesync", "remote tree rejected (" + why + "): " + error);
 			return;
 		}
+		Runtime.Network("Treesync", $"read nodes {string.Join(", ", data.Nodes.Select(n => n.Id))}; skipped {data.SkippedMods}: {string.Join(", ", data.SkippedNames)}");
 		Text = text;
 		TextHash = HashOf(text);
 		Runtime.PayloadIsAuthority = host;
@@ -114,12 +115,16 @@ public static partial class TreeRemote
 		NodeCount = Nodes.Count;
 	}
 
-	/// Lays the live remote nodes, links and curves over the tree and marks broken nodes; the
-	/// authority takes the live revision and balance.
+	/// Rebuilds the built-in tree, keeps its nodes, lays the live remote nodes over it and marks
+	/// broken nodes; the authority takes the live revision and balance.
 	static void BuildAuthorities()
 	{
 		Authority.Revision = Revision;
 		Authority.Balance = Balance;
+		Tree.Nodes.Clear();
+		Tree.Build();
+		Built.Nodes.Clear();
+		foreach (var kv in Tree.Nodes) Built.Nodes[kv.Key] = kv.Value;
 		foreach (var n in Nodes.Values) Tree.Nodes[n.Id] = n;
 		foreach (var id in Broken)
 			if (Tree.Nodes.TryGetValue(id, out var n)) n.Broken = true;
@@ -144,20 +149,24 @@ public static partial class TreeRemote
 		if (string.IsNullOrEmpty(url)) { UseBuiltin("no remote tree set"); return; }
 		Task.Run(async () =>
 		{
-			var r = new Result { Generation = gen };
-			try
+			// A failed fetch is tried again twice a second until one succeeds or a newer Begin starts.
+			for (var r = new Result { Warning = true }; r.Warning && gen == generation; await Task.Delay(500))
 			{
-				using var http = new HttpClient();
-				r.Text = await http.GetStringAsync(url);
-				if (r.Text.Length > MaxBytes) { r.Text = null; r.Message = "remote tree over the size limit"; r.Warning = true; }
-				else
+				r = new Result { Generation = gen };
+				try
 				{
-					r.Hash = HashOf(r.Text);
-					if (!Parse(r.Text, out r.Data, out r.Message)) r.Warning = true;
+					using var http = new HttpClient();
+					r.Text = await http.GetStringAsync(url);
+					if (r.Text.Length > MaxBytes) { r.Text = null; r.Message = "remote tree over the size limit"; r.Warning = true; }
+					else
+					{
+						r.Hash = HashOf(r.Text);
+						if (!Parse(r.Text, out r.Data, out r.Message)) r.Warning = true;
+					}
 				}
+				catch (Exception e) { r.Message = e.Message; r.Warning = true; }
+				pending = r;
 			}
-			catch (Exception e) { r.Message = e.Message; r.Warning = true; }
-			pending = r;
 		});
 	}
 

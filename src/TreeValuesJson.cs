@@ -182,6 +182,7 @@ public static partial class TreeValues
 			Base = r.Base;
 			Pairs = r.Pairs;
 			Adopt(r.Values, r.Broken, r.Options);
+			Plugin.Log?.LogInfo($"[TreeValues] {TreeValues.Applied} values laid over the tree, {Skipped} skipped");
 			Apply();
 		}
 	}

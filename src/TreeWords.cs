@@ -1,6 +1,6 @@
 /*
- * Key passes a word through with null turned into ""; Say localizes a word and returns "" for
- * null.
+ * Key passes a word through with null turned into ""; Say localizes a word, keeps a word that has
+ * no text and returns "" for null.
  */
 namespace PassiveTree;
 
@@ -10,5 +10,5 @@ namespace PassiveTree;
 public static class TreeWords
 {
 	public static string Key(string word) => word ?? "";
-	public static string Say(string word) => word == null ? "" : Locale.Localize(word);
+	public static string Say(string word) => word == null ? "" : Locale.Localize(word) ?? word;
 }

@@ -54,6 +54,7 @@ public static class Start
 		Boot();
 		Frame();
 		Console.WriteLine("Type console commands; end of input (Ctrl-D) ends.");
-		for (string line; (line = Console.ReadLine()) != null;) Type(line);
+		// The settings file, edited while running, is read back before each line, as the game's settings window sets it.
+		for (string line; (line = Console.ReadLine()) != null;) { Plugin.Instance.Config.Reload(); Type(line); }
 	}
 }

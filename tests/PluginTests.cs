@@ -104,15 +104,19 @@ public class BuildLibraryTests
 		var read = LoadFile().Last();
 		Assert.Equal((stored.Code, stored.Version), (read.Code, read.Version));
 
+		// The draft is stored with its share header; the same build without it is a duplicate.
 		string code = CharacterShare.Strip(stored.Code);
-		string added = BuildLibrary.Add(" Tank ", code);
-		Assert.Equal(stored.Version + " (Tank)", added);
-		Assert.Equal("Tank (" + stored.Version + ") is already in your builds", BuildLibrary.Add("Tank", code));
+		Assert.Equal("Tank (" + stored.Version + ") is already in your builds", BuildLibrary.Add(" Tank ", code));
 		Assert.Equal("that is not a valid code", BuildLibrary.Add("x", "not a code"));
+		BuildLibrary.Remove(0);
+		Assert.Equal(stored.Version + " (Tank)", BuildLibrary.Add(" Tank ", code));
+		Progress.Current.Allocate(Gate.Entry);
+		BuildLibrary.AddDraft();
 
 		BuildLibrary.Move(1, -1);
-		Assert.Equal(new[] { "Tank", null }, LoadFile().Select(e => e.Name));
+		Assert.Equal(new[] { null, "Tank" }, LoadFile().Select(e => e.Name));
 		BuildLibrary.Remove(0);
-		Assert.Equal(new string[] { null }, LoadFile().Select(e => e.Name));
+		Assert.Equal(new[] { "Tank" }, LoadFile().Select(e => e.Name));
+		Progress.Current.Nodes.Remove(Gate.Entry);
 	}
 }
