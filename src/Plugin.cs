@@ -63,6 +63,8 @@ namespace PassiveTree
             HealthReport.Begin();
             TreeValues.Begin();
             Gear.Words.Teach();
+            TreeRemote.Applied += TreeValues.Begin;
+            TreeSync.Begin();
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

@@ -1,7 +1,7 @@
 /*
  * What the plugin offers the build library: the Journeys skill, the allocated points, a folder
  * watcher, a queue of work run on the main thread by Update, which also ticks the local player's
- * gear, and OnDispose, raised when the plugin is destroyed.
+ * gear and the remote tree and values, and OnDispose, raised when the plugin is destroyed.
  */
 using System;
 using System.Collections.Concurrent;
@@ -32,6 +32,8 @@ namespace PassiveTree
             while (onMain.TryDequeue(out var action)) action();
             Gear.UtilitySlots.Tick(Player.m_localPlayer);
             Gear.ToolBar.Tick(Player.m_localPlayer);
+            TreeRemote.Tick();
+            TreeValues.Tick();
         }
         void OnDestroy() => OnDispose?.Invoke();
 
