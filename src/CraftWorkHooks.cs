@@ -20,6 +20,8 @@ namespace PassiveTree
 
         public static void Crafted(Recipe r, int amount, bool upgrade)
         {
+            foreach (string profession in CraftWorkRuntime.Professions(r))
+                CraftWorkCredit.Give(Me, CraftWorkCredit.Context(Me, profession, upgrade ? "upgrade" : "craft", CraftWorkRuntime.Normalize(r.m_item.name), amount));
         }
     }
 }

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace PassiveTree
@@ -29,9 +30,33 @@ namespace PassiveTree
     {
         public static readonly List<KeyValuePair<long, CraftWork>> Applied = new List<KeyValuePair<long, CraftWork>>();
 
+        /// <summary>
+        /// Records the work on each matching task of the local player's journal, retires finished
+        /// tasks within the daily limit, credits each retired task's reward and CraftTaskPoints to
+        /// the craft points, and issues new tasks into the freed slots.
+        /// </summary>
         public static void Apply(string name, long id, CraftWork work)
         {
-            if (work != null && CraftWorkRuntime.Receive(work)) Applied.Add(new KeyValuePair<long, CraftWork>(id, work));
+            if (work == null || !CraftWorkRuntime.Receive(work)) return;
+            Applied.Add(new KeyValuePair<long, CraftWork>(id, work));
+            CraftProgress cp = CraftProgress.Current;
+            int day = CraftWorkRuntime.Day;
+            List<CraftQuestJournal.Active> before = cp.Journal.Tasks.Values.Where(a => a != null).ToList();
+            foreach (CraftTaskSpec spec in CraftTaskCatalog.All.Values.Where(s => s.Matches(work, work.BossStage)))
+                foreach (string key in cp.Journal.Tasks.Keys.ToList())
+                {
+                    CraftQuestJournal.Active a;
+                    // A task finished on a positive day keeps its slot: it is set waiting, for CompleteWaiting to retire.
+                    if (cp.Journal.Record(key, spec.Objective.Event, work.Amount, 0, true, day) == 2 && cp.Journal.Tasks.TryGetValue(key, out a) && a != null) a.FinishedDay = 0;
+                }
+            cp.Journal.CompleteWaiting(day);
+            foreach (CraftQuestJournal.Active a in before.Where(a => !cp.Journal.Tasks.ContainsValue(a)))
+            {
+                int points = a.Reward + Plugin.CraftTaskPoints.Value;
+                cp.Points += points; ++cp.TotalCompleted;
+                Plugin.Log.LogInfo($"Task {a.Task} {a.Event} done {a.Done}/{a.Count}: {points} craft points");
+                CraftWorkRuntime.IssueNow(cp, CraftQuestJournal.ProfessionOf(a.Task));
+            }
         }
     }
 

@@ -25,7 +25,10 @@ namespace PassiveTree
         }
 
         /// <summary>Journey stage from the current player's accepted context.</summary>
-        public static int BossStage { get { return 0; } }
+        public static int BossStage { get { return CraftProgress.Current.Boss.Stage; } }
+
+        /// <summary>The day that the journal's daily limits count: days since 1970, in UTC.</summary>
+        public static int Day { get { return (int)(DateTime.UtcNow - DateTime.UnixEpoch).TotalDays; } }
 
         public static string Normalize(string prefab)
         {
@@ -34,9 +37,10 @@ namespace PassiveTree
             return (prefab ?? "").ToLowerInvariant().Replace("(clone)", "").Trim();
         }
 
+        /// <summary>Crafting experience for the work: its count times CraftXpMultiplier.</summary>
         public static double ActionXP(CraftWork e)
         {
-            return 0;
+            return e == null ? 0 : e.Amount * Plugin.CraftXpMultiplier.Value;
         }
 
         public static bool Accessible(CraftTaskSpec s, Player p)
@@ -61,11 +65,28 @@ namespace PassiveTree
             if (CraftWorkLoad.IssueAllowed(WizardRules.Emergency())) Issue(cp, profession);
         }
 
+        /// <summary>The profession's catalog tasks that the local player can reach, as the journal's objectives.</summary>
+        static IEnumerable<CraftQuestJournal.Objective> Objectives(string profession)
+        {
+            return CraftTaskCatalog.All.Values.Where(s => s.Profession == profession && Accessible(s, Player.m_localPlayer)).Select(s => s.Objective);
+        }
+
+        /// <summary>An objective is drawn only when no task on the board already asks for it.</summary>
+        static Func<CraftQuestJournal.Objective, bool> NotOnBoard(CraftProgress cp)
+        {
+            return o => !cp.Journal.Tasks.Values.Any(a => a != null && a.Event == o.Event);
+        }
+
+        /// <summary>Fills each free slot of the profession from the catalog, sized from its completed tasks.</summary>
         public static void Issue(CraftProgress cp, string profession)
-        {}
+        {
+            for (int i = 0; i < cp.Journal.SlotsOf(profession); ++i) cp.Journal.Issue(profession, cp.Journal.CompletedOf(profession), BossStage, Objectives(profession), NotOnBoard(cp), null);
+        }
 
         public static void IssueAll(CraftProgress cp)
-        {}
+        {
+            foreach (string profession in CraftProgress.Professions) Issue(cp, profession);
+        }
 
         public static int RerollPrice(CraftProgress cp)
         {
@@ -87,9 +108,15 @@ namespace PassiveTree
 
         public enum RerollResult { Done, NoTask, Poor }
 
+        /// <summary>Gives the slot a new task of its profession for RerollPrice Eyes, taken only when the journal rerolls it.</summary>
         public static RerollResult Reroll(CraftProgress cp, string key)
         {
-            return cp == null ? RerollResult.NoTask : RerollResult.Done;
+            if (cp == null) return RerollResult.NoTask;
+            if (!CanAffordReroll(cp)) return RerollResult.Poor;
+            int price = RerollPrice(cp);
+            if (cp.Journal.Reroll(key, Day, cp.Journal.CompletedOf, BossStage, Objectives, new[] { CraftQuestJournal.ProfessionOf(key) }, NotOnBoard(cp), () => UnityEngine.Random.value) == null) return RerollResult.NoTask;
+            Player.m_localPlayer.GetInventory().RemoveItem(CraftronMisc.Eye, price);
+            return RerollResult.Done;
         }
 
         public static double StartOf(CraftQuestJournal.Active task)

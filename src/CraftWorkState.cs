@@ -1,8 +1,8 @@
 /*
  * Stores a player's named numeric values, gated by Known so unregistered keys are neither read nor
  * written. Text shows a value as a long, Once flags a key the first time it is seen, and Limited
- * meters amounts against a cap per time window. Save and Load go through CraftWorkCodec with
- * SchemaVersion, using MigrateKeys for schemas below 6.
+ * meters amounts against a cap per time window. Save and Load go through CraftWorkCodec: Save
+ * writes SchemaVersion and Load reads the saved schema, using MigrateKeys for schemas below 6.
  */
 using System;
 using System.Collections.Generic;
@@ -88,6 +88,7 @@ namespace PassiveTree
         public void Load(IDictionary<string, string> data)
         {
             Values.Clear();
+            SchemaVersion = WorkCodec.Int(data, "schema");
             // Schemas before 6 read through MigrateKeys and later ones through LiveKeys; blank
             // wire values are not taken as zero.
             CraftWorkCodec.Section(data, "", Values, SchemaVersion < 6 ? MigrateKeys : LiveKeys, int.MinValue, int.MaxValue, allowBlankWireZero: false);

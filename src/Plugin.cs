@@ -62,6 +62,7 @@ namespace PassiveTree
             BuildLibrary.Watch();
             HealthReport.Begin();
             TreeValues.Begin();
+            CraftTaskCatalog.Load();
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

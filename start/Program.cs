@@ -2,7 +2,9 @@
  * The start: does the loader's and the game's part on the stand-ins. It makes the world (the
  * object database with a few items, the console, the network and a local player), creates the
  * real Plugin on a GameObject so its Awake runs, drives frames, and passes each line typed on
- * standard input to the console. The plug-in's log goes to standard output.
+ * standard input to the console. The plug-in's log goes to standard output. It also gives the
+ * game (the character's profile, loaded at the start and saved at the end), the crafting panel
+ * with two recipes, and the host's lines for crafting and the task board (Host).
  */
 using System;
 using System.Collections.Generic;
@@ -20,7 +22,7 @@ public static class Start
 	public static Plugin Boot()
 	{
 		var db = new GameObject("ObjectDB").AddComponent<ObjectDB>();
-		foreach (var (name, type) in new[] { ("Wood", ItemDrop.ItemData.ItemType.Material), ("Stone", ItemDrop.ItemData.ItemType.Material), ("AxeStone", ItemDrop.ItemData.ItemType.OneHandedWeapon) })
+		foreach (var (name, type) in new[] { ("Wood", ItemDrop.ItemData.ItemType.Material), ("Stone", ItemDrop.ItemData.ItemType.Material), ("AxeStone", ItemDrop.ItemData.ItemType.OneHandedWeapon), ("Hammer", ItemDrop.ItemData.ItemType.Tool) })
 		{
 			var item = new GameObject(name).AddComponent<ItemDrop>();
 			item.m_itemData.m_shared.m_name = "$item_" + name.ToLowerInvariant();
@@ -33,7 +35,38 @@ public static class Start
 		Drive(Player.m_localPlayer = new GameObject("Player").AddComponent<Player>());
 		var plugin = new GameObject("BepInEx_Manager").AddComponent<Plugin>();
 		Drive(plugin);
+		new GameObject("Game").AddComponent<Game>();
+		new GameObject("InventoryGui").AddComponent<InventoryGui>();
+		foreach (string name in new[] { "AxeStone", "Hammer" })
+		{
+			var recipe = ScriptableObject.CreateInstance<Recipe>();
+			recipe.m_item = db.GetItemPrefab(name).GetComponent<ItemDrop>();
+			db.m_recipes.Add(recipe);
+		}
+		Game.instance.m_playerProfile.LoadPlayerData(Player.m_localPlayer);
 		return plugin;
+	}
+
+	/// <summary>The host's own lines: "craft ITEM" crafts the item's recipe on the crafting panel, "board" prints the task board and the craft points, "reroll SLOT" asks for a new task in the slot; false for any other line.</summary>
+	static bool Host(string line)
+	{
+		string[] words = line.Trim().Split(' ', 2);
+		if (words[0] == "craft" && words.Length > 1)
+		{
+			InventoryGui.instance.m_craftRecipe = ObjectDB.instance.m_recipes.Find(r => r.m_item.name == words[1]);
+			InventoryGui.instance.DoCrafting(Player.m_localPlayer);
+			Console.WriteLine(InventoryGui.instance.m_craftRecipe == null ? "No recipe for " + words[1] : "Crafted " + words[1]);
+		}
+		else if (words[0] == "board")
+		{
+			foreach (var pair in CraftProgress.Current.Journal.Tasks)
+				if (pair.Value != null) Console.WriteLine($"{pair.Key}  {pair.Value.Event}  {pair.Value.Done}/{pair.Value.Count}  reward {pair.Value.Reward}");
+			Console.WriteLine("Craft points: " + CraftProgress.Current.Points);
+		}
+		else if (words[0] == "reroll" && words.Length > 1) Console.WriteLine("Reroll " + words[1] + ": " + CraftWorkRuntime.Reroll(CraftProgress.Current, words[1]));
+		else return false;
+		Frame();
+		return true;
 	}
 
 	/// <summary>One frame: Update on each driven behaviour.</summary>
@@ -54,6 +87,7 @@ public static class Start
 		Boot();
 		Frame();
 		Console.WriteLine("Type console commands; end of input (Ctrl-D) ends.");
-		for (string line; (line = Console.ReadLine()) != null;) Type(line);
+		for (string line; (line = Console.ReadLine()) != null;) if (!Host(line)) Type(line);
+		Game.instance.m_playerProfile.SavePlayerData(Player.m_localPlayer);
 	}
 }

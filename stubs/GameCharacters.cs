@@ -1,7 +1,9 @@
 // Plain stand-in for the game's creatures and players (Character, Humanoid, Player, PlayerProfile,
 // Skills, StatusEffect, SE_Stats, SEMan): health really takes damage, humanoids really hold and
-// equip items, status effects really tick. Rendering, physics, audio: none.
+// equip items, status effects really tick, the profile really keeps the player's data in its file.
+// Rendering, physics, audio: none.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -108,6 +110,8 @@ public class Player : Humanoid
 	public readonly Dictionary<string, string> m_knownTexts = new Dictionary<string, string>();
 	/// <summary>Eaten foods by name, with the seconds each has left.</summary>
 	public readonly Dictionary<string, float> m_foods = new Dictionary<string, float>();
+	/// <summary>Other data kept with the character, by name.</summary>
+	public readonly Dictionary<string, string> m_customData = new Dictionary<string, string>();
 
 	protected override void Awake()
 	{
@@ -146,6 +150,22 @@ public class Player : Humanoid
 		if (toolItem != null) toolItem.m_durability = toolItem.m_shared.m_maxDurability;
 	}
 
+	/// <summary>Writes the character's data: here its custom data.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Save(ZPackage pkg)
+	{
+		pkg.Write(m_customData.Count);
+		foreach (var pair in m_customData) { pkg.Write(pair.Key); pkg.Write(pair.Value); }
+	}
+
+	/// <summary>Reads what Save wrote; an empty package is a new character.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Load(ZPackage pkg)
+	{
+		m_customData.Clear();
+		for (int n = pkg.Size() > 0 ? pkg.ReadInt() : 0; n > 0; n--) m_customData[pkg.ReadString()] = pkg.ReadString();
+	}
+
 	/// <summary>Takes each requirement's amount from the inventory.</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void ConsumeResources(Piece.Requirement[] requirements, int qualityLevel, int itemQuality = -1, int multiplier = 1)
@@ -160,6 +180,20 @@ public class PlayerProfile
 {
 	public Vector3 m_customSpawnPoint;
 	public Vector3 GetCustomSpawnPoint() => m_customSpawnPoint;
+	/// <summary>The character file, under the loader's root folder.</summary>
+	public string m_filename = Path.Combine(BepInEx.Paths.BepInExRootPath, "characters", "player.fch");
+
+	/// <summary>Writes the player's data (Player.Save) to the character file.</summary>
+	public void SavePlayerData(Player player)
+	{
+		var pkg = new ZPackage();
+		player.Save(pkg);
+		Directory.CreateDirectory(Path.GetDirectoryName(m_filename));
+		File.WriteAllBytes(m_filename, pkg.GetArray());
+	}
+
+	/// <summary>Hands the player its data from the character file (Player.Load); a new character has none.</summary>
+	public void LoadPlayerData(Player player) => player.Load(File.Exists(m_filename) ? new ZPackage(File.ReadAllBytes(m_filename)) : new ZPackage());
 }
 
 public class Skills
