@@ -65,6 +65,7 @@ namespace PassiveTree
             Gear.Words.Teach();
             TreeRemote.Applied += TreeValues.Begin;
             TreeSync.Begin();
+            CraftTaskCatalog.Load();
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.
