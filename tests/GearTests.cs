@@ -34,6 +34,7 @@ public class GearTests
 		var worn = Give(p, "HelmetBronze", ItemType.Helmet);
 		var bag = Give(p, "HelmetBronze", ItemType.Helmet);
 		p.EquipItem(worn);
+		var before = InventoryGui.instance;
 		var gui = new GameObject("InventoryGui").AddComponent<InventoryGui>();
 		gui.m_craftRecipe = new Recipe { m_item = Prefab("HelmetBronze", ItemType.Helmet) };
 		ItemDrop.ItemData At(Vector2i pos) => p.GetInventory().GetAllItems().Single(i => i.m_gridPos.x == pos.x && i.m_gridPos.y == pos.y);
@@ -50,6 +51,7 @@ public class GearTests
 		Assert.Same(upgraded, p.m_helmetItem);
 		Object.Destroy(gui.gameObject);
 		Object.Destroy(p.gameObject);
+		InventoryGui.instance = before;
 	}
 
 	[Fact]
