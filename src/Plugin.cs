@@ -62,6 +62,8 @@ namespace PassiveTree
             BuildLibrary.Watch();
             HealthReport.Begin();
             TreeValues.Begin();
+            var window = new GameObject("TreeWindow").AddComponent<TreeWindow>();
+            window.gameObject.AddComponent<PanZoom>().window = window;
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

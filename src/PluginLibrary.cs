@@ -27,7 +27,11 @@ namespace PassiveTree
         /// Runs the action on the main thread at the next Update.
         /// </summary>
         public static void OnMain(Action action) => onMain.Enqueue(action);
-        void Update() { while (onMain.TryDequeue(out var action)) action(); }
+        void Update()
+        {
+            while (onMain.TryDequeue(out var action)) action();
+            if (ToggleKey.Value.IsDown()) UI.TreeWindow.Instance.ToggleTree(false);
+        }
         void OnDestroy() => OnDispose?.Invoke();
 
         /// <summary>

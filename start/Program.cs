@@ -6,9 +6,13 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using PassiveTree;
+using PassiveTree.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Start
 {
@@ -49,11 +53,61 @@ public static class Start
 		Frame();
 	}
 
+	/// <summary>Holds the keys (e.g. "P" or "LeftShift+Mouse0") down for one frame.</summary>
+	public static void Press(string keys)
+	{
+		foreach (var k in keys.Split('+'))
+			if (Enum.TryParse(k.Trim(), true, out KeyCode key)) { Input.Held.Add(key); Input.Down.Add(key); }
+			else Console.WriteLine($"no key {k}");
+		Frame();
+		Input.Held.Clear(); Input.Down.Clear();
+	}
+
+	/// <summary>Clicks the view of a node of the open window with the left or the right button; false when no view shows it.</summary>
+	public static bool Click(string id, bool right)
+	{
+		var view = TreeWindow.Instance.GetComponentsInChildren<NodeView>().FirstOrDefault(v => v.Node.Id == id);
+		view?.OnPointerClick(new PointerEventData(EventSystem.current) { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left });
+		return view != null;
+	}
+
+	/// <summary>Clicks a button of the open window by its name; false when none shows.</summary>
+	public static bool Button(string name)
+	{
+		var button = TreeWindow.Instance.GetComponentsInChildren<Button>().FirstOrDefault(b => b.name == name);
+		button?.OnPointerClick(new PointerEventData(EventSystem.current));
+		return button != null;
+	}
+
+	/// <summary>What the tree window shows: closed, or each node view's id and state, the points left, the queue and the refunds.</summary>
+	public static string Screen()
+	{
+		var w = TreeWindow.Instance;
+		if (!TreeWindow.IsOpen) return "tree window: closed";
+		var model = (PassiveTreeModel)w.Built;
+		return "tree window: open\n" + string.Concat(w.GetComponentsInChildren<NodeView>().Select(v => $"  {v.Node.Id}: {v.Shows}\n"))
+			+ $"  points left: {model.Available}\n  queue: {string.Join(", ", model.Scratch.Pending)}\n  refunds: {string.Join(", ", w.refunds)}";
+	}
+
+	/// <summary>A typed line: "press KEYS", "click ID [left|right]", "button NAME", else a console command.</summary>
+	public static void Line(string line)
+	{
+		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (words.FirstOrDefault())
+		{
+			case "press" when words.Length > 1: Press(words[1]); break;
+			case "click" when words.Length > 1: if (!Click(words[1], words.ElementAtOrDefault(2) == "right")) Console.WriteLine($"no node view {words[1]}"); break;
+			case "button" when words.Length > 1: if (!Button(words[1])) Console.WriteLine($"no button {words[1]}"); break;
+			default: Type(line); return;
+		}
+		Console.WriteLine(Screen());
+	}
+
 	static void Main()
 	{
 		Boot();
 		Frame();
-		Console.WriteLine("Type console commands; end of input (Ctrl-D) ends.");
-		for (string line; (line = Console.ReadLine()) != null;) Type(line);
+		Console.WriteLine("Type console commands, or press KEYS, click ID [left|right], button NAME; end of input (Ctrl-D) ends.");
+		for (string line; (line = Console.ReadLine()) != null;) Line(line);
 	}
 }

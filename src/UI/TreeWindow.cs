@@ -464,6 +464,7 @@ namespace PassiveTree.UI
             State st = Window.Built.IsHeld(Node.Id) ? State.Taken
                      : Window.Built.IsAnchor(Node.Id) ? State.Available
                      : State.Locked;
+            Shows = st.ToString().ToLowerInvariant();
             int chosen = Window.Built.ChoiceOf(Node.Id);
 
             // SwitchClosed nodes keep their frame but never get a choice ring.

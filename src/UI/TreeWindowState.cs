@@ -62,7 +62,7 @@ namespace PassiveTree.UI
         int craftCycles;
         readonly CraftAuthor author = new CraftAuthor();
         readonly HashSet<string> marks = new HashSet<string>();
-        readonly HashSet<string> refunds = new HashSet<string>();
+        internal readonly HashSet<string> refunds = new HashSet<string>();
         readonly PowerTray powerTray = new PowerTray();
         bool pathActive;
         string pathKey;
@@ -120,7 +120,66 @@ namespace PassiveTree.UI
         {
             open = !open;
             if (rect != null) rect.gameObject.SetActive(open);
+            if (open) MakeViews();
+            TreePause.Mine(open);
             if (open) Render();
+        }
+
+        /// The window's panel, hidden until opened, with the passive tree's content and model and
+        /// the commit button.
+        void Awake()
+        {
+            Instance = this;
+            rect = Part<RectTransform>(transform, "Panel");
+            rect.gameObject.SetActive(false);
+            passiveTab.Content = Part<RectTransform>(rect, "Content");
+            passiveTab.Model = new PassiveTreeModel(passiveTab.Scratch);
+            Part<Button>(rect, "Commit").onClick.AddListener(CommitQueued);
+        }
+
+        static T Part<T>(Transform under, string name) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(under, false);
+            return go.AddComponent<T>();
+        }
+
+        /// One view per node of the live tree under the content, at the node's place, and one link
+        /// view per link.
+        void MakeViews()
+        {
+            foreach (var v in views) Destroy(v.gameObject);
+            views.Clear(); links.Clear();
+            var seen = new HashSet<string>();
+            foreach (var n in nodes.Values)
+            {
+                var v = Part<NodeView>(Content_, n.Id);
+                ((RectTransform)v.transform).anchoredPosition = n.Pos;
+                (v.Node, v.Window, v.Spin) = (n, this, v.gameObject.AddComponent<PortalSpin>());
+                foreach (var f in typeof(NodeView).GetFields().Where(f => f.FieldType == typeof(Image)))
+                    f.SetValue(v, Part<Image>(v.transform, f.Name));
+                v.Label = Part<TextMeshProUGUI>(v.transform, "Label");
+                v.Label.text = model.TitleOf(n);
+                views.Add(v);
+                foreach (var l in n.Links ?? new List<string>())
+                    if (nodes.TryGetValue(l, out var b) && seen.Add(Tree.LinkKey(n.Id, l)))
+                        links.Add(new LinkView { A = n, B = b, Path = new[] { n.Pos, b.Pos } });
+            }
+        }
+
+        /// The commit button: buys the queued nodes, then drops the marked refunds when none of the
+        /// held nodes would hang without them.
+        void CommitQueued()
+        {
+            var buy = scratch.Pending.ToList();
+            if (buy.Count > 0 && model.Commit(buy)) { scratch.Pending.Clear(); model.Celebrate(buy); }
+            if (refunds.Count > 0 && model.Hanging(refunds).Count == 0)
+            {
+                foreach (var id in refunds) model.DropNow(id);
+                refunds.Clear();
+            }
+            model.Changed();
+            Render();
         }
 
         public void Pan(Vector2 delta)
@@ -129,10 +188,10 @@ namespace PassiveTree.UI
             MarkCullDirty();
         }
 
-        /// Each wheel step scales the zoom by a tenth.
+        /// Each wheel step scales the zoom by a tenth of ZoomSpeed.
         public void Zoom(float steps)
         {
-            focusZoom = zoom * (1f + 0.1f * steps);
+            focusZoom = zoom * (1f + 0.1f * Plugin.ZoomSpeed.Value * steps);
             ApplyZoom();
         }
 
@@ -141,7 +200,7 @@ namespace PassiveTree.UI
         public bool WheelZoom(float steps)
         {
             if (focusChunk == null) return false;
-            focusZoom = zoom * (1f + 0.1f * steps);
+            focusZoom = zoom * (1f + 0.1f * Plugin.ZoomSpeed.Value * steps);
             FocusOn(center);
             ApplyZoom();
             return true;
@@ -421,6 +480,8 @@ namespace PassiveTree.UI
     public partial class NodeView
     {
         public Image GlyphMark, Frame;
+        /// The state the last refresh showed: locked, available or taken.
+        internal string Shows;
         bool hovered;
         float hover;
 
