@@ -66,6 +66,8 @@ namespace PassiveTree
             TreeRemote.Applied += TreeValues.Begin;
             TreeSync.Begin();
             CraftTaskCatalog.Load();
+            var window = new GameObject("TreeWindow").AddComponent<TreeWindow>();
+            window.gameObject.AddComponent<PanZoom>().window = window;
         }
         /// <summary>
         /// KeyboardShortcut entries store a main key with optional modifier keys.

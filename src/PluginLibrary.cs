@@ -1,7 +1,8 @@
 /*
  * What the plugin offers the build library: the Journeys skill, the allocated points, a folder
  * watcher, a queue of work run on the main thread by Update, which also ticks the local player's
- * gear and the remote tree and values, and OnDispose, raised when the plugin is destroyed.
+ * gear and the remote tree and values and toggles the tree window on its key, and OnDispose,
+ * raised when the plugin is destroyed.
  */
 using System;
 using System.Collections.Concurrent;
@@ -34,6 +35,7 @@ namespace PassiveTree
             Gear.ToolBar.Tick(Player.m_localPlayer);
             TreeRemote.Tick();
             TreeValues.Tick();
+            if (ToggleKey.Value.IsDown()) UI.TreeWindow.Instance.ToggleTree(false);
         }
         void OnDestroy() => OnDispose?.Invoke();
 
