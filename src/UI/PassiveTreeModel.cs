@@ -9,9 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Start")]
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("PathOfSelnotix.Tests")]
-
 namespace PassiveTree.UI
 {
     sealed class PassiveTreeModel : TreeWindow.ITreeModel
