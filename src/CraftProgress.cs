@@ -80,10 +80,10 @@ namespace PassiveTree
         [HarmonyPatch(typeof(Player), nameof(Player.Save))]
         private static class Player_Save
         {
-            private static void Prefix(Player __instance) { CraftProgress.Current.Save(__instance.m_customData); }
+            private static void Prefix(Player __instance) { CraftProgress.Current.Save(__instance.m_customData); Progress.Current.Save(__instance.m_customData); }
         }
 
-        /// <summary>A loaded character gets its own progress, and catalog tasks in its free slots.</summary>
+        /// <summary>A loaded character gets its own progress, catalog tasks in its free slots, and its passive tree.</summary>
         [HarmonyPatch(typeof(Player), nameof(Player.Load))]
         private static class Player_Load
         {
@@ -91,6 +91,7 @@ namespace PassiveTree
             {
                 (CraftProgress.Current = new CraftProgress()).Load(__instance.m_customData);
                 CraftWorkRuntime.IssueAll(CraftProgress.Current);
+                Progress.Current = Progress.Load(__instance.m_customData);
             }
         }
     }

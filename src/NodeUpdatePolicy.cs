@@ -508,7 +508,7 @@ namespace PassiveTree
         /// Backslashes are doubled before ';' is escaped. In the other order, the backslash added
         /// before each ';' would itself be doubled, and Decode would split there.
         /// </summary>
-        static string Esc(string value) =>
+        internal static string Esc(string value) =>
             (value ?? string.Empty).Replace("\\", "\\\\").Replace(";", "\\;");
 
         /// <summary>

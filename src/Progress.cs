@@ -1,11 +1,13 @@
 /*
  * One character's progress on the passive tree: the allocated nodes, the options picked on them,
  * the nodes queued but not yet bought, and the mastery gifts taken. Current is the active
- * character's progress, which the tree, its window and the stats read.
+ * character's progress, which the tree, its window and the stats read. The allocation is kept in
+ * the player's own data when the player saves, and carried onto the current tree when it loads.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace PassiveTree;
 
@@ -48,4 +50,40 @@ public sealed class Progress
 
 	/// The allocated nodes together with the queued ones.
 	public IEnumerable<string> Expanded() => Nodes.Concat(Pending.Where(id => !Nodes.Contains(id)));
+
+	/// The entry in the player's data that holds the allocated ids with their picked option keys.
+	public const string Key = "pt.nodes";
+
+	/// Writes the allocated ids with their picks, and under NodeUpdatePolicy.SaveKey the identity of
+	/// each allocated choice node, in ordinal order of id.
+	public void Save(IDictionary<string, string> data)
+	{
+		data[Key] = JsonConvert.SerializeObject(Nodes.ToDictionary(id => id, id => Options.GetValueOrDefault(id)));
+		data[NodeUpdatePolicy.SaveKey] = string.Join(";", Nodes.Where(id => Tree.Nodes.TryGetValue(id, out var n) && n.Kind == NodeKind.Choice)
+			.OrderBy(id => id, StringComparer.Ordinal)
+			.Select(id => NodeUpdatePolicy.Esc(id + "=" + NodeUpdatePolicy.Capture(Tree.Nodes[id], Tree.Nodes[id].Options.FindIndex(o => o.OptKey == Options.GetValueOrDefault(id))))));
+	}
+
+	/// A progress with the saved allocation carried onto the current tree: NodeUpdatePolicy moves or
+	/// rejects the saved choice nodes, nodes no longer reached from the root are pruned, and ids the
+	/// tree lacks are dropped; each is logged. Nothing saved, or unreadable, gives an empty one.
+	public static Progress Load(IDictionary<string, string> data)
+	{
+		Dictionary<string, string> saved;
+		try { saved = JsonConvert.DeserializeObject<Dictionary<string, string>>(data.TryGetValue(Key, out var text) ? text : "") ?? new(); }
+		catch (JsonException) { saved = new(); }
+		var allocated = new HashSet<string>(saved.Keys, StringComparer.Ordinal);
+		var choices = saved.Where(p => p.Value != null).ToDictionary(p => p.Key,
+			p => Tree.Nodes.TryGetValue(p.Key, out var n) && n.Options != null ? n.Options.FindIndex(o => o.OptKey == p.Value) : -1);
+		var rejected = new List<string>();
+		NodeUpdatePolicy.Restore(data.TryGetValue(NodeUpdatePolicy.SaveKey, out var identities) ? identities : null, null, false, allocated, choices, rejected);
+		foreach (var r in rejected) Plugin.Log?.LogWarning($"Passive tree: dropped {r}");
+		int pruned = NodeUpdatePolicy.PruneDisconnected(allocated, choices);
+		if (pruned > 0) Plugin.Log?.LogWarning($"Passive tree: dropped {pruned} nodes no longer reached from the root");
+		var progress = new Progress();
+		foreach (var id in allocated)
+			if (!Tree.Nodes.TryGetValue(id, out var n)) Plugin.Log?.LogWarning($"Passive tree: dropped {id}, which the tree no longer has");
+			else progress.Allocate(id, choices.TryGetValue(id, out int c) && c >= 0 && c < (n.Options?.Count ?? 0) ? n.Options[c].OptKey : null);
+		return progress;
+	}
 }

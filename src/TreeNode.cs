@@ -34,13 +34,13 @@ public class NodeOption
 		: Extra == null ? Name
 		: $"{Name} — {Extra}";
 
-	public string Told => Name == null ? Locale.Localize(TreeWords.Key("Choice"))
-		: Extra == null ? Locale.Localize(Name)
-		: Locale.Localize(Name) + " — " + Locale.Localize(Extra);
+	public string Told => Name == null ? TreeWords.Say(TreeWords.Key("Choice"))
+		: Extra == null ? TreeWords.Say(Name)
+		: TreeWords.Say(Name) + " — " + TreeWords.Say(Extra);
 
-	public string Text => Name == null ? Locale.Localize("$tree_choice").ToLower(CultureInfo.CurrentCulture)
-		: Extra == null ? Locale.Localize(Name).ToLower(CultureInfo.CurrentCulture)
-		: Locale.Localize(Name) + " — " + Locale.Localize(Extra).ToLower(CultureInfo.CurrentCulture);
+	public string Text => Name == null ? TreeWords.Say("$tree_choice").ToLower(CultureInfo.CurrentCulture)
+		: Extra == null ? TreeWords.Say(Name).ToLower(CultureInfo.CurrentCulture)
+		: TreeWords.Say(Name) + " — " + TreeWords.Say(Extra).ToLower(CultureInfo.CurrentCulture);
 
 	/// Reserved by another node (not chosen by you).
 	public bool Reserved

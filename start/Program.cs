@@ -113,13 +113,13 @@ public static class Start
 		return button != null;
 	}
 
-	/// <summary>What the tree window shows: closed, or each node view's id and state, the points left, the queue and the refunds.</summary>
+	/// <summary>What the tree window shows: closed, or each node view's id, state and picked option, the points left, the queue and the refunds.</summary>
 	public static string Screen()
 	{
 		var w = TreeWindow.Instance;
 		if (!TreeWindow.IsOpen) return "tree window: closed";
 		var model = (PassiveTreeModel)w.Built;
-		return "tree window: open\n" + string.Concat(w.GetComponentsInChildren<NodeView>().Select(v => $"  {v.Node.Id}: {v.Shows}\n"))
+		return "tree window: open\n" + string.Concat(w.GetComponentsInChildren<NodeView>().Select(v => $"  {v.Node.Id}: {v.Shows}{(v.Node.Options != null ? ", option " + v.Node.Options[model.ChoiceOf(v.Node.Id)].OptKey : "")}\n"))
 			+ $"  points left: {model.Available}\n  queue: {string.Join(", ", model.Scratch.Pending)}\n  refunds: {string.Join(", ", w.refunds)}";
 	}
 

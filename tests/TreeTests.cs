@@ -81,4 +81,46 @@ public class TreeTests
 		Assert.False(a.Has(Subject.Area));
 		Assert.True(b.Has(Subject.Area));
 	}
+
+	/// Saves and loads the local player through the game's Player.Save and Player.Load.
+	static Progress SaveAndLoad()
+	{
+		var saved = new ZPackage();
+		Player.m_localPlayer.Save(saved);
+		Player.m_localPlayer.Load(new ZPackage(saved.GetArray()));
+		return Progress.Current;
+	}
+
+	[Fact]
+	public void ASavedAllocationLoadsWithItsPicksAndLosesWhatHungOffARemovedNode()
+	{
+		_ = Loaded.Plugin;
+		var before = Progress.Current;
+		var keen = Add("t_keen", NodeSize.Notable, Tree.RootId);
+		keen.Options = new List<NodeOption> { new() { Name = "edge", Mods = new List<Mod> { Mod.Pct(Stat.MoveSpeed, 5f) } }, new() { Name = "guard", Mods = new List<Mod> { Mod.Pct(Stat.MoveSpeed, 3f) } } };
+		Add("t_swift", NodeSize.Small, Tree.RootId);
+		Add("t_deep", NodeSize.Small, "t_keen");
+		try
+		{
+			Progress.Current = new Progress();
+			foreach (var id in new[] { "t_swift", "t_deep" }) Progress.Current.Allocate(id);
+			Progress.Current.Allocate("t_keen", "guard");
+			var loaded = SaveAndLoad();
+			Assert.Equal(new[] { "t_deep", "t_keen", "t_swift" }, loaded.Nodes.OrderBy(x => x));
+			Assert.Equal("guard", loaded.Options["t_keen"]);
+
+			// On a tree without the first node, the node that hung off it goes with it.
+			Tree.Nodes.Remove("t_keen");
+			Assert.Equal(new[] { "t_swift" }, SaveAndLoad().Nodes);
+		}
+		finally { Progress.Current = before; foreach (var id in new[] { "t_keen", "t_swift", "t_deep" }) Tree.Nodes.Remove(id); }
+	}
+
+	[Fact]
+	public void ACharacterWithNothingOrGarbageSavedLoadsAnEmptyAllocation()
+	{
+		_ = Loaded.Plugin;
+		Assert.Empty(Progress.Load(new Dictionary<string, string>()).Nodes);
+		Assert.Empty(Progress.Load(new Dictionary<string, string> { [Progress.Key] = "{oops", [NodeUpdatePolicy.SaveKey] = "x=y;;=" }).Nodes);
+	}
 }
