@@ -59,9 +59,9 @@ public sealed class Progress
 	public void Save(IDictionary<string, string> data)
 	{
 		data[Key] = JsonConvert.SerializeObject(Nodes.ToDictionary(id => id, id => Options.GetValueOrDefault(id)));
-		data[NodeUpdatePolicy.SaveKey] = string.Join(";", Nodes.Where(id => Tree.Nodes.TryGetValue(id, out var n) && n.Kind == NodeKind.Choice)
-			.OrderBy(id => id, StringComparer.Ordinal)
-			.Select(id => NodeUpdatePolicy.Esc(id + "=" + NodeUpdatePolicy.Capture(Tree.Nodes[id], Tree.Nodes[id].Options.FindIndex(o => o.OptKey == Options.GetValueOrDefault(id))))));
+		data[NodeUpdatePolicy.SaveKey] = string.Join(";", Nodes.Order(StringComparer.Ordinal)
+			.Select(id => (id, n: Tree.Nodes.GetValueOrDefault(id))).Where(x => x.n?.Kind == NodeKind.Choice)
+			.Select(x => NodeUpdatePolicy.Esc(x.id + "=" + NodeUpdatePolicy.Capture(x.n, x.n.Options.FindIndex(o => o.OptKey == Options.GetValueOrDefault(x.id))))));
 	}
 
 	/// A progress with the saved allocation carried onto the current tree: NodeUpdatePolicy moves or
