@@ -347,11 +347,12 @@ public static partial class BuildLibrary
 			}
 			return null;
 		}
+		string code = CharacterShare.WithAuthor(BuildCodec.Encode(PassiveTreePlugin.Points, index), BuildStats.ClientName(null));
 		Entry e = new Entry
 		{
 			Name = null,
-			Code = CharacterShare.WithAuthor(BuildCodec.Encode(PassiveTreePlugin.Points, index), BuildStats.ClientName(null)),
-			Version = Version.LookupLabel(PassiveTreePlugin.Points.ToString()),
+			Code = code,
+			Version = Version.LookupLabel(code),
 			Source = null,
 			From = null,
 			Author = BuildStats.ClientName(null),

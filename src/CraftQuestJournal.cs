@@ -200,7 +200,7 @@ namespace PassiveTree
 
         /// <summary>
         /// Replaces an unfinished, non-global task with a freshly issued one. It returns null when
-        /// the key is missing or finished, when the key is global, when no profession is offered,
+        /// the key is missing, empty or finished, when the key is global, when no profession is offered,
         /// or when the day's rerolls are spent.
         /// </summary>
         public Active Reroll(string key, int day, Func<string, int> stageOf, int boss,
@@ -208,7 +208,7 @@ namespace PassiveTree
             Func<Objective, bool> accessible, Func<double> random)
         {
             Active old;
-            if (!Tasks.TryGetValue(key, out old) || old.Finished || ProfessionOf(key) == "*" || professions == null || professions.Count == 0) return null;
+            if (!Tasks.TryGetValue(key, out old) || old == null || old.Finished || ProfessionOf(key) == "*" || professions == null || professions.Count == 0) return null;
             if (RerollDay != day) { RerollDay = day; RerollsToday = 0; }
             if (RerollsToday >= DailyLimit) return null;
             // The allowance is spent and the old task removed before Issue runs. A reroll whose

@@ -237,7 +237,7 @@ namespace PassiveTree
             // a HealthPercent line is not a companion.
             Mod[] oldCompanions = node.Stats == null
                 ? Array.Empty<Mod>()
-                : node.Stats.Where(line => line != null &&
+                : node.Stats.Where(line => line != null && line.Stat != Stat.None &&
                     FamilyOf(line.Stat) != oldFamily).ToArray();
             HashSet<string> savedCompanions = new HashSet<string>(StringComparer.Ordinal);
             // Each saved field from index seven is a stat:value pair. A malformed pair rejects the
@@ -378,8 +378,8 @@ namespace PassiveTree
                     // becomes the first option whose text mentions a dungeon entrance, or
                     // RemovedChoice when no option does.
                     int marked = newChoice >= 0 ? newChoice :
-                        PassiveTree.TreeData.ById[target].Options.FindIndex(o => o != null &&
-                            (o.Text ?? string.Empty).Contains("Discover a dungeon entrance"));
+                        PassiveTree.TreeData.ById[target].Options?.FindIndex(o => o != null &&
+                            (o.Text ?? string.Empty).Contains("Discover a dungeon entrance", StringComparison.OrdinalIgnoreCase)) ?? -1;
                     choices[target] = marked >= 0 ? marked : RemovedChoice;
                 }
                 else

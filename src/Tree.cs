@@ -32,10 +32,12 @@ public static class Tree
 	{
 		if (!Nodes.ContainsKey(a) || !Nodes.ContainsKey(b)) return;
 		HiddenLinks.Add(LinkKey(a, b));
-		// If a lists b, b's link to a is removed; if b lists a, a's link to b is removed. The key
+		// If a lists b, b's link to a is removed; if b lists a, a's link to b is removed. Both are
+		// read before either removal, so two nodes that list each other lose both links. The key
 		// stays recorded as hidden.
-		if (Nodes[a].Links.Contains(b)) Nodes[b].Links.Remove(a);
-		if (Nodes[b].Links.Contains(a)) Nodes[a].Links.Remove(b);
+		bool ab = Nodes[a].Links.Contains(b), ba = Nodes[b].Links.Contains(a);
+		if (ab) Nodes[b].Links.Remove(a);
+		if (ba) Nodes[a].Links.Remove(b);
 	}
 
 	/// Remove one authored adjacency before building the live graph.

@@ -40,7 +40,7 @@ public class NodeOption
 
 	public string Text => Name == null ? TreeWords.Say("$tree_choice").ToLower(CultureInfo.CurrentCulture)
 		: Extra == null ? TreeWords.Say(Name).ToLower(CultureInfo.CurrentCulture)
-		: TreeWords.Say(Name) + " — " + TreeWords.Say(Extra).ToLower(CultureInfo.CurrentCulture);
+		: (TreeWords.Say(Name) + " — " + TreeWords.Say(Extra)).ToLower(CultureInfo.CurrentCulture);
 
 	/// Reserved by another node (not chosen by you).
 	public bool Reserved
@@ -116,10 +116,11 @@ public class Node
 			// Empty nodes read as keystones, and option nodes show only their headline.
 			if (Empty) return "tree_keystone".Localize();
 			if (Options != null) return Told;
-			// Mods tied to a pick are listed only when they match the current pick; with no
-			// progress, every mod is listed.
-			var lines = Mods.Where(m => p == null || m.Pick == null || m.Pick == p.Pick).Select(m => Trunk.Describe(m, targets: p?.For)).ToList();
-			foreach (var m in Mods)
+			// Mods tied to a pick, and their timing lines, are listed only when they match the
+			// current pick; with no progress, every mod is listed.
+			var listed = Mods.Where(m => p == null || m.Pick == null || m.Pick == p.Pick).ToList();
+			var lines = listed.Select(m => Trunk.Describe(m, targets: p?.For)).ToList();
+			foreach (var m in listed)
 				if (m.Timing != null) lines.Add(Trunk.Timing.Describe(m.Timing));
 			var told = string.Join(". ", lines);
 			// The headline leads and is joined to the mod lines with ". "; an empty headline

@@ -1,7 +1,7 @@
 /*
  * Measures how long the tree stays open on the network clock and passes that span to Packs, and
  * separately tracks a clock session for NetDelta. Mine samples the world and time when the tree is
- * shown and reports elapsed seconds when it hides. Both methods share the world and opened fields.
+ * shown and reports elapsed seconds when it hides. Each method keeps its own world and time sample.
  * Enabled is a config switch, and On reads true until it is bound.
  */
 using System.Collections.Generic;
@@ -59,16 +59,16 @@ public static partial class TreePause
 	public static float NetDelta()
 	{
 		bool clock = AuthoritativeClock;
-		var sent = ZNet.instance.GetTimeSeconds();
-		var id = ZNet.instance.GetWorld();
-		// The span counts only within the same world object. With opened at 50, now 53 gives 3 and
-		// keeps the session, while now 65 returns 15 and restarts the session at 65.
-		float span = clock && world != null && ReferenceEquals(world, id) ? (float)(sent - opened) : 0f;
-		if (!clock || world == null || !ReferenceEquals(world, id)
+		var sent = clock ? ZNet.instance.GetTimeSeconds() : 0d;
+		var id = clock ? ZNet.instance.GetWorld() : null;
+		// The span counts only within the same world object. With a session begun at 50, now 53
+		// gives 3 and keeps the session, while now 65 returns 15 and restarts the session at 65.
+		float span = clock && netWorld != null && ReferenceEquals(netWorld, id) ? (float)(sent - netOpened) : 0f;
+		if (!clock || netWorld == null || !ReferenceEquals(netWorld, id)
 			|| span < 0f || span > 10f)
 		{
-			world = id;
-			opened = sent;
+			netWorld = id;
+			netOpened = sent;
 		}
 		return span;
 	}

@@ -1,5 +1,5 @@
 /*
- * The clock sample shared by TreePause.Mine and TreePause.NetDelta: the world object the span
+ * The clock samples of TreePause.Mine and of TreePause.NetDelta: the world object each span
  * belongs to and the network time it started at.
  */
 namespace PassiveTree;
@@ -8,4 +8,6 @@ public static partial class TreePause
 {
 	static World world;
 	static double opened;
+	static World netWorld;
+	static double netOpened;
 }

@@ -234,9 +234,10 @@ public static partial class TreeValues
 			values[kv.Key] = output[kv.Key] = values[kv.Key] = output[kv.Key].ToDictionary(row =>
 				row.Key, row => row.Value);
 		}
-		pairs = Pairs = count;
-		// count covers only the kept node values; more than 8000 in total fails even when each
-		// node stayed under its own limit.
+		pairs = Pairs = pairs + count;
+		// pairs adds the kept node values to the option edits, while count covers only the node
+		// values; more than 8000 of those in total fails even when each node stayed under its own
+		// limit.
 		if (count > MaxEntries) { error = "overlay is over the value limit"; return false; }
 		// "0a1b2c3d" passes; "0A1B2C3D" fails on case, and a seven-character hash fails on length.
 		if (version == null || baseHash == null || baseHash.Length != 8

@@ -46,6 +46,9 @@ public class CraftJournalTests
 		inventory.AddItem(eyes);
 		try
 		{
+			// A global slot that the global board left empty has no task to replace.
+			cp.Journal.IssueGlobal(null, 0, null, new[] { "*" }, _ => true, null);
+			Assert.Equal(CraftWorkRuntime.RerollResult.NoTask, CraftWorkRuntime.Reroll(cp, "*|G1"));
 			Assert.Equal(CraftWorkRuntime.RerollResult.Done, CraftWorkRuntime.Reroll(cp, "Blacksmith|G0"));
 			Assert.Equal(3 - CraftWorkRuntime.RerollPrice(cp), inventory.CountItems(CraftronMisc.Eye));
 			Assert.DoesNotContain(old, cp.Journal.Tasks.Values);

@@ -123,4 +123,33 @@ public class TreeTests
 		Assert.Empty(Progress.Load(new Dictionary<string, string>()).Nodes);
 		Assert.Empty(Progress.Load(new Dictionary<string, string> { [Progress.Key] = "{oops", [NodeUpdatePolicy.SaveKey] = "x=y;;=" }).Nodes);
 	}
+
+	[Fact]
+	public void HidingALinkBetweenTwoNodesThatListEachOtherRemovesBothDirections()
+	{
+		var a = Add("t_a", NodeSize.Small, "t_b");
+		var b = Add("t_b", NodeSize.Small, "t_a");
+		try
+		{
+			Tree.Hide("t_a", "t_b");
+			Assert.Empty(a.Links.Concat(b.Links));
+		}
+		finally { Tree.Nodes.Remove("t_a"); Tree.Nodes.Remove("t_b"); Tree.HiddenLinks.Remove("t_a~t_b"); }
+	}
+
+	[Fact]
+	public void ARemovedPortalRecordMovesOntoANodeWithoutOptionsOrOntoItsEntranceOption()
+	{
+		_ = Loaded.Plugin;
+		Add("t_plain", NodeSize.Small, Tree.RootId);
+		Add("t_door", NodeSize.Small, Tree.RootId).Options = new List<NodeOption> { new() { Name = "Stay" }, new() { Name = "Discover a dungeon entrance" } };
+		var allocated = new HashSet<string> { "t_plain", "t_door" };
+		var choices = new Dictionary<string, int> { ["t_plain"] = -1, ["t_door"] = 0 };
+		try
+		{
+			NodeUpdatePolicy.Restore(NodeUpdatePolicy.Esc("t_plain=r1;0;Plain;118;0") + ";" + NodeUpdatePolicy.Esc("t_door=r1;0;Door;118;0"), null, true, allocated, choices);
+			Assert.Equal((NodeUpdatePolicy.RemovedChoice, 1, 2), (choices["t_plain"], choices["t_door"], allocated.Count));
+		}
+		finally { Tree.Nodes.Remove("t_plain"); Tree.Nodes.Remove("t_door"); }
+	}
 }

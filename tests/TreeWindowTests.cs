@@ -70,4 +70,27 @@ public class TreeWindowTests
 		}
 		finally { Tree.Nodes.Remove("leaf"); }
 	}
+
+	[Fact]
+	public void TheTimeTheTreeStaysOpenReachesPacksWhateverTheNetClockAsks()
+	{
+		_ = Loaded.Plugin;
+		(Packs.Started, Packs.Left) = (true, 100f);
+		try
+		{
+			Start.Press("P");
+			UnityEngine.Time.deltaTime = 12f;
+			ZNet.instance.Update();
+			UnityEngine.Time.deltaTime = 0f;
+			TreePause.NetDelta();
+			Start.Press("P");
+			Assert.Equal(88f, Packs.Left);
+			// With no world there is no clock, and no span.
+			var net = ZNet.instance;
+			ZNet.instance = null;
+			try { Assert.Equal(0f, TreePause.NetDelta()); }
+			finally { ZNet.instance = net; }
+		}
+		finally { (Packs.Started, Packs.Left) = (false, 0f); }
+	}
 }

@@ -27,9 +27,10 @@ namespace PassiveTree.UI
             vh.AddUIVertexRange(tri);
             for (int k = 0; k < Outlines.Count - 1; k++)
                 Draw.Hub(Outlines[k], Outlines[k + 1], tri, fade, vh);
-            // With a single outline the loop above is skipped, and this call joins the outline to
-            // itself.
-            Draw.Hub(Outlines[0], Outlines[Outlines.Count - 1], tri, fade, vh);
+            // Two outlines are already joined by the loop above, and a single one has nothing to
+            // join, so only three or more close the loop.
+            if (Outlines.Count > 2)
+                Draw.Hub(Outlines[0], Outlines[Outlines.Count - 1], tri, fade, vh);
         }
     }
 }
