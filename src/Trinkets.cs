@@ -44,9 +44,9 @@ public static class Trinkets
 		foreach (var delta in itemDeltas ?? Array.Empty<float>())
 		{
 			if (!StatText.Is(Stat.ReqModifier, StatFormat.Flat, delta)) return float.NaN;
-			// Each step computes req² / (total + delta) with the denominator clamped at zero. For
-			// baseline 100 with deltas 20 then 30: 100·100/120 ≈ 83.33, then 83.33²/150 ≈ 46.30.
-			req = req * req / Mathf.Max(0f, total + delta);
+			// Each step computes baseline² / (total + delta) with the denominator clamped at zero. For
+			// baseline 100 with deltas 20 then 30: 100·100/120 ≈ 83.33, then 100·100/150 ≈ 66.67.
+			req = baseline * baseline / Mathf.Max(0f, total + delta);
 			total += delta;
 		}
 		return req;

@@ -86,6 +86,18 @@ public class GearTests
 	public void TheTrinketIsTheNinthSlot()
 	{
 		Assert.Equal(9, Trinkets.Slots);
+		var p = new GameObject("jeweller").AddComponent<Player>();
+		var trinket = Give(p, "TrinketBronze", ItemType.Trinket);
+		Give(p, "BeltStrength", ItemType.Customization).m_equipped = true;
+		trinket.m_equipped = true;
+		Assert.Same(trinket, Assert.Single(Trinkets.Worn(p)));
+		Object.Destroy(p.gameObject);
+	}
+
+	[Fact]
+	public void FlatReductionsAddToTheBaselineOfTheCombinedRequirement()
+	{
+		Assert.Equal(100f * 100f / 150f, Trinkets.CombinedRequirement(100f, new[] { 20f, 30f }), 3);
 	}
 
 	[Fact]
