@@ -60,11 +60,12 @@ public class GearTests
 		var p = Player.m_localPlayer;
 		var worn = Give(p, "BeltStrength", ItemType.Customization);
 		var bag = Give(p, "RingWisp", ItemType.Customization);
+		var copy = Give(p, "BeltStrength", ItemType.Customization);
 		p.EquipItem(worn);
 		try
 		{
 			Start.Frame();
-			Assert.Equal((0f, 1f), (worn.Weight(), bag.Weight()));
+			Assert.Equal((0f, 1f, 1f), (worn.Weight(), bag.Weight(), copy.Weight()));
 			Assert.True(ToolBar.Shown);
 			Plugin.HudEnabled.Value = false;
 			Start.Frame();
@@ -72,6 +73,9 @@ public class GearTests
 			Plugin.HudEnabled.Value = true;
 			Start.Frame();
 			Assert.True(ToolBar.Shown);
+			p.UnequipItem(worn);
+			Start.Frame();
+			Assert.Equal(1f, worn.Weight());
 		}
 		finally
 		{
@@ -79,6 +83,7 @@ public class GearTests
 			p.UnequipItem(worn);
 			p.GetInventory().RemoveItem(worn);
 			p.GetInventory().RemoveItem(bag);
+			p.GetInventory().RemoveItem(copy);
 		}
 	}
 

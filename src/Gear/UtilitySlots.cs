@@ -22,11 +22,23 @@ internal static class UtilitySlots
         }
     }
 
+    // The items made weightless, with the shared data they had before.
+    static readonly Dictionary<ItemDrop.ItemData, ItemDrop.ItemData.SharedData> lightened = new();
+
     public static void Tick(Player p)
     {
-        // Weight is written to the shared data, so it stays zero on later reads without being
-        // recalculated.
-        if (p?.GetEquipmentInSlot(2) is ItemDrop.ItemData a && a.Weight() > 0f) a.m_shared.m_weight = 0f;
-        if (p?.GetEquipmentInSlot(3) is ItemDrop.ItemData b && b.Weight() > 0f) b.m_shared.m_weight = 0f;
+        // Weight is written to the item's own copy of the shared data, so other copies of the
+        // item keep theirs and it stays zero on later reads without being recalculated; an item
+        // that has left slots 2 and 3 gets the shared data back.
+        foreach (var item in new List<ItemDrop.ItemData>(lightened.Keys))
+            if (item != p?.GetEquipmentInSlot(2) && item != p?.GetEquipmentInSlot(3)) { item.m_shared = lightened[item]; lightened.Remove(item); }
+        if (p?.GetEquipmentInSlot(2) is ItemDrop.ItemData a && a.Weight() > 0f) Own(a).m_weight = 0f;
+        if (p?.GetEquipmentInSlot(3) is ItemDrop.ItemData b && b.Weight() > 0f) Own(b).m_weight = 0f;
+    }
+
+    static ItemDrop.ItemData.SharedData Own(ItemDrop.ItemData item)
+    {
+        lightened.TryAdd(item, item.m_shared);
+        return item.m_shared = (ItemDrop.ItemData.SharedData)AccessTools.Method(typeof(object), "MemberwiseClone").Invoke(item.m_shared, null);
     }
 }
