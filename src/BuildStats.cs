@@ -89,19 +89,25 @@ public static class Built
 
 public static class Bundles
 {
+	static AssetBundle loaded;
+
 	public static AssetBundle Loaded
 	{
 		get
 		{
-			// Loads the file named poesets from the plugin assembly's folder again on every read
-			// of this property. Returns null when the file is absent.
+			// Loads the file named poesets from the plugin assembly's folder on the first read and
+			// keeps it for later reads. Returns null when the file is absent.
+			if (loaded != null)
+			{
+				return loaded;
+			}
 			string path = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), "poesets");
 			if (!File.Exists(path))
 			{
 				return null;
 			}
-			AssetBundle bundle = AssetBundle.LoadFromFile(path);
-			return bundle;
+			loaded = AssetBundle.LoadFromFile(path);
+			return loaded;
 		}
 	}
 
@@ -282,7 +288,7 @@ public static class ChainRolls
 
 	public static int Roll(float chance)
 	{
-		return Resolve(chance, () => (UnityEngine.Random.Range(0f, 100f) >= 0.5f) ? 100f : 0f);
+		return Resolve(chance, () => UnityEngine.Random.Range(0f, 100f));
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.IO;
 using PassiveTree;
 using UnityEngine;
 using Xunit;
@@ -52,5 +53,14 @@ public class OilsTests
 		Oil(knife, "frost", Oils.Seconds / 2);
 		Assert.Equal(0.5f, Oils.Amount(knife), 2);
 		Assert.Equal(200f, Oils.Power(knife));
+	}
+
+	[Fact]
+	public void TheBundleBesideThePluginIsLoadedOnce()
+	{
+		string path = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), "poesets");
+		File.WriteAllText(path, "");
+		try { Assert.Same(Bundles.Loaded, Bundles.Loaded); }
+		finally { File.Delete(path); }
 	}
 }
