@@ -79,6 +79,7 @@ namespace PassiveTree
             if (hit == null) return;
             Budget old = null;
             hit.GetOrCreateData(ref old, () => new Budget());
+            old.Mult = mult; old.Rolled = rolled;
             CriticalChance.StoreProfile(HitBudgets.Critical(hit, () => new Budget()), profile.Kind, projectile);
         }
 
