@@ -78,11 +78,9 @@ namespace PassiveTree
 
             for (int t = 0; t + 2 < triangles.Length; t += 3)
             {
-                int tri = t / 3;
-                // A triangle is skipped when this stopper test holds. Its height part drops any
-                // triangle whose three corners all lie above floor, so a triangle crossing the
-                // floor stays whole.
-                bool stopper = tri < area ||
+                // A triangle is skipped when this stopper test holds: it drops any triangle whose
+                // three corners all lie above floor, so a triangle crossing the floor stays whole.
+                bool stopper =
                     (vertices[triangles[t]].y > floor &&
                      vertices[triangles[t + 1]].y > floor &&
                      vertices[triangles[t + 2]].y > floor);
@@ -117,6 +115,8 @@ namespace PassiveTree
 
             var mesh = new Mesh();
             mesh.name = "PtOilBottleSurface";
+            // Past 65535 vertices the default 16-bit index format cannot address them all.
+            if (positions.Count > 65535) mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
             mesh.vertices = positions.ToArray();
             if (normalList != null) mesh.normals = normalList.ToArray();
             if (uvList != null) mesh.uv = uvList.ToArray();

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using PassiveTree;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,21 @@ public class OilsTests
 		Oil(knife, "frost", Oils.Seconds / 2);
 		Assert.Equal(0.5f, Oils.Amount(knife), 2);
 		Assert.Equal(200f, Oils.Power(knife));
+	}
+
+	static Mesh MeshOf(Vector3[] vertices, params int[] triangles)
+	{
+		var mesh = new Mesh { vertices = vertices };
+		mesh.SetTriangles(triangles, 0);
+		return mesh;
+	}
+
+	[Fact]
+	public void TheBottleSurfaceKeepsTheTrianglesBelowItsTopPart()
+	{
+		var low = new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(0, 0, 10) };
+		var bottle = MeshOf(low.Concat(new[] { new Vector3(0, 1, 0), new Vector3(1, 1, 0), new Vector3(0, 1, 1) }).ToArray(), 0, 1, 2, 3, 4, 5);
+		Assert.Equal(low, OilAppearance.Remap(bottle).vertices);
 	}
 
 	[Fact]
