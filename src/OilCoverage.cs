@@ -110,8 +110,9 @@ namespace PassiveTree
         /// <summary>
         /// Returns the kept part of one triangle as a flat list of vertex triples in model space. A
         /// triangle whose three corners all lie below region.Min along the axis is dropped. A
-        /// zero-area triangle is returned as a, b and c unchanged. Otherwise Keep clips the
-        /// transformed triangle and the resulting polygon is fanned into triangles.
+        /// zero-area triangle is returned whole, transformed. Otherwise Keep clips the
+        /// transformed triangle to region.Min through region.Max along the axis from the centre,
+        /// and the resulting polygon is fanned into triangles.
         /// </summary>
         public static List<Vertex> ClipTriangle(
             Vertex a, Vertex b, Vertex c, Matrix4x4 toModel, Region region)
@@ -130,7 +131,9 @@ namespace PassiveTree
             bool zeroArea = Cross(p1 - p0, p2 - p0).sqrMagnitude < 1e-10f;
             if (d0 < region.Min && d1 < region.Min && d2 < region.Min)
                 return new List<Vertex>();
-            if (zeroArea) return new List<Vertex> { a, b, c };
+            if (zeroArea)
+                return new List<Vertex>
+                    { new Vertex(p0, n0, a.UV), new Vertex(p1, n1, b.UV), new Vertex(p2, n2, c.UV) };
 
             Vertex[] input =
             {
@@ -138,13 +141,14 @@ namespace PassiveTree
                 new Vertex(p1, n1, b.UV),
                 new Vertex(p2, n2, c.UV)
             };
-            var kept = Keep(input);
+            float at = Vector3.Dot(region.Centre, region.Axis);
+            var kept = Keep(Keep(input, region.Axis, at + region.Min).ToArray(), -region.Axis,
+                -(at + region.Max));
             if (kept.Count < 3) return new List<Vertex>();
 
             var triangles = new List<Vertex>();
-            // Clipping a triangle at one plane leaves three or four corners, giving one or two
-            // triangles; cutting off one corner yields a quad, which is fanned from its first
-            // corner.
+            // Clipping a triangle at the two planes leaves three to five corners, giving one to
+            // three triangles; the polygon is fanned from its first corner.
             for (int i = 1; i + 1 < kept.Count; i++)
             {
                 triangles.Add(kept[0]);
@@ -156,10 +160,8 @@ namespace PassiveTree
 
         /// <summary>
         /// Returns null for a null or empty source, a region of zero length, or no kept triangles.
-        /// local applies toModel and then shifts by the negated centre mapped back through
-        /// toModel's inverse, and every triangle in the source's index list goes through
-        /// ClipTriangle with it. The new mesh keeps one vertex per output corner, and zero normals
-        /// are replaced by up.
+        /// Every triangle in the source's index list goes through ClipTriangle with toModel. The
+        /// new mesh keeps one vertex per output corner, and zero normals are replaced by up.
         /// </summary>
         public static Mesh Surface(Mesh source, Matrix4x4 toModel, Region region)
         {
@@ -167,9 +169,6 @@ namespace PassiveTree
             Vector3[] vertices = source.vertices;
             if (vertices == null || vertices.Length == 0 || region.Length <= 0f) return null;
 
-            Vector3 modelCentre = toModel.inverse.MultiplyPoint3x4(region.Centre);
-            Matrix4x4 local = Matrix4x4.TRS(
-                -modelCentre, Quaternion.identity, Vector3.one) * toModel;
             var result = new List<Vertex>();
 
             for (int t = 0; t < source.triangles.GetLength(0); t += 3)
@@ -180,12 +179,14 @@ namespace PassiveTree
                     new Vertex(vertices[i0], NormalAt(source, i0), UvAt(source, i0)),
                     new Vertex(vertices[i1], NormalAt(source, i1), UvAt(source, i1)),
                     new Vertex(vertices[i2], NormalAt(source, i2), UvAt(source, i2)),
-                    local, region));
+                    toModel, region));
             }
             if (result.Count < 3) return null;
 
             var mesh = new Mesh();
             mesh.name = source.name + "_PtWeaponCoverage";
+            // Past 65535 vertices the default 16-bit index format cannot address them all.
+            if (result.Count > 65535) mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
             var positions = new Vector3[result.Count];
             var normals = new Vector3[result.Count];
             var uv = new Vector2[result.Count];
@@ -207,17 +208,17 @@ namespace PassiveTree
         }
 
         /// <summary>
-        /// Sutherland–Hodgman clip against the plane y = 0: corners with y at or above zero stay,
-        /// and where an edge crosses the plane a new corner is interpolated.
+        /// Sutherland–Hodgman clip against a plane: corners whose position along normal is at or
+        /// above at stay, and where an edge crosses the plane a new corner is interpolated.
         /// </summary>
-        static List<Vertex> Keep(Vertex[] input)
+        static List<Vertex> Keep(Vertex[] input, Vector3 normal, float at)
         {
             var output = new List<Vertex>();
             for (int i = 0; i < input.Length; i++)
             {
                 Vertex current = input[i], previous = input[(i + input.Length - 1) % input.Length];
-                float cd = Vector3.Dot(current.Position, Vector3.up),
-                      pd = Vector3.Dot(previous.Position, Vector3.up);
+                float cd = Vector3.Dot(current.Position, normal) - at,
+                      pd = Vector3.Dot(previous.Position, normal) - at;
                 bool cKeep = cd >= 0f, pKeep = pd >= 0f;
                 if (cKeep != pKeep)
                 {

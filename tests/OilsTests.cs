@@ -72,6 +72,15 @@ public class OilsTests
 	}
 
 	[Fact]
+	public void TheOilSurfaceIsCutToTheRegionAlongTheBladeInModelSpace()
+	{
+		var blade = MeshOf(new[] { new Vector3(0, -1, 0), new Vector3(1, -1, 0), new Vector3(1, 3, 0), new Vector3(0, 3, 0), new Vector3(0, 2, 0) }, 0, 1, 2, 0, 2, 3, 4, 4, 4);
+		var region = new OilCoverage.Region { Centre = new Vector3(0, 2, 0), Axis = Vector3.up, Min = .5f, Max = 1.5f, Length = 1f };
+		var ys = OilCoverage.Surface(blade, Matrix4x4.TRS(Vector3.up, Quaternion.identity, Vector3.one), region).vertices.Select(v => v.y);
+		Assert.Equal((2.5f, 3.5f), (ys.Min(), ys.Max()));
+	}
+
+	[Fact]
 	public void TheBundleBesideThePluginIsLoadedOnce()
 	{
 		string path = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), "poesets");
