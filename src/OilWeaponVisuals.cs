@@ -80,9 +80,9 @@ namespace PassiveTree
             Template source = Source(type);
             if (source == null || source.Root == null || source.Materials == null ||
                 source.Materials.Length == 0) return false;
-            // The quarter turn is about mount.up, a world-space direction, and is applied on the
-            // left of the template rotation; the result is then used as the local rotation.
-            Quaternion liftedRotation = Quaternion.AngleAxis(90f, mount.up) *
+            // The quarter turn is about the mount's own up axis and is applied on the left of the
+            // template rotation; the result is then used as the local rotation.
+            Quaternion liftedRotation = Quaternion.AngleAxis(90f, Vector3.up) *
                 source.Rotation;
             Vector3 centre = mount.TransformPoint(source.Position);
             Vector3 axis = mount.TransformDirection(liftedRotation * source.Axis)
@@ -98,16 +98,15 @@ namespace PassiveTree
             clone.transform.localScale = Vector3.one;
             worn.Add(clone);
 
-            // Daggers are rotated in world space so that the template axis, seen through the
-            // mount, points along mount.forward; that rotation is then re-expressed as a local
-            // rotation under the mount.
+            // Daggers are rotated in world space so that the clone's blade axis points along
+            // mount.forward; that rotation is then re-expressed as a local rotation under the
+            // mount.
             if (weaponKind == WeaponKind.Knives)
             {
                 Vector3 alignedAxis = weaponKind == WeaponKind.Knives
                     ? mount.forward
                     : mount.up;
-                clone.transform.rotation = Quaternion.FromToRotation(
-                    mount.TransformDirection(source.Axis), alignedAxis) *
+                clone.transform.rotation = Quaternion.FromToRotation(axis, alignedAxis) *
                     clone.transform.rotation;
                 clone.transform.localRotation = Quaternion.Inverse(mount.rotation) *
                     clone.transform.rotation;

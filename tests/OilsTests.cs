@@ -80,6 +80,36 @@ public class OilsTests
 		Assert.Equal((2.5f, 3.5f), (ys.Min(), ys.Max()));
 	}
 
+	/// A blade prefab in the start's object database, its blade running along its own x axis.
+	static void Blade(string name)
+	{
+		_ = Loaded.Plugin;
+		if (ObjectDB.instance.GetItemPrefab(name) != null) return;
+		var blade = new GameObject(name);
+		blade.AddComponent<ItemDrop>();
+		blade.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(Shader.Find("blade")) };
+		new GameObject("Point2").transform.SetParent(blade.transform, false);
+		new GameObject("Point4").transform.SetParent(blade.transform, false);
+		blade.transform.Find("Point4").localPosition = Vector3.right;
+		ObjectDB.instance.m_items.Add(blade);
+		ObjectDB.instance.UpdateRegisters();
+	}
+
+	[Fact]
+	public void ADressedSwordTurnsAboutTheMountsUpAndADaggerLiesAlongItsForward()
+	{
+		Blade("SwordIron");
+		Blade("KnifeBronze");
+		var mount = new GameObject("hand").transform;
+		mount.rotation = Quaternion.AngleAxis(90f, Vector3.right);
+		var worn = new System.Collections.Generic.List<GameObject>();
+		Assert.True(OilWeaponVisuals.TryDress(mount, HitData.DamageType.Frost, worn, WeaponKind.Swords));
+		Assert.Equal(0f, (worn[0].transform.localRotation * Vector3.right).y, 3);
+		Assert.True(OilWeaponVisuals.TryDress(mount, HitData.DamageType.Fire, worn, WeaponKind.Knives));
+		Assert.Equal(0f, Vector3.Distance(mount.forward, worn[1].transform.rotation * Vector3.right), 3);
+		Object.Destroy(mount.gameObject);
+	}
+
 	[Fact]
 	public void TheBundleBesideThePluginIsLoadedOnce()
 	{
