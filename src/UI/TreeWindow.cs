@@ -55,7 +55,7 @@ namespace PassiveTree.UI
         /// <summary>
         /// Unscaled delta time keeps the hover animating even when the game's time scale is zero.
         /// </summary>
-        public void AnimateHover(NodeView node) { Interp(node.Node); node.TickHover(Time.unscaledDeltaTime); }
+        public void AnimateHover(NodeView node) { RefreshViews(node.Node); node.TickHover(Time.unscaledDeltaTime); }
 
         public bool LowDetail => Lod != 0;
         public int Lod => lod;
@@ -386,7 +386,7 @@ namespace PassiveTree.UI
             focusZoom = z;
             FocusOn(at);
             ApplyZoom();
-            Interp(null);
+            RefreshViews(null);
             author.SetFocus(center, viewSize, lod);
         }
 
@@ -415,7 +415,7 @@ namespace PassiveTree.UI
         public bool PathPickerShown => pathActive && pathHead != null;
 
         public void TestPreviewPath(string key)
-        { ShowPathPicker(key); pathActive = true; EnsureMasteryPanel(null); scratch.Mastery.Clear(); EnsureMasteryPanel(null); Interp(null); }
+        { ShowPathPicker(key); pathActive = true; EnsureMasteryPanel(null); scratch.Mastery.Clear(); EnsureMasteryPanel(null); RefreshViews(null); }
         public void TestChoosePath() => pathActive = false;
 
         public void OpenForOath()

@@ -97,7 +97,7 @@ namespace PassiveTree.UI
         bool Has(string id) => scratch.Nodes.Contains(id) || bought.Nodes.Contains(id);
 
         /// Refreshes the view of one node, or of every node for null.
-        void Interp(Node n)
+        void RefreshViews(Node n)
         {
             foreach (var v in views)
                 if (n == null || v.Node == n) v.Refresh(scratch);
@@ -105,7 +105,7 @@ namespace PassiveTree.UI
 
         void Render()
         {
-            Interp(null);
+            RefreshViews(null);
             visibleDirty = false;
         }
 
