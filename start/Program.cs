@@ -118,7 +118,7 @@ public static class Start
 	{
 		var w = TreeWindow.Instance;
 		if (!TreeWindow.IsOpen) return "tree window: closed";
-		var model = (PassiveTreeModel)w.Built;
+		var model = (PassiveTreeModel)w.Model;
 		return "tree window: open\n" + string.Concat(w.GetComponentsInChildren<NodeView>().Select(v => $"  {v.Node.Id}: {v.Shows}{(v.Node.Options != null ? ", option " + v.Node.Options[model.ChoiceOf(v.Node.Id)].OptKey : "")}\n"))
 			+ $"  points left: {model.Available}\n  queue: {string.Join(", ", model.Scratch.Pending)}\n  refunds: {string.Join(", ", w.refunds)}";
 	}

@@ -4,7 +4,7 @@
  * through Current, so switching trees changes what every member sees. Clicks arrive at
  * NodeClicked, which routes them to magnet pickup, refund toggling or queueing. Queries such as
  * IsPending and MasteryLit combine the scratch progress, the bought progress and the model.
- * NodeView.Refresh reads Window.Built to pick a state, then sets sprites, colours and overlays in
+ * NodeView.Refresh reads Window.Model to pick a state, then sets sprites, colours and overlays in
  * a fixed order.
  */
 using BepInEx;
@@ -455,17 +455,17 @@ namespace PassiveTree.UI
         }
 
         /// <summary>
-        /// From p only IsPath is read; every other state comes from Window.Built and tree.
+        /// From p only IsPath is read; every other state comes from Window.Model and tree.
         /// </summary>
         public void Refresh(Progress p)
         {
             // Held wins over anchor, so a node that is both shows as taken; anything else is
             // locked.
-            State st = Window.Built.IsHeld(Node.Id) ? State.Taken
-                     : Window.Built.IsAnchor(Node.Id) ? State.Available
+            State st = Window.Model.IsHeld(Node.Id) ? State.Taken
+                     : Window.Model.IsAnchor(Node.Id) ? State.Available
                      : State.Locked;
             Shows = st.ToString().ToLowerInvariant();
-            int chosen = Window.Built.ChoiceOf(Node.Id);
+            int chosen = Window.Model.ChoiceOf(Node.Id);
 
             // SwitchClosed nodes keep their frame but never get a choice ring.
             bool chooses = Framed && Node.Kind != NodeKind.SwitchClosed;
@@ -487,7 +487,7 @@ namespace PassiveTree.UI
                     // a portal, both cases leave it null.
                     string need = Window.TreeWantsHere(Node.Id);
                     if (need != null)
-                        freeWant = Window.Built.ChoiceOf(Node.Id) == TreeWindow.WantedCircle(need) ? portal?.Want : portal?.Miss;
+                        freeWant = Window.Model.ChoiceOf(Node.Id) == TreeWindow.WantedCircle(need) ? portal?.Want : portal?.Miss;
                     else
                         freeWant = null;
                 }

@@ -82,7 +82,7 @@ namespace PassiveTree.UI
         RectTransform Rect_ => rect;
         Transform Content_ => Current.Content;
         ITreeModel model => Current.Model;
-        internal ITreeModel Built => model;
+        internal ITreeModel Model => model;
         static Dictionary<string, Node> nodes => Tree.Nodes;
         static bool shiftHeld => Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
 
