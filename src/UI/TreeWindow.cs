@@ -553,10 +553,10 @@ namespace PassiveTree.UI
 
             Hexes.Recolour(Bg.sprite);
 
-            // Portal icons spin only at full detail, and Hop is reset whenever the spin is off.
+            // Portal icons spin only at full detail, and Elapsed is reset whenever the spin is off.
             bool portalSpins = PortalIcon.IsPortal(Icon.sprite) && FullDetail;
             Spin.enabled = portalSpins;
-            if (!portalSpins) Spin.Hop = 0f;
+            if (!portalSpins) Spin.Elapsed = 0f;
 
             SwapScale.Apply(Bg, Node.Kind == NodeKind.Small);
             Shadow.enabled = FullDetail; Window.ApplyOffset(Shadow, null);

@@ -361,15 +361,15 @@ namespace PassiveTree.UI
         public Mod Gift;
     }
 
-    /// Turns a portal icon; Hop is how far it has turned since it started.
+    /// Turns a portal icon; Elapsed is how long it has turned since it started.
     public class PortalSpin : MonoBehaviour
     {
-        public float Hop;
+        public float Elapsed;
         public float Speed = 90f;
         void Update()
         {
-            Hop += Time.unscaledDeltaTime;
-            transform.localRotation = Quaternion.Euler(0f, 0f, -Speed * Hop);
+            Elapsed += Time.unscaledDeltaTime;
+            transform.localRotation = Quaternion.Euler(0f, 0f, -Speed * Elapsed);
         }
     }
 
