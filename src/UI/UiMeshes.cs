@@ -56,10 +56,10 @@ namespace PassiveTree.UI
             public Vector2 From => l.A != null ? l.A.Pos : default;
             public Vector2 To => l.B != null ? l.B.Pos : default;
             /// A half link is drawn from A to its middle only.
-            public float GiftTo => l.Half ? 0.5f : 1f;
-            public float GiftScale => l.Phantom ? 0.5f : 1f;
+            public float DrawnTo => l.Half ? 0.5f : 1f;
+            public float WidthScale => l.Phantom ? 0.5f : 1f;
             /// The alpha the link is seen with.
-            public float View => l.Dim ? 0.5f : 1f;
+            public float Alpha => l.Dim ? 0.5f : 1f;
         }
     }
 
@@ -69,18 +69,18 @@ namespace PassiveTree.UI
         public static int Parts(int links) => links;
 
         /// Writes one link as a quad from its first to its last point (or from..to without a
-        /// path), cut at giftTo of its length, widened by giftScale, faded by view. Above detail
+        /// path), cut at drawnTo of its length, widened by widthScale, faded by alpha. Above detail
         /// 0 the strand is half as wide.
         public static void Write(TexRegion tex, Vector2[] line, Vector2 from, Vector2 to, float width, Color c,
-            float giftTo, float giftScale, float view, int detail, UIVertex[] verts, int[] tris, int v0, int i0)
+            float drawnTo, float widthScale, float alpha, int detail, UIVertex[] verts, int[] tris, int v0, int i0)
         {
             Vector2 a = line != null && line.Length >= 2 ? line[0] : from;
             Vector2 b = line != null && line.Length >= 2 ? line[line.Length - 1] : to;
-            b = a + (b - a) * giftTo;
-            float w = width * giftScale * (detail > 0 ? 0.5f : 1f);
+            b = a + (b - a) * drawnTo;
+            float w = width * widthScale * (detail > 0 ? 0.5f : 1f);
             Vector2 d = b - a;
             Vector2 n = d.sqrMagnitude > 0f ? new Vector2(-d.y, d.x).normalized * (w * 0.5f) : Vector2.zero;
-            c.a *= view;
+            c.a *= alpha;
             var uv = tex.Uv;
             Vector2[] pos = { a - n, a + n, b + n, b - n };
             Vector2[] uvs = { new Vector2(uv.xMin, uv.yMin), new Vector2(uv.xMin, uv.yMax), new Vector2(uv.xMax, uv.yMax), new Vector2(uv.xMax, uv.yMin) };
