@@ -33,7 +33,7 @@ namespace PassiveTree.UI
                 var l = Links[k];
                 // In the glow pass a lit link gets a fixed faint violet instead of the graphic's
                 // colour.
-                Color c = l.Lit && Glow ? new Color(0.5f, 0.05f, 1f, 0.1f) : (Color)color;
+                Color c = l.Lit && Glow ? new Color(0.5f, 0.05f, 1f, 0.1f) : color;
                 PolylineMesh.Write(l.Gift.Good ? Textures.Good : Textures.Disabled, l.Line, l.From, l.To, Width, c, l.DrawnTo, l.WidthScale, l.Alpha, detail,
                     verts, tris, k * 4, k * 6);
             }
