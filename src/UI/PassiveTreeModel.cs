@@ -116,7 +116,7 @@ namespace PassiveTree.UI
 
         public string TitleOf(Node n) => n.Title;
         public string KindLine(Node n, string kind) => n.DisplayCategory ?? kind;
-        public string ShelfOf(Node n) => n.Description;
+        public string DescriptionOf(Node n) => n.Description;
         public string FootNote(Node n) => n.Topics == null ? null : string.Join(", ", n.Topics);
         public int ChosenFor(Node n) => ChoiceOf(n.Id);
 

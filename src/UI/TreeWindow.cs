@@ -310,7 +310,7 @@ namespace PassiveTree.UI
             bool DropNow(string id);
             string TitleOf(Node n);
             string KindLine(Node n, string kind);
-            string ShelfOf(Node n);
+            string DescriptionOf(Node n);
             string FootNote(Node n);
             int ChosenFor(Node n);
             (string, string, RowPick) OptionRow(Node n, int index, int chosen);
