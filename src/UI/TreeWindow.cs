@@ -569,7 +569,7 @@ namespace PassiveTree.UI
             // The frame shows on the onset node of a pending or queue-error message, and on the
             // manual pending node.
             Frame.enabled =
-                ((Window.PendingText ?? Window.QueueErrorText) is string pt && Window.PendingOnset == Node.Id) ||
+                ((Window.PendingText ?? Window.QueueErrorText) != null && Window.PendingOnset == Node.Id) ||
                 Window.ManualPending == Node.Id;
 
             ApplyJewelWants(chosen);
