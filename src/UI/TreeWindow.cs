@@ -558,7 +558,7 @@ namespace PassiveTree.UI
             Spin.enabled = portalSpins;
             if (!portalSpins) Spin.Elapsed = 0f;
 
-            SwapScale.Apply(Bg, Node.Kind == NodeKind.Small);
+            NodeScale.Apply(Bg, Node.Kind == NodeKind.Small);
             Shadow.enabled = FullDetail; Window.ApplyOffset(Shadow, null);
             // The socket back, jewel marker and glyph are cleared before ApplyJewelWants and
             // ApplyWisps run.

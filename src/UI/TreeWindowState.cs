@@ -460,7 +460,7 @@ namespace PassiveTree.UI
     }
 
     /// Small nodes are drawn at a smaller scale than the rest.
-    public static class SwapScale
+    public static class NodeScale
     {
         public static void Apply(Image img, bool small)
         {
