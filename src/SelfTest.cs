@@ -59,7 +59,7 @@ namespace PassiveTree
         /// Ticks is a long, so a running total can pass int's 2,147,483,647 limit, while Calls
         /// stays an int.
         /// </summary>
-        private sealed class P69Stat
+        private sealed class TimingStat
         {
             public string Name;
             public long Ticks;
@@ -70,7 +70,7 @@ namespace PassiveTree
         /// Pairs a reflected method with an owner string, the Harmony patch kind and the Patch
         /// object itself.
         /// </summary>
-        private sealed class PfLent
+        private sealed class PatchEntry
         {
             public MethodBase M;
             public string Owner;
@@ -95,7 +95,7 @@ namespace PassiveTree
             public Skills.SkillType Skill;
         }
 
-        private sealed class T27Boom
+        private sealed class NamedBoom
         {
             public float T;
             public Vector3 Pos;
