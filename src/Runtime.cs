@@ -52,7 +52,7 @@ public static class Runtime
 	}
 
 	/// Lifts the broken marks TreeValues set.
-	public static void ClearMarksTransaction()
+	public static void ClearMarks()
 	{
 		foreach (var id in Marks)
 			if (Tree.Nodes.TryGetValue(id, out var n)) n.Broken = false;
@@ -66,7 +66,7 @@ public static class Runtime
 	public static void AdoptTreeValues(Dictionary<string, Dictionary<Stat, float>> values, HashSet<string> marks,
 		Dictionary<string, Dictionary<string, TreeValues.OptionEdit>> edits)
 	{
-		ClearMarksTransaction();
+		ClearMarks();
 		int applied = 0, skipped = 0, brokenOptions = 0;
 		foreach (var kv in values ?? new())
 		{

@@ -248,7 +248,7 @@ public static partial class TreeRemote
 		if (PassiveTree.Runtime.PayloadIsAuthority && Nodes.Count > 0 && !worse)
 			DataCatalog.Adopt(theirs);
 
-		PassiveTree.Runtime.ClearMarksTransaction();
+		PassiveTree.Runtime.ClearMarks();
 		// Cling state is captured before the rebuild and restored after the scene refresh.
 		var clingBefore = SilverwingCling.BeforeBuild();
 		TreeTether.InvalidateTransaction();
