@@ -38,7 +38,7 @@ public sealed class MechanicLevels
 	public int Read(Stat key) => levels.TryGetValue(key, out int v) ? v : 0;
 
 	/// Drops kept values of stats no longer read.
-	public void Initialize()
+	public void DropUnread()
 	{
 		var gone = new List<Stat>();
 		foreach (Stat key in values.Keys) if (!levels.ContainsKey(key)) gone.Add(key);

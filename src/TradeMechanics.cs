@@ -25,7 +25,7 @@ public static class TradeMechanics
 		if (mechanicLevels.Count == 0) return;
 		var body = Player.m_localPlayer;
 
-		mechanicLevels.Initialize();
+		mechanicLevels.DropUnread();
 
 		foreach (Stat key in MechanicLevels.Knowledge)
 		{
