@@ -100,8 +100,7 @@ public static partial class TimedStatus
 
 		public override string GetIconText()
 		{
-			string value = base.GetIconText();
-			return value;
+			return base.GetIconText();
 		}
 	}
 }
