@@ -41,7 +41,7 @@ public static partial class TreePause
 				// Elapsed is network seconds since the open sample: opened at 100.0 and hidden at
 				// 112.5 gives 12.5.
 				float elapsed = (float)(ZNet.instance.GetTimeSeconds() - opened);
-				if (Packs.Started) Packs.Remaining(elapsed);
+				if (Packs.Started) Packs.Spend(elapsed);
 			}
 			// Clearing world on every hide means the next show starts a fresh span.
 			world = null;
