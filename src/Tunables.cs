@@ -20,14 +20,14 @@ public static class Tunables
 
 	public static IEnumerable<Knob> For(Stat s)
 	{
-		if (!defaults.TryGetValue(s, out var live)) yield break;
-		yield return new Knob(s, live);
+		if (!defaults.TryGetValue(s, out var value)) yield break;
+		yield return new Knob(s, value);
 	}
 
 	public static bool Has(Stat s) => defaults.ContainsKey(s);
 	public static Knob Find(string id)
-		=> Enum.TryParse(id, out Stat s) && defaults.TryGetValue(s, out var live)
-			? new Knob(s, live) : null;
+		=> Enum.TryParse(id, out Stat s) && defaults.TryGetValue(s, out var value)
+			? new Knob(s, value) : null;
 	public static float Of(string id) => Find(id) is Knob k ? LiveKnobs.At(k.Owner) : 0f;
 	/// <summary>
 	/// Counts the tuned stats that currently have a live override.
