@@ -16,7 +16,7 @@ public static class Runtime
 		public bool Builtin, File;
 	}
 
-	public static readonly PayloadFlags Payloads = new PayloadFlags();
+	public static readonly PayloadFlags LocalPayloads = new PayloadFlags();
 
 	public static bool DelayServerTicks, AwaitingServer;
 	/// No server data is awaited any more.

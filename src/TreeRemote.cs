@@ -185,7 +185,7 @@ public static partial class TreeRemote
 		// are set, and nodes exist.
 		var missing = PassiveTree.Runtime.MissingAccepted;
 		if (missing == Payloads.None && Payload != Payloads.Server
-			&& !PassiveTree.Runtime.Payloads.Builtin && !PassiveTree.Runtime.Payloads.File
+			&& !PassiveTree.Runtime.LocalPayloads.Builtin && !PassiveTree.Runtime.LocalPayloads.File
 			&& Nodes.Count > 0)
 		{
 			var fetched = Text;

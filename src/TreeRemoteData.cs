@@ -71,8 +71,8 @@ public static partial class TreeRemote
 		{
 			Runtime.Network("Treesync", "using built-in tree: " + why);
 			Text = TextHash = null;
-			Runtime.Payloads.Builtin = true;
-			Runtime.Payloads.File = false;
+			Runtime.LocalPayloads.Builtin = true;
+			Runtime.LocalPayloads.File = false;
 			Install(null, Payloads.Builtin);
 			Build();
 			return;
@@ -87,8 +87,8 @@ public static partial class TreeRemote
 		Text = text;
 		TextHash = HashOf(text);
 		Runtime.PayloadIsAuthority = host;
-		Runtime.Payloads.Builtin = false;
-		Runtime.Payloads.File = local;
+		Runtime.LocalPayloads.Builtin = false;
+		Runtime.LocalPayloads.File = local;
 		Authority.Source = local ? TreeSource.File : TreeSource.Client;
 		Install(data, local ? Payloads.File : Payloads.Server);
 		Build();
