@@ -185,7 +185,7 @@ public static partial class TreeRemote
 		// are set, and nodes exist.
 		var missing = PassiveTree.Runtime.MissingAccepted;
 		if (missing == Payloads.None && Payload != Payloads.Server
-			&& !PassiveTree.Runtime.Payloads.Builtin && !PassiveTree.Runtime.Payloads.File
+			&& !PassiveTree.Runtime.LocalPayloads.Builtin && !PassiveTree.Runtime.LocalPayloads.File
 			&& Nodes.Count > 0)
 		{
 			var fetched = Text;
@@ -248,7 +248,7 @@ public static partial class TreeRemote
 		if (PassiveTree.Runtime.PayloadIsAuthority && Nodes.Count > 0 && !worse)
 			DataCatalog.Adopt(theirs);
 
-		PassiveTree.Runtime.ClearMarksTransaction();
+		PassiveTree.Runtime.ClearMarks();
 		// Cling state is captured before the rebuild and restored after the scene refresh.
 		var clingBefore = SilverwingCling.BeforeBuild();
 		TreeTether.InvalidateTransaction();
