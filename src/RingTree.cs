@@ -5,7 +5,7 @@
 namespace PassiveTree;
 
 /// Layout constants and content records of the ring tree.
-public static class TreeR
+public static class RingTree
 {
 	public const float PortraitScale = 0.48307475f;
 	public const float CoreRadius = 458.92102f;
@@ -21,7 +21,7 @@ public static class TreeR
 		public (Stat, float)[] Mods;
 	}
 
-	private class Mech
+	private class Mechanic
 	{
 		public string Key, Title, Short, Cat, Icon;
 		public string[] Tags;
