@@ -2,7 +2,7 @@ using System;
 
 namespace PassiveTree;
 
-public static class TreeB
+public static class BranchTree
 {
 	internal class Key
 	{
@@ -14,32 +14,32 @@ public static class TreeB
 		public Key I(string i) { Icon = i; return this; }
 	}
 
-	internal class Cl
+	internal class Cluster
 	{
 		public string Notable, Extra, Icon, Mastery;
 		public (Stat, float)[] Mods;
-		public Sm[] Smalls;
-		public Cl X(string e) { Extra = e; return this; }
-		public Cl I(string i) { Icon = i; return this; }
+		public Small[] Smalls;
+		public Cluster X(string e) { Extra = e; return this; }
+		public Cluster I(string i) { Icon = i; return this; }
 	}
 
 	internal class Mastery
 	{
 		public string Name;
 
-		public Opt[] Options;
+		public Option[] Options;
 		public string Icon;
 		public Mastery I(string i) { Icon = i; return this; }
 	}
 
-	internal class Opt
+	internal class Option
 	{
 		public string Name, Extra;
 		public (Stat, float)[] Mods;
-		public Opt X(string e) { Extra = e; return this; }
+		public Option X(string e) { Extra = e; return this; }
 	}
 
-	internal class Sm
+	internal class Small
 	{
 		public string Name;
 		public (Stat, float)[] Mods;
@@ -53,8 +53,8 @@ public static class TreeB
 		public int Lanes;
 		public (Stat, float)[][] Travel;
 		public string GateName;
-		public Cl[] Clusters;
-		public Cl[] Rim;
+		public Cluster[] Clusters;
+		public Cluster[] Rim;
 		public Key[] Keys;
 	}
 
