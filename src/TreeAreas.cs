@@ -96,7 +96,7 @@ public static class TreeAreas
 	}
 
 	/// The jewel areas only.
-	public static List<Area> Jewels_(Progress pr, bool shown = false)
+	public static List<Area> JewelAreas(Progress pr, bool shown = false)
 		=> All(pr, shown).Where(a => a.Kind == Kind.Jewel).ToList();
 
 	/// Whether the node is visible on the tree.

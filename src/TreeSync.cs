@@ -24,7 +24,7 @@ public static class TreeSync
 			Order = (int)TreeSettings.Next(),
 			Category = "Remote",
 			HideDefaultButton = true,
-			CustomDrawer = drawA =>
+			CustomDrawer = entry =>
 			{
 				GUILayout.BeginVertical();
 				string remote = PassiveTree.Runtime.TryRemote;
