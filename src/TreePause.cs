@@ -22,7 +22,7 @@ public static partial class TreePause
 	{
 		Enabled = config.Bind(section, "PatientShowpiece", true,
 			new BepInEx.Configuration.ConfigDescription("Dodges/blocks/parries wait while the tree is open.",
-				null, new ConfigurationManagerAttributes { Order = (int)TreeSettings.Next() }));
+				null, new ConfigurationManagerAttributes { Order = TreeSettings.Next() }));
 	}
 
 	/// The clock is the network time of a running world.

@@ -21,7 +21,7 @@ public static class TreeSync
 	{
 		var act = new ConfigurationManagerAttributes
 		{
-			Order = (int)TreeSettings.Next(),
+			Order = TreeSettings.Next(),
 			Category = "Remote",
 			HideDefaultButton = true,
 			CustomDrawer = entry =>
