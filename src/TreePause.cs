@@ -1,6 +1,6 @@
 /*
  * Measures how long the tree stays open on the network clock and passes that span to Packs, and
- * separately tracks a clock session for NetDelta. Mine samples the world and time when the tree is
+ * separately tracks a clock session for NetDelta. Measure samples the world and time when the tree is
  * shown and reports elapsed seconds when it hides. Each method keeps its own world and time sample.
  * Enabled is a config switch, and On reads true until it is bound.
  */
@@ -29,7 +29,7 @@ public static partial class TreePause
 	static bool AuthoritativeClock => ZNet.instance != null;
 
 	/// Called when the tree is shown or hidden; measures how long it stayed open.
-	public static void Mine(bool shown)
+	public static void Measure(bool shown)
 	{
 		// Crash recovery: the world can be gone while the tree hides.
 		if (world != null && (!Player.m_localPlayer || Player.m_localPlayer.m_nview.GetZDO() == null))

@@ -1,5 +1,5 @@
 /*
- * The clock samples of TreePause.Mine and of TreePause.NetDelta: the world object each span
+ * The clock samples of TreePause.Measure and of TreePause.NetDelta: the world object each span
  * belongs to and the network time it started at.
  */
 namespace PassiveTree;

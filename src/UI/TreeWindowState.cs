@@ -121,7 +121,7 @@ namespace PassiveTree.UI
             open = !open;
             if (rect != null) rect.gameObject.SetActive(open);
             if (open) MakeViews();
-            TreePause.Mine(open);
+            TreePause.Measure(open);
             if (open) Render();
         }
 
