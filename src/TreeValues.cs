@@ -125,8 +125,7 @@ public static partial class TreeValues
 		}
 		if (!(root is Dictionary<string, object> doc)) { error = "top level is not a json object"; return false; }
 
-		var output = new Dictionary<string, Dictionary<Stat, float>>();
-		values = output;
+		values = new Dictionary<string, Dictionary<Stat, float>>();
 		// The static Pairs is reset at the start, so a failed parse leaves it at zero or a partial
 		// count.
 		int count = Pairs = 0;
@@ -210,7 +209,7 @@ public static partial class TreeValues
 
 			// Any other key is a node id and gets an entry even when its value is not an object,
 			// so a node given a bare number ends up with an empty row set.
-			values[kv.Key] = output[kv.Key] = new Dictionary<Stat, float>();
+			values[kv.Key] = new Dictionary<Stat, float>();
 			if (kv.Value is not Dictionary<string, object> knobs) continue;
 
 			int objectEntries = 0;
@@ -228,10 +227,10 @@ public static partial class TreeValues
 				if (label == 0) continue; // explicit zero payload: one row, zero contribution
 				// Stat numbers with no matching Stat member are dropped.
 				if (!Enum.IsDefined(typeof(Stat), label)) continue;
-				output[kv.Key][(Stat)label] = v;
+				values[kv.Key][(Stat)label] = v;
 				count++;
 			}
-			values[kv.Key] = output[kv.Key] = values[kv.Key] = output[kv.Key].ToDictionary(row =>
+			values[kv.Key] = values[kv.Key].ToDictionary(row =>
 				row.Key, row => row.Value);
 		}
 		pairs = Pairs = pairs + count;
