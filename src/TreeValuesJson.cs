@@ -182,7 +182,7 @@ public static partial class TreeValues
 			Base = r.Base;
 			Pairs = r.Pairs;
 			Adopt(r.Values, r.Broken, r.Options);
-			Plugin.Log?.LogInfo($"[TreeValues] {TreeValues.Applied} values laid over the tree, {Skipped} skipped");
+			Plugin.Log?.LogInfo($"[TreeValues] {Applied} values laid over the tree, {Skipped} skipped");
 			Apply();
 		}
 	}
