@@ -113,7 +113,6 @@ namespace PassiveTree
         public static string SavedCategory(string saved)
         {
             string[] fields = Decode(saved);
-            if (fields.Length >= 4 && fields[0] == "r1") return fields[2];
             if (fields.Length >= 3 && fields[0] == "r1") return fields[2];
             return string.Empty;
         }
@@ -143,8 +142,7 @@ namespace PassiveTree
             choice = -1;
             string[] fields = Decode(saved);
             string category;
-            if (fields.Length >= 4 && fields[0] == "r1") category = fields[2];
-            else if (fields.Length >= 3 && fields[0] == "r1") category = fields[2];
+            if (fields.Length >= 3 && fields[0] == "r1") category = fields[2];
             else return false;
             string canon = CanonCategory(category);
             if (node != null && node.Kind == NodeKind.Choice && node.Options != null)
