@@ -68,13 +68,13 @@ public static partial class BuildLibrary
 	/// Four slots plus the whole skill level, capped at 15: level 7.6 gives 4 + 7 = 11, and level
 	/// 12 gives 15. With no local player it is 4.
 	/// </summary>
-	public static int Capacity => Math.Min(15, 4 + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0f));
+	public static int Capacity => Math.Min(MaxCapacity, BaseCapacity + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0f));
 
 	/// <summary>
 	/// Uses the unrounded level: level 10.5 gives 14.5 &lt; 15, which is true, while level 11 gives
 	/// false. With no player it is true.
 	/// </summary>
-	public static bool CanGrow => 4 + (Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0) < 15;
+	public static bool CanGrow => BaseCapacity + (Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0) < MaxCapacity;
 
 	public static bool Open => true;
 
