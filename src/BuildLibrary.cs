@@ -16,7 +16,6 @@ using Jotunn.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Logger = Jotunn.Logger;
-using PassiveTreePlugin = PassiveTree.Plugin;
 
 namespace PassiveTree;
 
@@ -68,13 +67,13 @@ public static partial class BuildLibrary
 	/// Four slots plus the whole skill level, capped at 15: level 7.6 gives 4 + 7 = 11, and level
 	/// 12 gives 15. With no local player it is 4.
 	/// </summary>
-	public static int Capacity => Math.Min(MaxCapacity, BaseCapacity + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0f));
+	public static int Capacity => Math.Min(MaxCapacity, BaseCapacity + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(Plugin.SkJourneys) ?? 0f));
 
 	/// <summary>
 	/// Uses the unrounded level: level 10.5 gives 14.5 &lt; 15, which is true, while level 11 gives
 	/// false. With no player it is true.
 	/// </summary>
-	public static bool CanGrow => BaseCapacity + (Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0) < MaxCapacity;
+	public static bool CanGrow => BaseCapacity + (Player.m_localPlayer?.GetSkillLevel(Plugin.SkJourneys) ?? 0) < MaxCapacity;
 
 	public static bool Open => true;
 
@@ -84,14 +83,14 @@ public static partial class BuildLibrary
 	/// </summary>
 	public static void Watch()
 	{
-		PassiveTreePlugin.FileEvents events = new PassiveTreePlugin.FileEvents(Dir, delegate(string changed)
+		Plugin.FileEvents events = new Plugin.FileEvents(Dir, delegate(string changed)
 		{
 			if (changed.EndsWith("library.yml", StringComparison.OrdinalIgnoreCase))
 			{
 				ApplyOnMain();
 			}
-		}, PassiveTreePlugin.BuildAfter);
-		PassiveTreePlugin.OnDispose += delegate
+		}, Plugin.BuildAfter);
+		Plugin.OnDispose += delegate
 		{
 			events.Dispose();
 		};
@@ -347,7 +346,7 @@ public static partial class BuildLibrary
 			}
 			return null;
 		}
-		string code = CharacterShare.WithAuthor(BuildCodec.Encode(PassiveTreePlugin.Points, index), BuildStats.ClientName(null));
+		string code = CharacterShare.WithAuthor(BuildCodec.Encode(Plugin.Points, index), BuildStats.ClientName(null));
 		Entry e = new Entry
 		{
 			Name = null,
