@@ -111,8 +111,7 @@ public static partial class BuildLibrary
 			return null;
 		}
 		string author = BuildStats.ClientName(null);
-		string code = CharacterShare.WithHeader(e.Code, author, shareAuthor, null, null);
-		return code;
+		return CharacterShare.WithHeader(e.Code, author, shareAuthor, null, null);
 	}
 
 	public static bool Mine(Entry e)
@@ -394,7 +393,6 @@ public static partial class BuildLibrary
 		// The old author is carried into the rebuilt header only when the entry shows its author.
 		string author = (e.ShowAuthor ? CharacterShare.Author(e.Code) : null);
 		string clean = CharacterShare.Strip(text);
-		string clean2 = CharacterShare.WithHeader(clean, author, shareAuthor: true, null, null);
 		string ver = VersionOf(clean);
 		// An invalid code leaves the entry untouched. A valid one replaces the code and version
 		// and clears From.
@@ -402,7 +400,7 @@ public static partial class BuildLibrary
 		{
 			return "that is not a valid code";
 		}
-		e.Code = clean2;
+		e.Code = CharacterShare.WithHeader(clean, author, shareAuthor: true, null, null);
 		e.Version = ver;
 		e.From = null;
 		if (author != null)
