@@ -59,16 +59,16 @@ public static partial class TreePause
 	public static float NetDelta()
 	{
 		bool clock = AuthoritativeClock;
-		var sent = clock ? ZNet.instance.GetTimeSeconds() : 0d;
+		var now = clock ? ZNet.instance.GetTimeSeconds() : 0d;
 		var id = clock ? ZNet.instance.GetWorld() : null;
 		// The span counts only within the same world object. With a session begun at 50, now 53
 		// gives 3 and keeps the session, while now 65 returns 15 and restarts the session at 65.
-		float span = clock && netWorld != null && ReferenceEquals(netWorld, id) ? (float)(sent - netOpened) : 0f;
+		float span = clock && netWorld != null && ReferenceEquals(netWorld, id) ? (float)(now - netOpened) : 0f;
 		if (!clock || netWorld == null || !ReferenceEquals(netWorld, id)
 			|| span < 0f || span > 10f)
 		{
 			netWorld = id;
-			netOpened = sent;
+			netOpened = now;
 		}
 		return span;
 	}
