@@ -19,7 +19,7 @@ public static class TreeSync
 {
 	public static void Register()
 	{
-		var act = new ConfigurationManagerAttributes
+		var attributes = new ConfigurationManagerAttributes
 		{
 			Order = TreeSettings.Next(),
 			Category = "Remote",
@@ -46,7 +46,7 @@ public static class TreeSync
 		string help = string.Format(
 			Locale.Localize("tree_help_server") ?? "On a dedicated Valheim server this mod uses the included nodes by default. Point {0} at the .json file you distribute to try a different authored snapshot; the place fetched last time survives the server launching before its network is up. It is fetched twice a second until it succeeds, bounded and in the background. A warning appears only when the remote tree is unavailable or revoked; all optional remotes are allowed a day to converge on the true value.",
 			"TreeUrl");
-		var url = Plugin.Instance.Config.Bind("Remote", "TreeUrl", "", new ConfigDescription(help, null, act));
+		var url = Plugin.Instance.Config.Bind("Remote", "TreeUrl", "", new ConfigDescription(help, null, attributes));
 		PassiveTree.Runtime.TryRemote = url.Value;
 		// A changed URL forgets the pinned remote and is fetched; an empty one brings back the built-in tree.
 		url.SettingChanged += (s, e) =>
