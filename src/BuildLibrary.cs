@@ -16,7 +16,6 @@ using Jotunn.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using Logger = Jotunn.Logger;
-using PassiveTreePlugin = PassiveTree.Plugin;
 
 namespace PassiveTree;
 
@@ -68,13 +67,13 @@ public static partial class BuildLibrary
 	/// Four slots plus the whole skill level, capped at 15: level 7.6 gives 4 + 7 = 11, and level
 	/// 12 gives 15. With no local player it is 4.
 	/// </summary>
-	public static int Capacity => Math.Min(15, 4 + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0f));
+	public static int Capacity => Math.Min(MaxCapacity, BaseCapacity + Mathf.FloorToInt(Player.m_localPlayer?.GetSkillLevel(Plugin.SkJourneys) ?? 0f));
 
 	/// <summary>
 	/// Uses the unrounded level: level 10.5 gives 14.5 &lt; 15, which is true, while level 11 gives
 	/// false. With no player it is true.
 	/// </summary>
-	public static bool CanGrow => 4 + (Player.m_localPlayer?.GetSkillLevel(PassiveTreePlugin.SkJourneys) ?? 0) < 15;
+	public static bool CanGrow => BaseCapacity + (Player.m_localPlayer?.GetSkillLevel(Plugin.SkJourneys) ?? 0) < MaxCapacity;
 
 	public static bool Open => true;
 
@@ -84,14 +83,14 @@ public static partial class BuildLibrary
 	/// </summary>
 	public static void Watch()
 	{
-		PassiveTreePlugin.FileEvents events = new PassiveTreePlugin.FileEvents(Dir, delegate(string changed)
+		Plugin.FileEvents events = new Plugin.FileEvents(Dir, delegate(string changed)
 		{
 			if (changed.EndsWith("library.yml", StringComparison.OrdinalIgnoreCase))
 			{
 				ApplyOnMain();
 			}
-		}, PassiveTreePlugin.BuildAfter);
-		PassiveTreePlugin.OnDispose += delegate
+		}, Plugin.BuildAfter);
+		Plugin.OnDispose += delegate
 		{
 			events.Dispose();
 		};
@@ -112,8 +111,7 @@ public static partial class BuildLibrary
 			return null;
 		}
 		string author = BuildStats.ClientName(null);
-		string code = CharacterShare.WithHeader(e.Code, author, shareAuthor, null, null);
-		return code;
+		return CharacterShare.WithHeader(e.Code, author, shareAuthor, null, null);
 	}
 
 	public static bool Mine(Entry e)
@@ -347,7 +345,7 @@ public static partial class BuildLibrary
 			}
 			return null;
 		}
-		string code = CharacterShare.WithAuthor(BuildCodec.Encode(PassiveTreePlugin.Points, index), BuildStats.ClientName(null));
+		string code = CharacterShare.WithAuthor(BuildCodec.Encode(Plugin.Points, index), BuildStats.ClientName(null));
 		Entry e = new Entry
 		{
 			Name = null,
@@ -395,7 +393,6 @@ public static partial class BuildLibrary
 		// The old author is carried into the rebuilt header only when the entry shows its author.
 		string author = (e.ShowAuthor ? CharacterShare.Author(e.Code) : null);
 		string clean = CharacterShare.Strip(text);
-		string clean2 = CharacterShare.WithHeader(clean, author, shareAuthor: true, null, null);
 		string ver = VersionOf(clean);
 		// An invalid code leaves the entry untouched. A valid one replaces the code and version
 		// and clears From.
@@ -403,7 +400,7 @@ public static partial class BuildLibrary
 		{
 			return "that is not a valid code";
 		}
-		e.Code = clean2;
+		e.Code = CharacterShare.WithHeader(clean, author, shareAuthor: true, null, null);
 		e.Version = ver;
 		e.From = null;
 		if (author != null)

@@ -1,6 +1,6 @@
 /*
  * Measures how long the tree stays open on the network clock and passes that span to Packs, and
- * separately tracks a clock session for NetDelta. Mine samples the world and time when the tree is
+ * separately tracks a clock session for NetDelta. Measure samples the world and time when the tree is
  * shown and reports elapsed seconds when it hides. Each method keeps its own world and time sample.
  * Enabled is a config switch, and On reads true until it is bound.
  */
@@ -22,14 +22,14 @@ public static partial class TreePause
 	{
 		Enabled = config.Bind(section, "PatientShowpiece", true,
 			new BepInEx.Configuration.ConfigDescription("Dodges/blocks/parries wait while the tree is open.",
-				null, new ConfigurationManagerAttributes { Order = (int)TreeSettings.Next() }));
+				null, new ConfigurationManagerAttributes { Order = TreeSettings.Next() }));
 	}
 
 	/// The clock is the network time of a running world.
 	static bool AuthoritativeClock => ZNet.instance != null;
 
 	/// Called when the tree is shown or hidden; measures how long it stayed open.
-	public static void Mine(bool shown)
+	public static void Measure(bool shown)
 	{
 		// Crash recovery: the world can be gone while the tree hides.
 		if (world != null && (!Player.m_localPlayer || Player.m_localPlayer.m_nview.GetZDO() == null))
@@ -59,16 +59,16 @@ public static partial class TreePause
 	public static float NetDelta()
 	{
 		bool clock = AuthoritativeClock;
-		var sent = clock ? ZNet.instance.GetTimeSeconds() : 0d;
+		var now = clock ? ZNet.instance.GetTimeSeconds() : 0d;
 		var id = clock ? ZNet.instance.GetWorld() : null;
 		// The span counts only within the same world object. With a session begun at 50, now 53
 		// gives 3 and keeps the session, while now 65 returns 15 and restarts the session at 65.
-		float span = clock && netWorld != null && ReferenceEquals(netWorld, id) ? (float)(sent - netOpened) : 0f;
+		float span = clock && netWorld != null && ReferenceEquals(netWorld, id) ? (float)(now - netOpened) : 0f;
 		if (!clock || netWorld == null || !ReferenceEquals(netWorld, id)
 			|| span < 0f || span > 10f)
 		{
 			netWorld = id;
-			netOpened = sent;
+			netOpened = now;
 		}
 		return span;
 	}
