@@ -1567,7 +1567,7 @@ public static class BlightMist
 
 	public const float WardenDamage = 2.5f;
 
-	public const Heightmap.Biome Roster = (Heightmap.Biome)512;
+	public const Heightmap.Biome Roster = Heightmap.Biome.Mistlands;
 
 	public const int Running = 0;
 
