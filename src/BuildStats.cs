@@ -559,9 +559,9 @@ public static class ChestRadius
 	{
 		if (!(st != null))
 		{
-			return 10f;
+			return ByHand;
 		}
-		return 20f;
+		return AtStation;
 	}
 
 	/// <summary>
