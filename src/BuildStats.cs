@@ -557,7 +557,7 @@ public static class ChestRadius
 	/// </summary>
 	public static float Reach(CraftingStation st)
 	{
-		if (!(st != null))
+		if (st == null)
 		{
 			return ByHand;
 		}
@@ -570,7 +570,7 @@ public static class ChestRadius
 	/// </summary>
 	public static Vector3 Centre(CraftingStation st, Player p)
 	{
-		if (!(st != null))
+		if (st == null)
 		{
 			return p.transform.position;
 		}
@@ -583,7 +583,7 @@ public static class ChestRadius
 	/// </summary>
 	public static GameObject MarkerSource()
 	{
-		if (!(ZNetScene.instance == null))
+		if (ZNetScene.instance != null)
 		{
 			return ZNetScene.instance.GetPrefab("piece_workbench") ?? ZNetScene.instance.GetPrefab("piece_chest_wood");
 		}
