@@ -128,13 +128,13 @@ public static class Bundles
 	/// </summary>
 	public static Shader Shader(string path, string named = null)
 	{
-		string path2 = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), path);
-		if (!File.Exists(path2))
+		string full = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), path);
+		if (!File.Exists(full))
 		{
 			Logger.LogError("Path of Selnotix runtime file missing: " + path);
 			return null;
 		}
-		AssetBundle ab = AssetBundle.LoadFromFile(path2);
+		AssetBundle ab = AssetBundle.LoadFromFile(full);
 		if (ab == null)
 		{
 			Logger.LogError("Path of Selnotix runtime file did not load: " + path);
