@@ -144,8 +144,7 @@ public static class Bundles
 		{
 			if (named != null)
 			{
-				Shader s = ab.LoadAsset<Shader>(named);
-				return s;
+				return ab.LoadAsset<Shader>(named);
 			}
 			return null;
 		}
