@@ -25,10 +25,10 @@ namespace PassiveTree
         public float Power { get { return View == null || !View.IsValid() ? 0 : View.GetZDO().GetFloat("pt.power"); } }
         public float Radius { get { return View == null || !View.IsValid() ? 0 : View.GetZDO().GetFloat("pt.radius"); } }
         /// <summary>
-        /// A null Item counts as 0, and the result is capped at double.MaxValue divided by ten
+        /// A null BirthStamp counts as 0, and the result is capped at double.MaxValue divided by ten
         /// times int.MaxValue.
         /// </summary>
-        public double Born { get { return Math.Min(Item ?? 0, double.MaxValue / (int.MaxValue * 10UL)); } }
+        public double Born { get { return Math.Min(BirthStamp ?? 0, double.MaxValue / (int.MaxValue * 10UL)); } }
 
         public float Anchored(Subject ail)
         {

@@ -1,5 +1,5 @@
 /*
- * The pieces CreatedTarget's anchoring reads: Item, the birth stamp Born reads (null until set),
+ * The pieces CreatedTarget's anchoring reads: BirthStamp, which Born reads (null until set),
  * and the named stats that hold ailment buffs. Stats are shared by name, so every target reading
  * "@crystal" sees the same buffs; a buff is created at 0 when first asked for, and Raise adds to
  * it. Ailment.Total sums what a stat holds for one ailment.
@@ -11,7 +11,7 @@ namespace PassiveTree
     public sealed partial class CreatedTarget
     {
         /// <summary>Birth stamp of the target; null counts as 0.</summary>
-        public double? Item;
+        public double? BirthStamp;
 
         /// <summary>A stat named by a string, reading the buffs shared under that name.</summary>
         private sealed class Stat
