@@ -103,7 +103,7 @@ namespace PassiveTree
             /// A shallow copy: the Sums array is shared with the original, so writing into it
             /// through either copy changes both.
             /// </summary>
-            public Budget MemberwiseCloneBudget() { return (Budget)MemberwiseClone(); }
+            public Budget Copy() { return (Budget)MemberwiseClone(); }
         }
 
         /// <summary>
