@@ -77,9 +77,9 @@ namespace PassiveTree
             WeaponProfile profile = new WeaponProfile(); int projectile = 0;
             // A null hit is ignored.
             if (hit == null) return;
-            Budget old = null;
-            hit.GetOrCreateData(ref old, () => new Budget());
-            old.Mult = mult; old.Rolled = rolled;
+            Budget budget = null;
+            hit.GetOrCreateData(ref budget, () => new Budget());
+            budget.Mult = mult; budget.Rolled = rolled;
             CriticalChance.StoreProfile(HitBudgets.Critical(hit, () => new Budget()), profile.Kind, projectile);
         }
 
