@@ -128,13 +128,13 @@ public static class Bundles
 	/// </summary>
 	public static Shader Shader(string path, string named = null)
 	{
-		string path2 = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), path);
-		if (!File.Exists(path2))
+		string full = Path.Combine(Path.GetDirectoryName(typeof(Bundles).Assembly.Location), path);
+		if (!File.Exists(full))
 		{
 			Logger.LogError("Path of Selnotix runtime file missing: " + path);
 			return null;
 		}
-		AssetBundle ab = AssetBundle.LoadFromFile(path2);
+		AssetBundle ab = AssetBundle.LoadFromFile(full);
 		if (ab == null)
 		{
 			Logger.LogError("Path of Selnotix runtime file did not load: " + path);
@@ -144,8 +144,7 @@ public static class Bundles
 		{
 			if (named != null)
 			{
-				Shader s = ab.LoadAsset<Shader>(named);
-				return s;
+				return ab.LoadAsset<Shader>(named);
 			}
 			return null;
 		}
@@ -557,11 +556,11 @@ public static class ChestRadius
 	/// </summary>
 	public static float Reach(CraftingStation st)
 	{
-		if (!(st != null))
+		if (st == null)
 		{
-			return 10f;
+			return ByHand;
 		}
-		return 20f;
+		return AtStation;
 	}
 
 	/// <summary>
@@ -570,7 +569,7 @@ public static class ChestRadius
 	/// </summary>
 	public static Vector3 Centre(CraftingStation st, Player p)
 	{
-		if (!(st != null))
+		if (st == null)
 		{
 			return p.transform.position;
 		}
@@ -583,7 +582,7 @@ public static class ChestRadius
 	/// </summary>
 	public static GameObject MarkerSource()
 	{
-		if (!(ZNetScene.instance == null))
+		if (ZNetScene.instance != null)
 		{
 			return ZNetScene.instance.GetPrefab("piece_workbench") ?? ZNetScene.instance.GetPrefab("piece_chest_wood");
 		}
@@ -1567,7 +1566,7 @@ public static class BlightMist
 
 	public const float WardenDamage = 2.5f;
 
-	public const Heightmap.Biome Roster = (Heightmap.Biome)512;
+	public const Heightmap.Biome Roster = Heightmap.Biome.Mistlands;
 
 	public const int Running = 0;
 
