@@ -49,7 +49,7 @@ namespace PassiveTree
             HealthReport.Bind(Config);
             TreePause.Bind(Config, "Tree");
             TreeValues.Bind(Config);
-            Gear.PT_Config.Bind(Config);
+            Gear.GearConfig.Bind(Config);
             Log.LogInfo($"Settings written to {Config.ConfigFilePath} with {Config.Count} entries");
             RefreshNumbers();
             TreeSync.Register();

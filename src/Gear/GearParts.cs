@@ -148,7 +148,7 @@ internal static partial class State
 }
 
 /// <summary>The gear settings.</summary>
-internal static class PT_Config
+internal static class GearConfig
 {
     public enum UtilityMode { Off, On }
 

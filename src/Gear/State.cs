@@ -56,7 +56,7 @@ internal static partial class State
     /// Only customization items map to a slot, and only when BeltRings is On; a null result makes
     /// Assign and AssignFrom refuse.
     /// </summary>
-    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && PT_Config.BeltRings.Value == PT_Config.UtilityMode.On ? Slot.Utility : null;
+    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && GearConfig.BeltRings.Value == GearConfig.UtilityMode.On ? Slot.Utility : null;
 
     /// <summary>
     /// n picks a tool role: 0 takes damaging items that are neither bows nor consumables, 1 takes
