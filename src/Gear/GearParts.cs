@@ -153,15 +153,15 @@ internal static class GearConfig
     public enum UtilityMode { Off, On }
 
     public static ConfigEntry<UtilityMode> BeltRings;
-    public static ConfigEntry<bool> Slots;
+    public static ConfigEntry<bool> ShowToolBar;
 
     public static void Bind(ConfigFile config)
     {
         BeltRings = config.Bind("Gear", "BeltRings", UtilityMode.On, "Customization items go into the utility slot.");
-        Slots = config.Bind("Gear", "ToolBar", true, "Shows the tool bar.");
+        ShowToolBar = config.Bind("Gear", "ToolBar", true, "Shows the tool bar.");
     }
 
-    public static bool SlotsOff() => Slots != null && !Slots.Value;
+    public static bool ToolBarOff() => ShowToolBar != null && !ShowToolBar.Value;
 }
 
 internal static partial class ToolBar

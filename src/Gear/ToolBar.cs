@@ -37,7 +37,7 @@ internal static partial class ToolBar
         if (p == null) return false;
         // ForceShow skips the config and bar gates, but a null player still hides the bar.
         if (ForceShow) return true;
-        return !Bar.Off && !GearConfig.SlotsOff() && !Stubborn.Closed;
+        return !Bar.Off && !GearConfig.ToolBarOff() && !Stubborn.Closed;
     }
 
     sealed class Element
