@@ -194,7 +194,7 @@ internal static partial class ToolBar
     }
 
     /// <summary>Closed by the player; stays closed until opened again.</summary>
-    static class Stubborn
+    static class ByPlayer
     {
         public static bool Closed;
     }

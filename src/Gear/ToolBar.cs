@@ -1,7 +1,7 @@
 /*
  * Drives a quick-use tool bar on the HUD. Each tick either hides it or shows it, built lazily, and
  * refills every element from the player. Visibility depends on a live player plus the bar, config
- * and Stubborn gates, which ForceShow overrides.
+ * and ByPlayer gates, which ForceShow overrides.
  */
 using HarmonyLib;
 using Jotunn.Entities;
@@ -37,7 +37,7 @@ internal static partial class ToolBar
         if (p == null) return false;
         // ForceShow skips the config and bar gates, but a null player still hides the bar.
         if (ForceShow) return true;
-        return !Bar.Off && !GearConfig.ToolBarOff() && !Stubborn.Closed;
+        return !Bar.Off && !GearConfig.ToolBarOff() && !ByPlayer.Closed;
     }
 
     sealed class Element
