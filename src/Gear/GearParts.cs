@@ -220,12 +220,12 @@ internal static partial class Words
 /// <summary>The set bonus of the worn items: the set with all its pieces worn.</summary>
 internal static class Set
 {
-    public sealed class Bonus_
+    public sealed class BonusInfo
     {
         public string Name;
     }
 
-    public static Bonus_ Bonus(Inventory inv) => new()
+    public static BonusInfo Bonus(Inventory inv) => new()
     {
         Name = inv?.GetAllItems().Where(i => i.m_equipped && i.m_shared.m_setSize > 0).GroupBy(i => i.m_shared.m_setName)
             .FirstOrDefault(g => g.Count() >= g.First().m_shared.m_setSize)?.Key
