@@ -15,7 +15,7 @@ public static partial class Tokens
 	private static readonly Dictionary<string, Token> all = new();
 	private static readonly List<string> scratch = new();
 	private static int spent;
-	private sealed class Token { public float Until; public int Bound; }
+	private sealed class Token { public float Until; public int Count; }
 
 	private static void Grant(string kind, float seconds, int max, string sound)
 	{
@@ -29,19 +29,19 @@ public static partial class Tokens
 		// An expired token is replaced, so its count restarts at zero; a live token keeps both its
 		// count and its later expiry.
 		if (!all.TryGetValue(kind, out var t) || t.Until <= now) t = all[kind] = new();
-		if (t.Until <= now) t.Bound = 0;
+		if (t.Until <= now) t.Count = 0;
 		t.Until = Mathf.Max(t.Until, now + seconds);
-		// Notice fires once, on the grant that brings Bound up to max; with max 3 it fires on the
+		// Notice fires once, on the grant that brings Count up to max; with max 3 it fires on the
 		// third grant and later grants stop counting. A max of zero or less skips counting.
-		if (max > 0 && t.Bound < max && ++t.Bound == max) Notice(sound);
+		if (max > 0 && t.Count < max && ++t.Count == max) Notice(sound);
 		RateHooks.Status(RateEvent.TokenState, kind);
 	}
 
 	/// <summary>
-	/// Once Bound reaches Max the token reads as not armed until it expires and restarts.
+	/// Once Count reaches Max the token reads as not armed until it expires and restarts.
 	/// </summary>
 	private static bool Armed(string kind) => all.TryGetValue(kind, out var t)
-		&& t.Until > Time.fixedTime && (t.Bound <= 0 || t.Bound < Max);
+		&& t.Until > Time.fixedTime && (t.Count <= 0 || t.Count < Max);
 
 	/// Lasts 8s.
 	public static void Parried() => Grant(TreeWords.Key("Parry"), 8f, Max, "sfx_crit");
