@@ -14,7 +14,7 @@ public static partial class Tokens
 {
 	private static readonly Dictionary<string, Token> all = new();
 	private static readonly List<string> scratch = new();
-	private static int spent;
+	private static int grants;
 	private sealed class Token { public float Until; public int Count; }
 
 	private static void Grant(string kind, float seconds, int max, string sound)
@@ -22,7 +22,7 @@ public static partial class Tokens
 		var now = Time.fixedTime;
 		// On every 32nd grant, expired keys are collected into scratch; scratch is cleared after
 		// the removal so it starts empty each time.
-		if (++spent % 32 == 0)
+		if (++grants % 32 == 0)
 			foreach (var k in all) if (k.Value.Until <= now) scratch.Add(k.Key);
 		foreach (var k in scratch) all.Remove(k);
 		scratch.Clear();
