@@ -147,8 +147,8 @@ internal static partial class State
         if (skin == item || SameLook(item, skin)) return null;
         if (SkinLook.Rune(skin)) return SkinLook.RuneText(skin);
         if (SkinLook.Key(skin)) return MultiplayerLook.ExternalChange ? null : Words.Get("lookSkinElsewhere");
-        var b = Runes(p);
-        return b == 0 ? Words.Get("lookNoRunes") : b == 1 ? Words.Get("lookOneRune") : null;
+        var runes = Runes(p);
+        return runes == 0 ? Words.Get("lookNoRunes") : runes == 1 ? Words.Get("lookOneRune") : null;
     }
 
     public static void ResetItem(Player p, ItemDrop.ItemData item) { }
