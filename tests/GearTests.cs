@@ -115,7 +115,7 @@ public class GearTests
 		var axe = Give(p, "AxeStone", ItemType.OneHandedWeapon);
 		var belt = Give(p, "BeltStrength", ItemType.Customization);
 		p.EquipItem(helmet);
-		Assert.True(State.Unlocked(helmet));
+		Assert.True(State.Unlock(helmet));
 
 		Assert.Null(State.Refusal(p, Slot.Helmet, copy));
 		Assert.Equal("You need runes to change a look.", State.Refusal(p, Slot.Helmet, axe));

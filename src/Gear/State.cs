@@ -49,7 +49,7 @@ internal static partial class State
         if (player == null) return;
         foreach (var item in Belt.Items(player)) Carry.Note(item);
     }
-    public static bool Unlocked(ItemDrop.ItemData item) => item != null && Records.TryUnlock(Prefab(item));
+    public static bool Unlock(ItemDrop.ItemData item) => item != null && Records.TryUnlock(Prefab(item));
     public static bool CanHide(Slot slot) => slot is Slot.Helmet or Slot.Chest or Slot.Legs or Slot.Cape;
     public static bool IsBelt(ItemDrop.ItemData item) => item?.m_shared?.m_itemType == ItemDrop.ItemData.ItemType.Customization;
     /// <summary>
