@@ -21,7 +21,7 @@ public static class Wallet
     public static bool Enabled(Player p) =>
         p != null && Set.Bonus(p.GetInventory()).Name == "Marchant" && Gate(p) && !Weightless(p);
 
-    public static int Total(Player p) => (int)Math.Min((long)(p?.GetInventory().GetAllItems().Where(item => item.m_shared.m_name == State.Coins).Sum(item => item.m_stack) ?? 0), int.MaxValue);
+    public static int Total(Player p) => p?.GetInventory().GetAllItems().Where(item => item.m_shared.m_name == State.Coins).Sum(item => item.m_stack) ?? 0;
 
     /// <summary>
     /// Returns the largest coin stack, or null when there are no coins or no player.
