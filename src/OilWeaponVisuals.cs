@@ -87,9 +87,8 @@ namespace PassiveTree
             Vector3 centre = mount.TransformPoint(source.Position);
             Vector3 axis = mount.TransformDirection(liftedRotation * source.Axis)
                 .normalized;
-            Template asset = source;
 
-            GameObject clone = UnityEngine.Object.Instantiate(asset.Root, mount, false);
+            GameObject clone = UnityEngine.Object.Instantiate(source.Root, mount, false);
             // Instantiate appends "(Clone)" to the name, and copying the root's name removes it.
             // The clone joins worn at once, so the caller holds it whatever the later steps do.
             clone.name = source.Root.name;
@@ -115,7 +114,7 @@ namespace PassiveTree
             }
 
             // The template's length when it is positive, otherwise the 0.25 m fallback.
-            float sourceLength = asset.Length > 0f ? asset.Length : SourceLength;
+            float sourceLength = source.Length > 0f ? source.Length : SourceLength;
             float baseScale = weaponKind == WeaponKind.Knives
                 ? FitScale(SourceLength, MaximumDaggerLength())
                 : SwordSizeAuthoring.WeaponScale;
