@@ -102,9 +102,7 @@ namespace PassiveTree
             // mount.
             if (weaponKind == WeaponKind.Knives)
             {
-                Vector3 alignedAxis = weaponKind == WeaponKind.Knives
-                    ? mount.forward
-                    : mount.up;
+                Vector3 alignedAxis = mount.forward;
                 clone.transform.rotation = Quaternion.FromToRotation(axis, alignedAxis) *
                     clone.transform.rotation;
                 clone.transform.localRotation = Quaternion.Inverse(mount.rotation) *
