@@ -257,7 +257,7 @@ namespace PassiveTree
                 // unchanged.
                 Material material = (name.Contains("wick") || name.Contains("note"))
                     ? ValheimAssets.Make("wood_beam")
-                    : (Material)UnityEngine.Object.Instantiate(
+                    : UnityEngine.Object.Instantiate(
                         VanillaData.FireRenderer.sharedMaterial);
                 material.name = "PT_OilSurface_" + element;
                 material.color = hue;
