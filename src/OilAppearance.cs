@@ -87,9 +87,9 @@ namespace PassiveTree
                 if (stopper) continue;
 
                 int first = positions.Count;
-                AddCorner(source, triangles[t]);
-                AddCorner(source, triangles[t + 1]);
-                AddCorner(source, triangles[t + 2]);
+                AddCorner(triangles[t]);
+                AddCorner(triangles[t + 1]);
+                AddCorner(triangles[t + 2]);
                 indices.Add(first); indices.Add(first + 1); indices.Add(first + 2);
                 // Collection stops once 250000 indices are gathered; the fallback below uses the
                 // same cap.
@@ -104,9 +104,9 @@ namespace PassiveTree
                 {
                     if (vertices[i].y > floor) continue;
                     int first = positions.Count;
-                    AddCorner(source, i);
-                    AddCorner(source, i);
-                    AddCorner(source, i);
+                    AddCorner(i);
+                    AddCorner(i);
+                    AddCorner(i);
                     indices.Add(first); indices.Add(first + 1); indices.Add(first + 2);
                     if (indices.Count >= 250000) break;
                 }
@@ -125,7 +125,7 @@ namespace PassiveTree
 
             // Copies one source corner. A normal or UV index past the end of its source array gets
             // up or zero, so the normal and UV lists stay the same length as positions.
-            void AddCorner(Mesh owner, int index)
+            void AddCorner(int index)
             {
                 positions.Add(vertices[index]);
                 if (normalList != null) normalList.Add((index < normals.Length)
