@@ -52,22 +52,12 @@ namespace PassiveTree
             if (vertices == null || vertices.Length == 0) return null;
 
             Vector3 low = vertices[0], high = vertices[0];
-            float area = 0f;
             int[] triangles = source.GetTriangles(0);
             // The bounding box covers every vertex, including vertices that no triangle uses.
             for (int i = 0; i < vertices.Length; i++)
             {
                 low = Vector3.Min(low, vertices[i]);
                 high = Vector3.Max(high, vertices[i]);
-            }
-            // Prefer the unremapped notch/wick group. Older bundles may not carry either tag
-            // yet, so large stopper faces are a deliberate fallback.
-            for (int i = 0; i + 2 < triangles.Length; i += 3)
-            {
-                Vector3 a = vertices[triangles[i]], b = vertices[triangles[i + 1]],
-                    c = vertices[triangles[i + 2]];
-                // The total area sums half the cross-product length of each triangle in submesh 0.
-                area += Vector3.Cross(b - a, c - a).magnitude * .5f;
             }
             float floor = low.y + (high.y - low.y) * .7f;
 
