@@ -128,7 +128,7 @@ namespace PassiveTree
             float d1 = Vector3.Dot(p1 - region.Centre, region.Axis);
             float d2 = Vector3.Dot(p2 - region.Centre, region.Axis);
             // Zero area means a squared cross-product length below 1e-10.
-            bool zeroArea = Cross(p1 - p0, p2 - p0).sqrMagnitude < 1e-10f;
+            bool zeroArea = Vector3.Cross(p1 - p0, p2 - p0).sqrMagnitude < 1e-10f;
             if (d0 < region.Min && d1 < region.Min && d2 < region.Min)
                 return new List<Vertex>();
             if (zeroArea)
@@ -234,13 +234,6 @@ namespace PassiveTree
             }
             return output;
         }
-
-        /// <summary>
-        /// Same formula as Vector3.Cross.
-        /// </summary>
-        static Vector3 Cross(Vector3 a, Vector3 b) =>
-            new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z,
-                a.x * b.y - a.y * b.x);
 
         /// <summary>
         /// A missing normals array or an index past its end gives up, and UvAt likewise gives zero.
