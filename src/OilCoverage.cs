@@ -171,7 +171,7 @@ namespace PassiveTree
 
             var result = new List<Vertex>();
 
-            for (int t = 0; t < source.triangles.GetLength(0); t += 3)
+            for (int t = 0; t < source.triangles.Length; t += 3)
             {
                 int i0 = source.triangles[t], i1 = source.triangles[t + 1],
                     i2 = source.triangles[t + 2];
