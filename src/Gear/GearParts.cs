@@ -120,7 +120,7 @@ internal static partial class State
 
     static class Equipment
     {
-        public static ItemDrop.ItemData.ItemType ApparelSlot(int slot) => (Slot)slot switch
+        public static ItemDrop.ItemData.ItemType ApparelSlot(Slot slot) => slot switch
         {
             Slot.Helmet => ItemDrop.ItemData.ItemType.Helmet,
             Slot.Chest => ItemDrop.ItemData.ItemType.Chest,
@@ -130,7 +130,7 @@ internal static partial class State
         };
         public static bool Accepts(ItemDrop.ItemData.ItemType type, ItemDrop.ItemData item) => type != ItemDrop.ItemData.ItemType.None && item.m_shared.m_itemType == type;
         /// <summary>The item the player wears in an apparel slot; null for other slots.</summary>
-        public static ItemDrop.ItemData Worn(Player p, Slot slot) => p?.GetInventory().GetAllItems().FirstOrDefault(i => i.m_equipped && Accepts(ApparelSlot((int)slot), i));
+        public static ItemDrop.ItemData Worn(Player p, Slot slot) => p?.GetInventory().GetAllItems().FirstOrDefault(i => i.m_equipped && Accepts(ApparelSlot(slot), i));
     }
 
     /// <summary>Items hidden on their wearer, and whether a look is still on the player.</summary>

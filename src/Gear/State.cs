@@ -76,7 +76,7 @@ internal static partial class State
     public static ItemDrop.ItemData Bound(Player p, Slot slot) => Belt.Bound(p, slot);
     public static ItemDrop.ItemData Item(Player p, Slot slot) => Belt.Item(p, slot);
     public static bool Enabled(Player p, Slot slot) => p != null && Records.Enabled(p.GetPlayerID(), (int)slot, "Item");
-    public static bool Accepts(Slot slot, ItemDrop.ItemData item) => item != null && (slot == UtilitySlotFor(item) || Equipment.Accepts(Equipment.ApparelSlot((int)slot), item));
+    public static bool Accepts(Slot slot, ItemDrop.ItemData item) => item != null && (slot == UtilitySlotFor(item) || Equipment.Accepts(Equipment.ApparelSlot(slot), item));
     /// <summary>
     /// Accepts may pass an apparel item through Equipment, but Assign still refuses it because only
     /// the utility slot match can bind.
