@@ -52,22 +52,12 @@ namespace PassiveTree
             if (vertices == null || vertices.Length == 0) return null;
 
             Vector3 low = vertices[0], high = vertices[0];
-            float area = 0f;
             int[] triangles = source.GetTriangles(0);
             // The bounding box covers every vertex, including vertices that no triangle uses.
             for (int i = 0; i < vertices.Length; i++)
             {
                 low = Vector3.Min(low, vertices[i]);
                 high = Vector3.Max(high, vertices[i]);
-            }
-            // Prefer the unremapped notch/wick group. Older bundles may not carry either tag
-            // yet, so large stopper faces are a deliberate fallback.
-            for (int i = 0; i + 2 < triangles.Length; i += 3)
-            {
-                Vector3 a = vertices[triangles[i]], b = vertices[triangles[i + 1]],
-                    c = vertices[triangles[i + 2]];
-                // The total area sums half the cross-product length of each triangle in submesh 0.
-                area += Vector3.Cross(b - a, c - a).magnitude * .5f;
             }
             float floor = low.y + (high.y - low.y) * .7f;
 
@@ -87,9 +77,9 @@ namespace PassiveTree
                 if (stopper) continue;
 
                 int first = positions.Count;
-                AddCorner(source, triangles[t]);
-                AddCorner(source, triangles[t + 1]);
-                AddCorner(source, triangles[t + 2]);
+                AddCorner(triangles[t]);
+                AddCorner(triangles[t + 1]);
+                AddCorner(triangles[t + 2]);
                 indices.Add(first); indices.Add(first + 1); indices.Add(first + 2);
                 // Collection stops once 250000 indices are gathered; the fallback below uses the
                 // same cap.
@@ -104,9 +94,9 @@ namespace PassiveTree
                 {
                     if (vertices[i].y > floor) continue;
                     int first = positions.Count;
-                    AddCorner(source, i);
-                    AddCorner(source, i);
-                    AddCorner(source, i);
+                    AddCorner(i);
+                    AddCorner(i);
+                    AddCorner(i);
                     indices.Add(first); indices.Add(first + 1); indices.Add(first + 2);
                     if (indices.Count >= 250000) break;
                 }
@@ -125,7 +115,7 @@ namespace PassiveTree
 
             // Copies one source corner. A normal or UV index past the end of its source array gets
             // up or zero, so the normal and UV lists stay the same length as positions.
-            void AddCorner(Mesh owner, int index)
+            void AddCorner(int index)
             {
                 positions.Add(vertices[index]);
                 if (normalList != null) normalList.Add((index < normals.Length)
@@ -257,7 +247,7 @@ namespace PassiveTree
                 // unchanged.
                 Material material = (name.Contains("wick") || name.Contains("note"))
                     ? ValheimAssets.Make("wood_beam")
-                    : (Material)UnityEngine.Object.Instantiate(
+                    : UnityEngine.Object.Instantiate(
                         VanillaData.FireRenderer.sharedMaterial);
                 material.name = "PT_OilSurface_" + element;
                 material.color = hue;

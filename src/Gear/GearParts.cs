@@ -120,7 +120,7 @@ internal static partial class State
 
     static class Equipment
     {
-        public static ItemDrop.ItemData.ItemType ApparelSlot(int slot) => (Slot)slot switch
+        public static ItemDrop.ItemData.ItemType ApparelSlot(Slot slot) => slot switch
         {
             Slot.Helmet => ItemDrop.ItemData.ItemType.Helmet,
             Slot.Chest => ItemDrop.ItemData.ItemType.Chest,
@@ -130,7 +130,7 @@ internal static partial class State
         };
         public static bool Accepts(ItemDrop.ItemData.ItemType type, ItemDrop.ItemData item) => type != ItemDrop.ItemData.ItemType.None && item.m_shared.m_itemType == type;
         /// <summary>The item the player wears in an apparel slot; null for other slots.</summary>
-        public static ItemDrop.ItemData Worn(Player p, Slot slot) => p?.GetInventory().GetAllItems().FirstOrDefault(i => i.m_equipped && Accepts(ApparelSlot((int)slot), i));
+        public static ItemDrop.ItemData Worn(Player p, Slot slot) => p?.GetInventory().GetAllItems().FirstOrDefault(i => i.m_equipped && Accepts(ApparelSlot(slot), i));
     }
 
     /// <summary>Items hidden on their wearer, and whether a look is still on the player.</summary>
@@ -148,20 +148,20 @@ internal static partial class State
 }
 
 /// <summary>The gear settings.</summary>
-internal static class PT_Config
+internal static class GearConfig
 {
     public enum UtilityMode { Off, On }
 
     public static ConfigEntry<UtilityMode> BeltRings;
-    public static ConfigEntry<bool> Slots;
+    public static ConfigEntry<bool> ShowToolBar;
 
     public static void Bind(ConfigFile config)
     {
         BeltRings = config.Bind("Gear", "BeltRings", UtilityMode.On, "Customization items go into the utility slot.");
-        Slots = config.Bind("Gear", "ToolBar", true, "Shows the tool bar.");
+        ShowToolBar = config.Bind("Gear", "ToolBar", true, "Shows the tool bar.");
     }
 
-    public static bool SlotsOff() => Slots != null && !Slots.Value;
+    public static bool ToolBarOff() => ShowToolBar != null && !ShowToolBar.Value;
 }
 
 internal static partial class ToolBar
@@ -194,7 +194,7 @@ internal static partial class ToolBar
     }
 
     /// <summary>Closed by the player; stays closed until opened again.</summary>
-    static class Stubborn
+    static class ByPlayer
     {
         public static bool Closed;
     }
@@ -220,12 +220,12 @@ internal static partial class Words
 /// <summary>The set bonus of the worn items: the set with all its pieces worn.</summary>
 internal static class Set
 {
-    public sealed class Bonus_
+    public sealed class BonusInfo
     {
         public string Name;
     }
 
-    public static Bonus_ Bonus(Inventory inv) => new()
+    public static BonusInfo Bonus(Inventory inv) => new()
     {
         Name = inv?.GetAllItems().Where(i => i.m_equipped && i.m_shared.m_setSize > 0).GroupBy(i => i.m_shared.m_setName)
             .FirstOrDefault(g => g.Count() >= g.First().m_shared.m_setSize)?.Key

@@ -49,14 +49,14 @@ internal static partial class State
         if (player == null) return;
         foreach (var item in Belt.Items(player)) Carry.Note(item);
     }
-    public static bool Unlocked(ItemDrop.ItemData item) => item != null && Records.TryUnlock(Prefab(item));
+    public static bool Unlock(ItemDrop.ItemData item) => item != null && Records.TryUnlock(Prefab(item));
     public static bool CanHide(Slot slot) => slot is Slot.Helmet or Slot.Chest or Slot.Legs or Slot.Cape;
     public static bool IsBelt(ItemDrop.ItemData item) => item?.m_shared?.m_itemType == ItemDrop.ItemData.ItemType.Customization;
     /// <summary>
     /// Only customization items map to a slot, and only when BeltRings is On; a null result makes
     /// Assign and AssignFrom refuse.
     /// </summary>
-    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && PT_Config.BeltRings.Value == PT_Config.UtilityMode.On ? Slot.Utility : null;
+    public static Slot? UtilitySlotFor(ItemDrop.ItemData item) => IsBelt(item) && GearConfig.BeltRings.Value == GearConfig.UtilityMode.On ? Slot.Utility : null;
 
     /// <summary>
     /// n picks a tool role: 0 takes damaging items that are neither bows nor consumables, 1 takes
@@ -76,7 +76,7 @@ internal static partial class State
     public static ItemDrop.ItemData Bound(Player p, Slot slot) => Belt.Bound(p, slot);
     public static ItemDrop.ItemData Item(Player p, Slot slot) => Belt.Item(p, slot);
     public static bool Enabled(Player p, Slot slot) => p != null && Records.Enabled(p.GetPlayerID(), (int)slot, "Item");
-    public static bool Accepts(Slot slot, ItemDrop.ItemData item) => item != null && (slot == UtilitySlotFor(item) || Equipment.Accepts(Equipment.ApparelSlot((int)slot), item));
+    public static bool Accepts(Slot slot, ItemDrop.ItemData item) => item != null && (slot == UtilitySlotFor(item) || Equipment.Accepts(Equipment.ApparelSlot(slot), item));
     /// <summary>
     /// Accepts may pass an apparel item through Equipment, but Assign still refuses it because only
     /// the utility slot match can bind.
@@ -147,8 +147,8 @@ internal static partial class State
         if (skin == item || SameLook(item, skin)) return null;
         if (SkinLook.Rune(skin)) return SkinLook.RuneText(skin);
         if (SkinLook.Key(skin)) return MultiplayerLook.ExternalChange ? null : Words.Get("lookSkinElsewhere");
-        var b = Runes(p);
-        return b == 0 ? Words.Get("lookNoRunes") : b == 1 ? Words.Get("lookOneRune") : null;
+        var runes = Runes(p);
+        return runes == 0 ? Words.Get("lookNoRunes") : runes == 1 ? Words.Get("lookOneRune") : null;
     }
 
     public static void ResetItem(Player p, ItemDrop.ItemData item) { }
