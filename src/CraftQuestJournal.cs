@@ -236,7 +236,7 @@ namespace PassiveTree
             Func<string, IEnumerable<Objective>> supportedOf, IList<string> professions,
             Func<Objective, bool> accessible, Func<double> random)
         {
-            Active value = new Active(); value.Task = "*|G0"; value.Stage = -2147483648; Tasks[value.Task] = value; Issue("*", 2147483647, boss, supportedOf == null ? null : supportedOf("*"), accessible, random);
+            Active value = new Active(); value.Task = "*|G0"; value.Stage = int.MinValue; Tasks[value.Task] = value; Issue("*", int.MaxValue, boss, supportedOf == null ? null : supportedOf("*"), accessible, random);
             for (int i = 0; i < GlobalSlots; ++i) { string key = SlotKey("*", i); Tasks.Remove(key); Tasks[key] = null; }
             return null;
         }
