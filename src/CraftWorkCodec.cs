@@ -12,7 +12,7 @@ namespace PassiveTree
     public static class CraftWorkCodec
     {
         /// <summary>Largest count a parsed work item may carry.</summary>
-        public const int Limits = 100000;
+        public const int MaxAmount = 100000;
 
         public static string Long(long n) { return n.ToString(CultureInfo.InvariantCulture); }
 

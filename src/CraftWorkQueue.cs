@@ -30,7 +30,7 @@ namespace PassiveTree
                 // The owner must parse through CraftWorkCodec.Long with 1 as its lower bound
                 // argument. Sent is not read back, so every parsed packet starts unsent.
                 if (CraftWorkCodec.Long(pair.Key, out owner, 1L, null))
-                    list.Add(new Packet { Owner = owner, Work = CraftWorkCodec.Work(pair.Value, CraftWorkCodec.Limits) });
+                    list.Add(new Packet { Owner = owner, Work = CraftWorkCodec.Work(pair.Value, CraftWorkCodec.MaxAmount) });
             }
             return list;
         }
