@@ -69,7 +69,7 @@ namespace PassiveTree
         /// <summary>
         /// One Eye per boss stage, plus one per ten completed tasks under the new limits.
         /// </summary>
-        public static int RerollCostOfMerit(int stage, int totalCompleted, bool legacy)
+        public static int RerollCost(int stage, int totalCompleted, bool legacy)
         {
             return Math.Max(1, Math.Max(0, stage) + (legacy ? 0 : Math.Max(0, totalCompleted) / 10));
         }

@@ -91,7 +91,7 @@ namespace PassiveTree
         public static int RerollPrice(CraftProgress cp)
         {
             // Passes true as the last argument when TaskLimits is "legacy".
-            return cp == null ? 0 : CraftProgress.RerollCostOfMerit(cp.Boss.Stage, cp.TotalCompleted, cp.TaskLimits == "legacy");
+            return cp == null ? 0 : CraftProgress.RerollCost(cp.Boss.Stage, cp.TotalCompleted, cp.TaskLimits == "legacy");
         }
 
         public static int EyesHeld()
