@@ -55,7 +55,7 @@ namespace PassiveTree
         static Dictionary<string, string> Map(IDictionary<string, string> data, string key) { string s; return data.TryGetValue(key, out s) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(s) : new Dictionary<string, string>(); }
 
         /// <summary>Boss index for a journey stage: stage 1 is the first boss, 0 or less gives -1.</summary>
-        public static int BossStage(int stage)
+        public static int BossIndex(int stage)
         {
             return stage - 1;
         }

@@ -17,10 +17,10 @@ namespace PassiveTree
 
         public static string BossFor(int stage)
         {
-            // CraftProgress.BossStage maps the stage to an index. An index outside
+            // CraftProgress.BossIndex maps the stage to an index. An index outside
             // CraftronNames.Bosses gives null; otherwise the name comes from BossPrefix at the
             // same index.
-            int i = CraftProgress.BossStage(stage);
+            int i = CraftProgress.BossIndex(stage);
             return i < 0 || i >= CraftronNames.Bosses.Length ? null : CraftronNames.BossPrefix[i];
         }
 
