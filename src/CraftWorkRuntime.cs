@@ -18,10 +18,10 @@ namespace PassiveTree
         public static string BossFor(int stage)
         {
             // CraftProgress.BossIndex maps the stage to an index. An index outside
-            // CraftronNames.Bosses gives null; otherwise the name comes from BossPrefix at the
+            // CraftronNames.Bosses gives null; otherwise the name comes from PrefixedBosses at the
             // same index.
             int i = CraftProgress.BossIndex(stage);
-            return i < 0 || i >= CraftronNames.Bosses.Length ? null : CraftronNames.BossPrefix[i];
+            return i < 0 || i >= CraftronNames.Bosses.Length ? null : CraftronNames.PrefixedBosses[i];
         }
 
         /// <summary>Journey stage from the current player's accepted context.</summary>

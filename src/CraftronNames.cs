@@ -8,7 +8,7 @@ namespace PassiveTree
         public const string Prefix = "CT_";
         /// <summary>Boss prefabs in journey order, and the Craftron prefab of each at the same index.</summary>
         public static readonly string[] Bosses = { "Eikthyr", "gd_king", "Bonemass", "Dragon", "GoblinKing", "SeekerQueen", "Fader" };
-        public static readonly string[] BossPrefix = { Prefix + "Eikthyr", Prefix + "gd_king", Prefix + "Bonemass", Prefix + "Dragon", Prefix + "GoblinKing", Prefix + "SeekerQueen", Prefix + "Fader" };
+        public static readonly string[] PrefixedBosses = { Prefix + "Eikthyr", Prefix + "gd_king", Prefix + "Bonemass", Prefix + "Dragon", Prefix + "GoblinKing", Prefix + "SeekerQueen", Prefix + "Fader" };
 
         /// <summary>The combat level stored on the creature, 1 when none is stored.</summary>
         public static int LevelOf(Character c)
