@@ -24,11 +24,11 @@ namespace PassiveTree
         /// The holder component on the source's view, made by the factory when missing. Null when
         /// the source has no view, or the view fails the view or store check.
         /// </summary>
-        public static THolder Holder<THolder, TView>(Func<TView, ZNetView> net, Func<ZNetView, bool> viewApi, Func<ZNetView, bool> storeApi, Component source, Func<TView, THolder> make)
+        public static THolder Holder<THolder, TView>(Func<TView, ZNetView> net, Func<ZNetView, bool> viewCheck, Func<ZNetView, bool> storeCheck, Component source, Func<TView, THolder> make)
             where THolder : Component where TView : Component
         {
             TView view = source == null ? null : source.GetComponent<TView>();
-            if (view == null || !viewApi(net(view)) || !storeApi(net(view))) return null;
+            if (view == null || !viewCheck(net(view)) || !storeCheck(net(view))) return null;
             THolder holder = view.GetComponent<THolder>();
             return holder != null ? holder : make(view);
         }

@@ -1,7 +1,7 @@
 /*
  * Attaches a CraftWorkOutbox component to the networked object that produced work and hands it the
  * owner's work to send. CraftWorkCompensation.Holder resolves the holder from the source's
- * ZNetView using viewApi, storeApi and a factory that adds the component to the view's game
+ * ZNetView using viewCheck, storeCheck and a factory that adds the component to the view's game
  * object.
  */
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace PassiveTree
             // Null sources or work are ignored, as is a holder that cannot be obtained.
             if (source == null || e == null) return;
             CraftWorkOutbox delivery = CraftWorkCompensation.Holder<CraftWorkOutbox, ZNetView>(
-                delegate(ZNetView v) { return v; }, viewApi, storeApi, source,
+                delegate(ZNetView v) { return v; }, viewCheck, storeCheck, source,
                 delegate(ZNetView v) { return v.gameObject.AddComponent<CraftWorkOutbox>(); });
             if (delivery != null) delivery.Send(owner, e);
         }

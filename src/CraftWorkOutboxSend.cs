@@ -8,8 +8,8 @@ namespace PassiveTree
 {
     public sealed partial class CraftWorkOutbox
     {
-        static readonly Func<ZNetView, bool> viewApi = delegate(ZNetView v) { return v != null && v.IsValid(); };
-        static readonly Func<ZNetView, bool> storeApi = delegate(ZNetView v) { return v.GetZDO() != null; };
+        static readonly Func<ZNetView, bool> viewCheck = delegate(ZNetView v) { return v != null && v.IsValid(); };
+        static readonly Func<ZNetView, bool> storeCheck = delegate(ZNetView v) { return v.GetZDO() != null; };
 
         public readonly List<CraftWorkQueue.Packet> Pending = new List<CraftWorkQueue.Packet>();
 
