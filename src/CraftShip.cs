@@ -15,7 +15,7 @@ namespace PassiveTree
         private struct Keeled
         {
             public bool On;
-            public float Stear;
+            public float Steer;
         }
     }
 }
