@@ -81,8 +81,7 @@ namespace PassiveTree
 
         public void Save(IDictionary<string, string> data)
         {
-            List<string> temporary = TemporaryKeys();
-            CraftWorkCodec.PutState(data, Values, null, temporary, SchemaVersion);
+            CraftWorkCodec.PutState(data, Values, null, TemporaryKeys(), SchemaVersion);
         }
 
         public void Load(IDictionary<string, string> data)
