@@ -284,8 +284,8 @@ namespace PassiveTree
             if (post == null) PostCraftRules.Postable(o);
             // Global tasks and Consume or Harvest tasks are sized from the boss level; all others
             // are sized from the profession stage.
-            bool more = postTask || profession == "*";
-            int basis = more ? boss : stage;
+            bool fromBoss = postTask || profession == "*";
+            int basis = fromBoss ? boss : stage;
             // Traced at hardness 0: low and upper are both 0.8, lowLimit is 1 + floor(0.4) = 1,
             // upperLimit is floor(0.96) = 0 and the base is floor((0.8 + 1) * 0.75) = 1. Min
             // against 0 then gives 0, and Max against 1 restores 1. Because Max is applied last,
@@ -301,12 +301,12 @@ namespace PassiveTree
             // WorkCodec.Reward.
             int reward = WorkCodec.Reward(Math.Max(0, count * (0.6 + 0.4 * Math.Pow(CountScale(basis), 0.25))));
             // Global tasks are stamped with int.MaxValue as their stage.
-            int slotBasis = profession == "*" ? int.MaxValue : stage;
+            int taskStage = profession == "*" ? int.MaxValue : stage;
             Active active = new Active();
             // Count is at least 1 even when the objective's Count is 0 or negative. Serial stays
             // 0.
             active.Task = SlotKey(profession, slot); active.Event = o.Event ?? ""; active.Count = Math.Max(1, o.Count * count);
-            active.OncePerStage = o.OncePerStage; active.Stage = slotBasis;
+            active.OncePerStage = o.OncePerStage; active.Stage = taskStage;
             active.Reward = reward;
             Tasks[active.Task] = active;
             return new List<Active> { active };
