@@ -281,7 +281,6 @@ namespace PassiveTree
             int chosen = (int)Math.Max(0, Math.Min(skills.Count - 1, Math.Floor(nextRandom() * skills.Count)));
             Objective o = skills[chosen];
             bool postTask = o != null && (string.Equals(o.Task, "Consume", StringComparison.OrdinalIgnoreCase) || string.Equals(o.Task, "Harvest", StringComparison.OrdinalIgnoreCase));
-            if (post == null) PostCraftRules.Postable(o);
             // Global tasks and Consume or Harvest tasks are sized from the boss level; all others
             // are sized from the profession stage.
             bool fromBoss = postTask || profession == "*";
