@@ -61,19 +61,19 @@ namespace PassiveTree
             return false;
         }
 
-        public static void Placed(Piece __instance, long uid)
+        public static void Placed(Piece piece, long uid)
         {
             // Runs only on the client whose local player created the piece.
-            if (__instance == null || Player.m_localPlayer == null || !__instance.IsCreator()) return;
-            if (Packing.CanPack(__instance)) Packing.Stamp(__instance, Player.m_localPlayer.GetPlayerID());
-            if (Blueprinting.CanRecord(__instance)) Blueprinting.RecordPlacement(__instance, Player.m_localPlayer.GetPlayerID());
-            ZNetView view = __instance.GetComponent<ZNetView>();
+            if (piece == null || Player.m_localPlayer == null || !piece.IsCreator()) return;
+            if (Packing.CanPack(piece)) Packing.Stamp(piece, Player.m_localPlayer.GetPlayerID());
+            if (Blueprinting.CanRecord(piece)) Blueprinting.RecordPlacement(piece, Player.m_localPlayer.GetPlayerID());
+            ZNetView view = piece.GetComponent<ZNetView>();
             // Work can only be attached to a piece with a valid network view.
             if (view == null || !view.IsValid()) return;
             // The subject is the prefab name lower-cased and run through Normalize. Context can
             // return null here, and CraftWorkOutbox.Give ignores null work.
-            CraftWork e = CraftWorkCredit.Context(Player.m_localPlayer, "", "place", CraftWorkRuntime.Normalize(Utils.GetPrefabName(__instance.gameObject).ToLowerInvariant()), 1);
-            CraftWorkOutbox.Give(__instance, Player.m_localPlayer.GetPlayerID(), e);
+            CraftWork e = CraftWorkCredit.Context(Player.m_localPlayer, "", "place", CraftWorkRuntime.Normalize(Utils.GetPrefabName(piece.gameObject).ToLowerInvariant()), 1);
+            CraftWorkOutbox.Give(piece, Player.m_localPlayer.GetPlayerID(), e);
         }
     }
 }
