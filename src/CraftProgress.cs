@@ -61,7 +61,7 @@ namespace PassiveTree
         }
 
         /// <summary>The profession's name when it is known, null otherwise.</summary>
-        public static string Entry(string profession)
+        public static string KnownProfession(string profession)
         {
             return Array.IndexOf(Professions, profession) >= 0 ? profession : null;
         }

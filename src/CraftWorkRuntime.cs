@@ -131,7 +131,7 @@ namespace PassiveTree
         {
             // Work needs a positive count and a known profession entry. Brewer work and "reset"
             // actions are accepted without action XP; all other work needs positive ActionXP.
-            if (e == null || e.Amount <= 0 || CraftProgress.Entry(e.Profession) == null) return false;
+            if (e == null || e.Amount <= 0 || CraftProgress.KnownProfession(e.Profession) == null) return false;
             return e.Profession == CraftProgress.Brewer || e.Action == "reset" || ActionXP(e) > 0;
         }
 
