@@ -85,7 +85,7 @@ namespace PassiveTree
         /// Reads values under prefix whose key passes the filter and whose number lies within
         /// min and max. A blank value reads as 0 only when allowBlankWireZero is set.
         /// </summary>
-        public static void Section(IDictionary<string, string> data, string prefix, IDictionary<string, double> values, Func<string, bool> keys, double min, double max, bool allowBlankWireZero)
+        public static void ReadState(IDictionary<string, string> data, string prefix, IDictionary<string, double> values, Func<string, bool> keys, double min, double max, bool allowBlankWireZero)
         {
             prefix = prefix ?? "";
             foreach (KeyValuePair<string, string> pair in data)

@@ -90,7 +90,7 @@ namespace PassiveTree
             SchemaVersion = WorkCodec.Int(data, "schema");
             // Schemas before 6 read through MigrateKeys and later ones through LiveKeys; blank
             // wire values are not taken as zero.
-            CraftWorkCodec.Section(data, "", Values, SchemaVersion < 6 ? MigrateKeys : LiveKeys, int.MinValue, int.MaxValue, allowBlankWireZero: false);
+            CraftWorkCodec.ReadState(data, "", Values, SchemaVersion < 6 ? MigrateKeys : LiveKeys, int.MinValue, int.MaxValue, allowBlankWireZero: false);
             Complete(Prefix, data, Values, SchemaVersion);        }
     }
 }
