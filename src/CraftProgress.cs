@@ -55,13 +55,13 @@ namespace PassiveTree
         static Dictionary<string, string> Map(IDictionary<string, string> data, string key) { string s; return data.TryGetValue(key, out s) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(s) : new Dictionary<string, string>(); }
 
         /// <summary>Boss index for a journey stage: stage 1 is the first boss, 0 or less gives -1.</summary>
-        public static int BossStage(int stage)
+        public static int BossIndex(int stage)
         {
             return stage - 1;
         }
 
         /// <summary>The profession's name when it is known, null otherwise.</summary>
-        public static string Entry(string profession)
+        public static string KnownProfession(string profession)
         {
             return Array.IndexOf(Professions, profession) >= 0 ? profession : null;
         }
@@ -69,7 +69,7 @@ namespace PassiveTree
         /// <summary>
         /// One Eye per boss stage, plus one per ten completed tasks under the new limits.
         /// </summary>
-        public static int RerollCostOfMerit(int stage, int totalCompleted, bool legacy)
+        public static int RerollCost(int stage, int totalCompleted, bool legacy)
         {
             return Math.Max(1, Math.Max(0, stage) + (legacy ? 0 : Math.Max(0, totalCompleted) / 10));
         }

@@ -17,11 +17,11 @@ namespace PassiveTree
 
         public static string BossFor(int stage)
         {
-            // CraftProgress.BossStage maps the stage to an index. An index outside
-            // CraftronNames.Bosses gives null; otherwise the name comes from BossPrefix at the
+            // CraftProgress.BossIndex maps the stage to an index. An index outside
+            // CraftronNames.Bosses gives null; otherwise the name comes from PrefixedBosses at the
             // same index.
-            int i = CraftProgress.BossStage(stage);
-            return i < 0 || i >= CraftronNames.Bosses.Length ? null : CraftronNames.BossPrefix[i];
+            int i = CraftProgress.BossIndex(stage);
+            return i < 0 || i >= CraftronNames.Bosses.Length ? null : CraftronNames.PrefixedBosses[i];
         }
 
         /// <summary>Journey stage from the current player's accepted context.</summary>
@@ -91,7 +91,7 @@ namespace PassiveTree
         public static int RerollPrice(CraftProgress cp)
         {
             // Passes true as the last argument when TaskLimits is "legacy".
-            return cp == null ? 0 : CraftProgress.RerollCostOfMerit(cp.Boss.Stage, cp.TotalCompleted, cp.TaskLimits == "legacy");
+            return cp == null ? 0 : CraftProgress.RerollCost(cp.Boss.Stage, cp.TotalCompleted, cp.TaskLimits == "legacy");
         }
 
         public static int EyesHeld()
@@ -131,7 +131,7 @@ namespace PassiveTree
         {
             // Work needs a positive count and a known profession entry. Brewer work and "reset"
             // actions are accepted without action XP; all other work needs positive ActionXP.
-            if (e == null || e.Amount <= 0 || CraftProgress.Entry(e.Profession) == null) return false;
+            if (e == null || e.Amount <= 0 || CraftProgress.KnownProfession(e.Profession) == null) return false;
             return e.Profession == CraftProgress.Brewer || e.Action == "reset" || ActionXP(e) > 0;
         }
 
