@@ -260,7 +260,7 @@ namespace PassiveTree
                 foreach (Objective candidate in supported)
                     if (accessible(candidate))
                     {
-                        if (candidate != null && (string.Equals(candidate.Task, "Consume", StringComparison.OrdinalIgnoreCase) || string.Equals(candidate.Task, "Harvest", StringComparison.OrdinalIgnoreCase))) (post ?? (post = new List<Objective>())).Add(candidate);
+                        if (PostCraftRules.Postable(candidate)) (post ?? (post = new List<Objective>())).Add(candidate);
                         else skills.Add(candidate);
                     }
             if (skills.Count == 0 && (post == null || post.Count == 0)) return null;
@@ -280,7 +280,7 @@ namespace PassiveTree
             if (slot < 0) return null;
             int chosen = (int)Math.Max(0, Math.Min(skills.Count - 1, Math.Floor(nextRandom() * skills.Count)));
             Objective o = skills[chosen];
-            bool postTask = o != null && (string.Equals(o.Task, "Consume", StringComparison.OrdinalIgnoreCase) || string.Equals(o.Task, "Harvest", StringComparison.OrdinalIgnoreCase));
+            bool postTask = PostCraftRules.Postable(o);
             // Global tasks and Consume or Harvest tasks are sized from the boss level; all others
             // are sized from the profession stage.
             bool fromBoss = postTask || profession == "*";
