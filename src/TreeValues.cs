@@ -230,8 +230,6 @@ public static partial class TreeValues
 				values[kv.Key][(Stat)label] = v;
 				count++;
 			}
-			values[kv.Key] = values[kv.Key].ToDictionary(row =>
-				row.Key, row => row.Value);
 		}
 		pairs = Pairs = pairs + count;
 		// pairs adds the kept node values to the option edits, while count covers only the node
