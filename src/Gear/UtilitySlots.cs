@@ -30,10 +30,11 @@ internal static class UtilitySlots
         // Weight is written to the item's own copy of the shared data, so other copies of the
         // item keep theirs and it stays zero on later reads without being recalculated; an item
         // that has left slots 2 and 3 gets the shared data back.
+        ItemDrop.ItemData a = p?.GetEquipmentInSlot(2), b = p?.GetEquipmentInSlot(3);
         foreach (var item in new List<ItemDrop.ItemData>(lightened.Keys))
-            if (item != p?.GetEquipmentInSlot(2) && item != p?.GetEquipmentInSlot(3)) { item.m_shared = lightened[item]; lightened.Remove(item); }
-        if (p?.GetEquipmentInSlot(2) is ItemDrop.ItemData a && a.Weight() > 0f) Own(a).m_weight = 0f;
-        if (p?.GetEquipmentInSlot(3) is ItemDrop.ItemData b && b.Weight() > 0f) Own(b).m_weight = 0f;
+            if (item != a && item != b) { item.m_shared = lightened[item]; lightened.Remove(item); }
+        if (a != null && a.Weight() > 0f) Own(a).m_weight = 0f;
+        if (b != null && b.Weight() > 0f) Own(b).m_weight = 0f;
     }
 
     static ItemDrop.ItemData.SharedData Own(ItemDrop.ItemData item)
